@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class ConvertInfo {
+    public static string Result(string json) {
+        string result = string.Empty;
+        string closed = string.Empty;
+        string decoded = string.Empty;
+        if (json.Contains("%7B") || json.Contains("%22") || json.Contains("%7D"))
+        {
+            decoded = json.Replace("%7B", "{").Replace("%22", "\"");
+            closed = decoded.Substring(0, decoded.Length - 1) + "}";
+            result = closed;
+        }
+        else
+        {
+            result = json;
+        }
+        return result;
+    }
+}
