@@ -6,6 +6,7 @@ using BDFramework;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 public class BigVerssionUpdate
 {

@@ -5,6 +5,7 @@ using SuperScrollView;
 using ETModel;
 using DG.Tweening;
 using UnityEngine.UI;
+using ResourceMgr = BDFramework.ResourceMgr;
 /// <summary>
 /// Pop-up date and time picker. The chosen values are kept as display strings in the selected*
 /// fields and read by callers after GainDataAction fires.

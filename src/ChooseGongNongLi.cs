@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using SuperScrollView;
 using UnityEngine.UI;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 /// <summary>
 /// Pop-up picker that keeps one set of wheels for the Western calendar (g prefix) and one for the

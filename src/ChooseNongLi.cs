@@ -7,6 +7,7 @@ using SuperScrollView;
 using DG.Tweening.Core;
 using Newtonsoft.Json;
 using BDFramework.ResourceMgr;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 // 农历
 public class ChooseNongLi

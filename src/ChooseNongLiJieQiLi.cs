@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 public class ChooseNongLiJieQiLi
 {

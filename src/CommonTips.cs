@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG;
 using DG.Tweening;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 public class CommonTips
 {

@@ -41,7 +41,7 @@ public class ScreenView_BindingPhone : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)UIEnum.BindingPhone);
+        UIManager.instance.UnLoadWindows((int)WindowsID.BindingPhone);
     }
 
     //进入场景
@@ -50,10 +50,10 @@ public class ScreenView_BindingPhone : IScreenView
         // The window is always loaded, but it is only shown, and IsLoad only set, when IsLoadPage
         // is true.
         IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int)UIEnum.BindingPhone);
+        UIManager.instance.LoadWindows((int)WindowsID.BindingPhone);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int)UIEnum.BindingPhone, true, UILayer.Bottom);
+            UIManager.instance.ShowWindow((int)WindowsID.BindingPhone, true, UILayer.Bottom);
         }
     }
 

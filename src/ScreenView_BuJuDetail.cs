@@ -29,7 +29,7 @@ public class ScreenView_BuJuDetail : IScreenView
         // Cleared before unloading so the page is no longer reported as loaded.
         IsLoad = false;
 
-        UIManager.instance.UnLoadWindows((int) EUIID.Window_BuJuDetail);
+        UIManager.instance.UnLoadWindows((int) WindowsID.Window_BuJuDetail);
     }
 
     /// <summary>
@@ -41,12 +41,12 @@ public class ScreenView_BuJuDetail : IScreenView
         IsLoad = IsLoadPage;
 
         //1 加载
-        UIManager.instance.LoadWindows((int) EUIID.Window_BuJuDetail, true);
+        UIManager.instance.LoadWindows((int) WindowsID.Window_BuJuDetail, true);
 
         //2 显示
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int) EUIID.Window_BuJuDetail, true, UILayer.Bottom);
+            UIManager.instance.ShowWindow((int) WindowsID.Window_BuJuDetail, true, UILayer.Bottom);
         }
     }
 
@@ -58,7 +58,7 @@ public class ScreenView_BuJuDetail : IScreenView
     }
 }
 
-[UI((int)EUIID.Window_BuJuDetail, "Windows/BuJuDetail")]
+[UI((int)WindowsID.Window_BuJuDetail, "Windows/BuJuDetail")]
 public class Window_BuJuDetail: AWindow
 {
     [TransformPath("StatusBar")]

@@ -26,7 +26,7 @@ public class ScreenView_CaiXiLuoPan : IScreenView
     {
         IsLoad = false;
 
-        UIManager.instance.UnLoadWindows((int) EUIID.Window_CaiXiLuoPan);
+        UIManager.instance.UnLoadWindows((int) WindowsID.Window_CaiXiLuoPan);
     }
 
     /// <summary>
@@ -39,12 +39,12 @@ public class ScreenView_CaiXiLuoPan : IScreenView
         IsLoad = IsLoadPage;
 
         //1 加载
-        UIManager.instance.LoadWindows((int) EUIID.Window_CaiXiLuoPan, true);
+        UIManager.instance.LoadWindows((int) WindowsID.Window_CaiXiLuoPan, true);
 
         //2 显示
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int) EUIID.Window_CaiXiLuoPan, true, UILayer.Bottom);
+            UIManager.instance.ShowWindow((int) WindowsID.Window_CaiXiLuoPan, true, UILayer.Bottom);
         }
     }
 

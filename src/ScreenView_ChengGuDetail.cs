@@ -26,7 +26,7 @@ public class ScreenView_ChengGuDetail : IScreenView
         // Cleared before unloading so the page is no longer reported as loaded.
         IsLoad = false;
 
-        UIManager.instance.UnLoadWindows((int) EUIID.Window_ChengGuDetail);
+        UIManager.instance.UnLoadWindows((int) WindowsID.Window_ChengGuDetail);
     }
 
     /// <summary>
@@ -39,12 +39,12 @@ public class ScreenView_ChengGuDetail : IScreenView
         IsLoad = IsLoadPage;
 
         //1 加载
-        UIManager.instance.LoadWindows((int) EUIID.Window_ChengGuDetail, true);
+        UIManager.instance.LoadWindows((int) WindowsID.Window_ChengGuDetail, true);
 
         //2 显示
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int) EUIID.Window_ChengGuDetail, true, UILayer.Bottom);
+            UIManager.instance.ShowWindow((int) WindowsID.Window_ChengGuDetail, true, UILayer.Bottom);
         }
     }
 

@@ -29,7 +29,7 @@ public class ScreenView_DaShiDetail : IScreenView
     {
         IsLoad = false;
         //卸载当前
-        UIManager.instance.UnLoadWindows((int)PageLayerTable.Bottom);
+        UIManager.instance.UnLoadWindows((int)WindowsID.Window_DaShiDetail);
     }
 
     /// <summary>
@@ -39,11 +39,11 @@ public class ScreenView_DaShiDetail : IScreenView
     {
         IsLoad = IsLoadPage;
         //加载
-        UIManager.instance.LoadWindows((int)PageLayerTable.Bottom, true);
+        UIManager.instance.LoadWindows((int)WindowsID.Window_DaShiDetail, true);
 		if(IsLoadPage)
 		{
 	        //显示
-	        UIManager.instance.ShowWindow((int)PageLayerTable.Bottom, true, UILayer.Bottom);
+	        UIManager.instance.ShowWindow((int)WindowsID.Window_DaShiDetail, true, UILayer.Bottom);
 		}
     }
     #endregion

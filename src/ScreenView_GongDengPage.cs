@@ -23,7 +23,7 @@ public class ScreenView_GongDengPage : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int) WindowsEnum.Window_GongDengPage);
+        UIManager.instance.UnLoadWindows((int) WindowsID.Window_GongDengPage);
     }
 
     public void BeginInit(bool IsLoadPage = true)
@@ -31,11 +31,11 @@ public class ScreenView_GongDengPage : IScreenView
         // IsLoad is true only when the window is also shown. It is false when the window is loaded
         // but kept hidden.
         IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int) WindowsEnum.Window_GongDengPage);
+        UIManager.instance.LoadWindows((int) WindowsID.Window_GongDengPage);
         if (IsLoadPage)
         {
             // The window opens with the open animation here.
-            UIManager.instance.ShowWindow((int) WindowsEnum.Window_GongDengPage,isOpenTween:true);
+            UIManager.instance.ShowWindow((int) WindowsID.Window_GongDengPage,isOpenTween:true);
         }
         Debug.Log("进入  GongDengPage");
     }

@@ -19,16 +19,16 @@ public class ScreenView_GuaXiangJieGua : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int) WindowsEnum.Window_GuaXiangJieGua);
+        UIManager.instance.UnLoadWindows((int) WindowsID.Window_GuaXiangJieGua);
     }
 
     public void BeginInit(bool IsLoadPage = true)
     {
         IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int) WindowsEnum.Window_GuaXiangJieGua);
+        UIManager.instance.LoadWindows((int) WindowsID.Window_GuaXiangJieGua);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int) WindowsEnum.Window_GuaXiangJieGua);
+            UIManager.instance.ShowWindow((int) WindowsID.Window_GuaXiangJieGua);
         }
     }
     

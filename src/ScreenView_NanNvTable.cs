@@ -27,7 +27,7 @@ public class ScreenView_NanNvTable : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)UILayout.NanNvTable);
+        UIManager.instance.UnLoadWindows((int)WindowsID.NanNvTable);
     }
 
     /// <summary>
@@ -37,10 +37,10 @@ public class ScreenView_NanNvTable : IScreenView
     public void BeginInit(bool IsLoadPage = true)
     {
         IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int)UILayout.NanNvTable);
+        UIManager.instance.LoadWindows((int)WindowsID.NanNvTable);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int)UILayout.NanNvTable);
+            UIManager.instance.ShowWindow((int)WindowsID.NanNvTable);
         }
         Debug.Log("进入  NanNvTable");
     }

@@ -27,7 +27,7 @@ public class ScreenView_PaiHangBang : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)UILayout.PaiHangBang);
+        UIManager.instance.UnLoadWindows((int)WindowsID.PaiHangBang);
     }
 
     /// <summary>
@@ -37,10 +37,10 @@ public class ScreenView_PaiHangBang : IScreenView
     public void BeginInit(bool IsLoadPage = true)
     {
         IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int)UILayout.PaiHangBang);
+        UIManager.instance.LoadWindows((int)WindowsID.PaiHangBang);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int)UILayout.PaiHangBang);
+            UIManager.instance.ShowWindow((int)WindowsID.PaiHangBang);
         }
         Debug.Log("进入  PaiHangBang");
     }

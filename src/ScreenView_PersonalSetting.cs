@@ -41,16 +41,16 @@ public class ScreenView_PersonalSetting : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)UILayout.PersonalSetting);
+        UIManager.instance.UnLoadWindows((int)WindowsID.PersonalSetting);
     }
 
     public void BeginInit(bool IsLoadPage = true)
     {
         IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int)UILayout.PersonalSetting);
+        UIManager.instance.LoadWindows((int)WindowsID.PersonalSetting);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int)UILayout.PersonalSetting);
+            UIManager.instance.ShowWindow((int)WindowsID.PersonalSetting);
         }
         Debug.Log("进入  PersonalSetting");
     }

@@ -24,16 +24,16 @@ public class ScreenView_PingJiaFanKui : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)UILayout.PingJiaFanKui);
+        UIManager.instance.UnLoadWindows((int)WindowsID.PingJiaFanKui);
     }
 
     public void BeginInit(bool IsLoadPage = true)
     {
         IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int)UILayout.PingJiaFanKui);
+        UIManager.instance.LoadWindows((int)WindowsID.PingJiaFanKui);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int)UILayout.PingJiaFanKui);
+            UIManager.instance.ShowWindow((int)WindowsID.PingJiaFanKui);
         }
     }
 

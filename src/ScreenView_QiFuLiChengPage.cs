@@ -29,16 +29,16 @@ public class ScreenView_QiFuLiChengPage : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)UILayout.QiFuLiChengPage);
+        UIManager.instance.UnLoadWindows((int)WindowsID.QiFuLiChengPage);
     }
 
     public void BeginInit(bool IsLoadPage = true)
     {
         IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int)UILayout.QiFuLiChengPage);
+        UIManager.instance.LoadWindows((int)WindowsID.QiFuLiChengPage);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int)UILayout.QiFuLiChengPage);
+            UIManager.instance.ShowWindow((int)WindowsID.QiFuLiChengPage);
         }
         Debug.Log("进入  QiFuLiChengPage");
     }

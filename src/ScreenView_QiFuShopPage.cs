@@ -17,7 +17,7 @@ public class ScreenView_QiFuShopPage: IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-		BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.UnLoadWindows((int)UIDefine.Window_QiFuShopPage);
+		BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.UnLoadWindows((int)WindowsID.Window_QiFuShopPage);
 	}
 
     public void BeginInit(bool IsLoadPage = true)
@@ -26,11 +26,11 @@ public class ScreenView_QiFuShopPage: IScreenView
         // stays hidden.
         IsLoad = IsLoadPage;
 		//1.加载页面
-		BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.LoadWindows((int)UIDefine.Window_QiFuShopPage, true);
+		BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.LoadWindows((int)WindowsID.Window_QiFuShopPage, true);
         //2 页面show
         if (IsLoadPage == true)
         {
-            BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.ShowWindow((int)UIDefine.Window_QiFuShopPage, true, UILayer.Bottom);
+            BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.ShowWindow((int)WindowsID.Window_QiFuShopPage, true, UILayer.Bottom);
         }
         Debug.Log("进入  QiFuShopPage");
     }

@@ -14,7 +14,7 @@ public class ScreenView_QiFuTaiMainPage: IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-		BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.UnLoadWindows((int)UIDefine.Window_QiFuTaiMainPage);
+		BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.UnLoadWindows((int)WindowsID.Window_QiFuTaiMainPage);
 	}
 
     public void BeginInit(bool IsLoadPage = true)
@@ -22,11 +22,11 @@ public class ScreenView_QiFuTaiMainPage: IScreenView
         // Here the show check reads IsLoad, which was just set from IsLoadPage.
         IsLoad = IsLoadPage;
 		//1.加载页面
-		BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.LoadWindows((int)UIDefine.Window_QiFuTaiMainPage, true);
+		BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.LoadWindows((int)WindowsID.Window_QiFuTaiMainPage, true);
         //2 页面show
         if (IsLoad == true)
         {
-            BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.ShowWindow((int)UIDefine.Window_QiFuTaiMainPage, true, UILayer.Bottom);
+            BDFramework.Mgr.ManagerBase<UIManager,UIAttribute>.instance.ShowWindow((int)WindowsID.Window_QiFuTaiMainPage, true, UILayer.Bottom);
         }
         Debug.Log("进入  QiFuTaiMainPage");
     }

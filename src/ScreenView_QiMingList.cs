@@ -28,7 +28,7 @@ public class ScreenView_QiMingList : IScreenView
     {
         IsLoad = false;
         //卸载所有消息窗口
-        UIManager.instance.UnLoadWindows(ScreenViewUIWindowsMsg.Window_QiMingClassify);
+        UIManager.instance.UnLoadWindows(WindowsID.Window_QiMingClassify);
     }
 
     public void BeginInit(bool IsLoadPage = true)
@@ -37,11 +37,11 @@ public class ScreenView_QiMingList : IScreenView
         // even though its windows are loaded.
         IsLoad = IsLoadPage;
         //打开,此时的消息窗口的数组是全部的
-        UIManager.instance.LoadWindows(ScreenViewUIWindowsMsg.Window_QiMingClassify);
+        UIManager.instance.LoadWindows(WindowsID.Window_QiMingClassify);
         //如果是第一个界面，则加载，否在只打开数据不加载
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow(ScreenViewUIWindowsMsg.Window_QiMingClassify,true, UILayer.Bottom);
+            UIManager.instance.ShowWindow(WindowsID.Window_QiMingClassify,true, UILayer.Bottom);
         }
         Debug.Log("进入  QiMingList");
     }

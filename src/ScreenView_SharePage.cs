@@ -21,7 +21,7 @@ public class ScreenView_SharePage : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)UIWindow.Window_SharePage);
+        UIManager.instance.UnLoadWindows((int)WindowsID.Window_SharePage);
     }
 
     /// <summary>
@@ -30,8 +30,8 @@ public class ScreenView_SharePage : IScreenView
     public void BeginInit(bool IsLoadPage = true)
     {
         IsLoad = true;
-        UIManager.instance.LoadWindows((int)UIWindow.Window_SharePage);
-        UIManager.instance.ShowWindow((int)UIWindow.Window_SharePage, true, UILayer.Bottom);
+        UIManager.instance.LoadWindows((int)WindowsID.Window_SharePage);
+        UIManager.instance.ShowWindow((int)WindowsID.Window_SharePage, true, UILayer.Bottom);
         Debug.Log("进入  SharePage");
     }
 

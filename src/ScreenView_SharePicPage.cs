@@ -18,7 +18,7 @@ public class ScreenView_SharePicPage : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)UIWindow.Window_SharePicPage);
+        UIManager.instance.UnLoadWindows((int)WindowsID.Window_SharePicPage);
     }
 
     /// <summary>
@@ -27,8 +27,8 @@ public class ScreenView_SharePicPage : IScreenView
     public void BeginInit(bool IsLoadPage = true)
     {
         IsLoad = true;
-        UIManager.instance.LoadWindows((int)UIWindow.Window_SharePicPage);
-        UIManager.instance.ShowWindow((int)UIWindow.Window_SharePicPage, true, UILayer.Bottom);
+        UIManager.instance.LoadWindows((int)WindowsID.Window_SharePicPage);
+        UIManager.instance.ShowWindow((int)WindowsID.Window_SharePicPage, true, UILayer.Bottom);
         Debug.Log("进入  SharePicPage");
     }
 

@@ -19,7 +19,7 @@ public class ScreenView_ShenMingPage : IScreenView
     public void BeginExit()
     {
         this.IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)EUIWindows.Window_ShenMingPage);
+        UIManager.instance.UnLoadWindows((int)WindowsID.Window_ShenMingPage);
     }
 
     /// <summary>
@@ -28,10 +28,10 @@ public class ScreenView_ShenMingPage : IScreenView
     public void BeginInit(bool IsLoadPage = true)
     {
         this.IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int)EUIWindows.Window_ShenMingPage, true);
+        UIManager.instance.LoadWindows((int)WindowsID.Window_ShenMingPage, true);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int)EUIWindows.Window_ShenMingPage);
+            UIManager.instance.ShowWindow((int)WindowsID.Window_ShenMingPage);
         }
 
         Debug.Log("进入  ShenMingPage");

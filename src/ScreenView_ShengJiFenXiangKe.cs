@@ -4,6 +4,7 @@ using BDFramework.UI;
 using LitJson;
 using Scripts.Game;
 using UnityEngine;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 /// <summary>
 /// 屏幕视图
@@ -18,17 +19,17 @@ public class ScreenView_ShengJiFenXiangKe : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)UIWindow.Window_ShengJiFenXiangKe);
+        UIManager.instance.UnLoadWindows((int)WindowsID.Window_ShengJiFenXiangKe);
     }
 
     public void BeginInit(bool IsLoadPage = true)
     {
         // When IsLoadPage is false, the window is loaded but not shown.
         IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int)UIWindow.Window_ShengJiFenXiangKe);
+        UIManager.instance.LoadWindows((int)WindowsID.Window_ShengJiFenXiangKe);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int)UIWindow.Window_ShengJiFenXiangKe, true, UILayer.Bottom);
+            UIManager.instance.ShowWindow((int)WindowsID.Window_ShengJiFenXiangKe, true, UILayer.Bottom);
         }
         Debug.Log("进入  ShengJiFenXiangKe");
     }

@@ -23,7 +23,7 @@ public class ScreenView_ShengNanNv : IScreenView
     public void BeginExit()
     {
         this.IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)EUIWindows.Window_ShengNanNv);
+        UIManager.instance.UnLoadWindows((int)WindowsID.Window_ShengNanNv);
     }
 
     /// <summary>
@@ -33,10 +33,10 @@ public class ScreenView_ShengNanNv : IScreenView
     public void BeginInit(bool IsLoadPage = true)
     {
         this.IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int)EUIWindows.Window_ShengNanNv, true);
+        UIManager.instance.LoadWindows((int)WindowsID.Window_ShengNanNv, true);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int)EUIWindows.Window_ShengNanNv);
+            UIManager.instance.ShowWindow((int)WindowsID.Window_ShengNanNv);
         }
 
         Debug.Log("进入  ShengNanNv");

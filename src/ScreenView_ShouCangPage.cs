@@ -24,16 +24,16 @@ public class ScreenView_ShouCangPage : IScreenView
     public void BeginExit()
     {
         this.IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)EUIWindows.Window_ShouCangPage);
+        UIManager.instance.UnLoadWindows((int)WindowsID.Window_ShouCangPage);
     }
 
     public void BeginInit(bool IsLoadPage = true)
     {
         this.IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int)EUIWindows.Window_ShouCangPage, true);
+        UIManager.instance.LoadWindows((int)WindowsID.Window_ShouCangPage, true);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int)EUIWindows.Window_ShouCangPage);
+            UIManager.instance.ShowWindow((int)WindowsID.Window_ShouCangPage);
         }
 
         Debug.Log("进入  ShouCangPage");

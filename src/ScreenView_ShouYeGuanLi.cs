@@ -19,7 +19,7 @@ public class ScreenView_ShouYeGuanLi : IScreenView
     public void BeginExit()
     {
         this.IsLoad = false;
-        UIManager.instance.UnLoadWindows((int)EUIWindows.Window_ShouYeGuanLi);
+        UIManager.instance.UnLoadWindows((int)WindowsID.Window_ShouYeGuanLi);
     }
 
     /// <summary>
@@ -28,10 +28,10 @@ public class ScreenView_ShouYeGuanLi : IScreenView
     public void BeginInit(bool IsLoadPage = true)
     {
         this.IsLoad = IsLoadPage;
-        UIManager.instance.LoadWindows((int)EUIWindows.Window_ShouYeGuanLi, true);
+        UIManager.instance.LoadWindows((int)WindowsID.Window_ShouYeGuanLi, true);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow((int)EUIWindows.Window_ShouYeGuanLi);
+            UIManager.instance.ShowWindow((int)WindowsID.Window_ShouYeGuanLi);
         }
 
         Debug.Log("进入  ShouYeGuanLi");

@@ -18,7 +18,7 @@ public class ScreenView_YuanBaoChongZhi : IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int) WinOrder.YuanBaoChongZhi);
+        UIManager.instance.UnLoadWindows((int) WindowsID.YuanBaoChongZhi);
     }
 
 
@@ -27,9 +27,9 @@ public class ScreenView_YuanBaoChongZhi : IScreenView
         // With IsLoadPage false the window is loaded but not shown.
         IsLoad = IsLoadPage;
 
-        UIManager.instance.LoadWindows((int) WinOrder.YuanBaoChongZhi);
+        UIManager.instance.LoadWindows((int) WindowsID.YuanBaoChongZhi);
         if (IsLoadPage)
-            UIManager.instance.ShowWindow((int) WinOrder.YuanBaoChongZhi);
+            UIManager.instance.ShowWindow((int) WindowsID.YuanBaoChongZhi);
 
         Debug.Log("进入  YuanBaoChongZhi");
     }

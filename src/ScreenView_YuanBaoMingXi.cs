@@ -27,7 +27,7 @@ public class ScreenView_YuanBaoMingXi: IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int) WinOrder.YuanBaoMingXi);
+        UIManager.instance.UnLoadWindows((int) WindowsID.YuanBaoMingXi);
     }
 
 
@@ -36,9 +36,9 @@ public class ScreenView_YuanBaoMingXi: IScreenView
         IsLoad = IsLoadPage;
 
         // The window is always loaded; it is shown only when IsLoadPage is true.
-        UIManager.instance.LoadWindows((int) WinOrder.YuanBaoMingXi);
+        UIManager.instance.LoadWindows((int) WindowsID.YuanBaoMingXi);
         if (IsLoadPage)
-            UIManager.instance.ShowWindow((int) WinOrder.YuanBaoMingXi);
+            UIManager.instance.ShowWindow((int) WindowsID.YuanBaoMingXi);
 
         Debug.Log("进入  YuanBaoMingXi");
     }

@@ -15,7 +15,7 @@ public class ScreenView_YueBuKeTiMingXi: IScreenView
     public void BeginExit()
     {
         IsLoad = false;
-        UIManager.instance.UnLoadWindows((int) WinOrder.YueBuKeTiMingXi);
+        UIManager.instance.UnLoadWindows((int) WindowsID.YueBuKeTiMingXi);
     }
 
 
@@ -24,9 +24,9 @@ public class ScreenView_YueBuKeTiMingXi: IScreenView
         // IsLoad follows IsLoadPage, so a preloaded hidden window reports false.
         IsLoad = IsLoadPage;
 
-        UIManager.instance.LoadWindows((int) WinOrder.YueBuKeTiMingXi);
+        UIManager.instance.LoadWindows((int) WindowsID.YueBuKeTiMingXi);
         if (IsLoadPage)
-            UIManager.instance.ShowWindow((int) WinOrder.YueBuKeTiMingXi);
+            UIManager.instance.ShowWindow((int) WindowsID.YueBuKeTiMingXi);
 
         Debug.Log("进入  YueBuKeTiMingXi");
     }

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 /// <summary>
 /// 命理系统-八字界面
 /// </summary>
-[UI((int)UIEnum.BaZiPaiPan, "Windows/BaZiPaiPan")]
+[UI((int)WindowsID.BaZiPaiPan, "Windows/BaZiPaiPan")]
 public class Window_BaZiPaiPan :AWindow
 {
     [TransformPath("StatusBar")]

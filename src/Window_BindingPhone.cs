@@ -9,7 +9,7 @@ using BDFramework.ResourceMgr;
 /// Window for binding a phone number after third-party sign-in (BindPhoneType 1, which registers)
 /// or for changing the bound number (any other value).
 /// </summary>
-[UI((int)EUIID.Window_BindingPhone, "Windows/BindingPhone")]
+[UI((int)WindowsID.Window_BindingPhone, "Windows/BindingPhone")]
 public class Window_BindingPhone : AWindow
 {
     [TransformPath("StatusBar")]

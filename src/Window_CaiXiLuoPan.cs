@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 
-[UI((int)EUIID.Window_CaiXiLuoPan, "Windows/CaiXiLuoPan")]
+[UI((int)WindowsID.Window_CaiXiLuoPan, "Windows/CaiXiLuoPan")]
 public class Window_CaiXiLuoPan : AWindow
 {
     [TransformPath("StatusBar")]

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// Detail page of the bone-weight reading; it has no request of its own and reads the result that
 /// the analysis page stored under "jc/GetIsBuyChengGu".
 /// </summary>
-[UI((int)WindowID.ChengGuDetail, "Windows/ChengGuDetail")]
+[UI((int)WindowsID.ChengGuDetail, "Windows/ChengGuDetail")]
 public class Window_ChengGuDetail : AWindow
 {
     [TransformPath("StatusBar")]

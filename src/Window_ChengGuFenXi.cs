@@ -15,7 +15,7 @@ using UnityEngine.UI;
 /// Input page: the user picks gender and birth time, and the page requests the reading or offers
 /// purchase.
 /// </summary>
-[UI((int)WindowID.ChengGuFenXi, "Windows/ChengGuFenXi")]
+[UI((int)WindowsID.ChengGuFenXi, "Windows/ChengGuFenXi")]
 public class Window_ChengGuFenXi : AWindow
 {
     [TransformPath("StatusBar")]

@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// Window on the Windows layer where the user picks advisers by price entry, fills in their details
 /// in a dialog and submits one paid question order covering all picks.
 /// </summary>
-[UI((int) PageLayerTable.Windows, "Windows/ChooseDaShi")]
+[UI((int) WindowsID.ChooseDaShi, "Windows/ChooseDaShi")]
 public class Window_ChooseDaShi : AWindow
 {
     #region UI绑定

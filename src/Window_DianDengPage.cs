@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using BDFramework.UI;
 using DG.Tweening;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 [UI(25, "Windows/DianDengPage")]
 public class Window_DianDengPage : AWindow

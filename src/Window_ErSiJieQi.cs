@@ -4,6 +4,7 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using BDFramework.UI;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 [UI(64, "Windows/ErSiJieQi")]
 public class Window_ErSiJieQi : AWindow

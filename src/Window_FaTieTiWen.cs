@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 发帖提问
 /// </summary>
-[UI((int)WindowID.Window_FaTieTiWen, "Windows/FaTieTiWen")]
+[UI((int)WindowsID.Window_FaTieTiWen, "Windows/FaTieTiWen")]
 public class Window_FaTieTiWen : AWindow
 {
     //状态条

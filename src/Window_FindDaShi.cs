@@ -2,6 +2,7 @@ using System.Linq;
 using BDFramework.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 /// <summary>
 /// Window id 9 is the same id the screen view loads, shows and unloads.

@@ -12,7 +12,7 @@ using System.Text.RegularExpressions;
 /// Window_FuWuDingJia
 /// 功能：窗口
 /// </summary>
-[UI((int) WindowsEnum.Window_FuWuDingJia,"Windows/FuWuDingJia")]
+[UI((int) WindowsID.Window_FuWuDingJia,"Windows/FuWuDingJia")]
 public class Window_FuWuDingJia : AWindow
 {
 		[TransformPath("StatusBar")]

@@ -4,13 +4,14 @@ using BDFramework.ScreenView;
 using System;
 using System.Linq;
 using LitJson;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 /// <summary>
 /// Window_GongDengPage
 /// 供灯页面
 /// 功能：窗口
 /// </summary>
-[UI((int) WindowsEnum.Window_GongDengPage,"Windows/GongDengPage")]
+[UI((int) WindowsID.Window_GongDengPage,"Windows/GongDengPage")]
 public class Window_GongDengPage : AWindow
 {
 		[TransformPath("Title/back")]

@@ -2,6 +2,7 @@ using BDFramework.ScreenView;
 using BDFramework.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 /// <summary>
 /// Number-reading input window; it holds no reading itself but stores the server result for the

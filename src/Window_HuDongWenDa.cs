@@ -4,6 +4,7 @@ using BDFramework.UI;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 /// <summary>
 /// Hot-questions screen; binds the paged hot-questions response to window 6.

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 [UI(1, "Windows/MainPage")]
 public class Window_MainPage : AWindow

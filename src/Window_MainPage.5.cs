@@ -7,6 +7,7 @@ using LitJson;
 using SuperScrollView;
 using UnityEngine;
 using UnityEngine.UI;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 public partial class Window_MainPage : AWindow
 {

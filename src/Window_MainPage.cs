@@ -15,6 +15,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using ZXing;
 using ZXing.QrCode;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 [UI(1, "Windows/MainPage")]
 public partial class Window_MainPage : AWindow

@@ -8,7 +8,7 @@ using BDFramework.Mgr;
 using BDFramework;
 using Framework;
 
-[UI( (int) UILayout.NanNvTable, "Windows/NanNvTable")]
+[UI( (int) WindowsID.NanNvTable, "Windows/NanNvTable")]
 public class Window_NanNvTable : AWindow
 {
 	#region 自动生成绑定函数

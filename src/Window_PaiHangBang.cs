@@ -8,7 +8,7 @@ using BDFramework.Mgr;
 using BDFramework;
 using Framework;
 
-[UI( (int) UILayout.PaiHangBang, "Windows/PaiHangBang")]
+[UI( (int) WindowsID.PaiHangBang, "Windows/PaiHangBang")]
 public class Window_PaiHangBang : AWindow
 {
 	#region 自动生成绑定函数

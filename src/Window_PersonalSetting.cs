@@ -6,7 +6,7 @@ using BDFramework;
 using Framework;
 using DG.Tweening;
 
-[UI((int)UILayout.PersonalSetting, "Windows/PersonalSetting")]
+[UI((int)WindowsID.PersonalSetting, "Windows/PersonalSetting")]
 public class Window_PersonalSetting : AWindow
 {
     #region 自动生成绑定函数
@@ -300,7 +300,7 @@ public class Window_PersonalSetting : AWindow
             ExitAccount.AddClickEvent(() => {
                 // Logging out unloads the main page first, so the NextPage call below builds it
                 // again from the reset state.
-                UIManager.instance.UnLoadWindows((int)UILayout.MainPage);
+                UIManager.instance.UnLoadWindows((int)WindowsID.MainPage);
                 PlayerPrefs.SetInt("IsLogin", 0);
                 PlayerPrefs.SetInt("UserId", 0);
                 UserData.instance.NavigationFlag = "btn_wannianli";

@@ -8,7 +8,7 @@ using BDFramework.Mgr;
 using BDFramework;
 using Framework;
 
-[UI( (int) UILayout.PingJiaFanKui, "Windows/PingJiaFanKui")]
+[UI( (int) WindowsID.PingJiaFanKui, "Windows/PingJiaFanKui")]
 public class Window_PingJiaFanKui : AWindow
 {
 	#region 自动生成绑定函数

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Window逻辑处理Window_QiFuLiChengPage
 /// </summary>
-[UI((int)UIDefine.Window_QiFuLiChengPage, "Windows/QiFuLiChengPage")]
+[UI((int)WindowsID.Window_QiFuLiChengPage, "Windows/QiFuLiChengPage")]
 public class Window_QiFuLiChengPage : AWindow
 {
     /// <summary>

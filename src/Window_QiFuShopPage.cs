@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Window逻辑处理Window_QiFuShopPage
 /// </summary>
-[UI((int)UIDefine.Window_QiFuShopPage, "Windows/QiFuShopPage")]
+[UI((int)WindowsID.Window_QiFuShopPage, "Windows/QiFuShopPage")]
 public class Window_QiFuShopPage : AWindow
 {
     /// <summary>

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// Sundial window: its hand is rotated once on Init to the current time of day, and each of the
 /// seven buttons opens a web page in the shared web view.
 /// </summary>
-[UI((int)UIWindow.Window_RiGuiPage, "Windows/RiGuiPage")]
+[UI((int)WindowsID.Window_RiGuiPage, "Windows/RiGuiPage")]
 public class Window_RiGuiPage : AWindow
 {
     #region TransformPath

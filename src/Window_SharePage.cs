@@ -5,7 +5,7 @@ using BDFramework.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
-[UI((int)UIWindow.Window_SharePage, "Windows/SharePage")]
+[UI((int)WindowsID.Window_SharePage, "Windows/SharePage")]
 public class Window_SharePage : AWindow
 {
     #region TransformPath

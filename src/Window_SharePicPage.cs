@@ -5,7 +5,7 @@ using BDFramework.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
-[UI((int)UIWindow.Window_SharePicPage, "Windows/SharePicPage")]
+[UI((int)WindowsID.Window_SharePicPage, "Windows/SharePicPage")]
 public class Window_SharePicPage : AWindow
 {
     #region TransformPath

@@ -18,7 +18,7 @@ using static BlessTowerHelper;
 /// 创建时间：2025-11-30 12:12
 /// 描述：- page displaying introduction of a deity -
 /// </summary>
-[UI((int)EUIWindows.Window_ShenMingPage, "Windows/ShenMingPage")]
+[UI((int)WindowsID.Window_ShenMingPage, "Windows/ShenMingPage")]
 public class Window_ShenMingPage : AWindow
 {
 

@@ -8,7 +8,7 @@ using BDFramework.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
-[UI((int)UIWindow.Window_ShengJiFenXiangKe, "Windows/ShengJiFenXiangKe")]
+[UI((int)WindowsID.Window_ShengJiFenXiangKe, "Windows/ShengJiFenXiangKe")]
 public class Window_ShengJiFenXiangKe : AWindow
 {
     #region TransformPath

@@ -18,7 +18,7 @@ using static NativeData;
 /// 创建时间：2025-12-04 17:08
 /// 描述：- predicts a baby's gender from the mother's age and last period -
 /// </summary>
-[UI((int)EUIWindows.Window_ShengNanNv, "Windows/ShengNanNv")]
+[UI((int)WindowsID.Window_ShengNanNv, "Windows/ShengNanNv")]
 public class Window_ShengNanNv : AWindow
 {
 

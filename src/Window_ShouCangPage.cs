@@ -16,7 +16,7 @@ using BDFramework.ResourceMgr;
 /// 创建时间：2025-01-16 20:17
 /// 描述：- list of the masters the user follows -
 /// </summary>
-[UI((int)EUIWindows.Window_ShouCangPage, "Windows/ShouCangPage")]
+[UI((int)WindowsID.Window_ShouCangPage, "Windows/ShouCangPage")]
 public class Window_ShouCangPage : AWindow
 {
 

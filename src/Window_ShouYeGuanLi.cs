@@ -6,6 +6,7 @@ using DG.Tweening;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 [UI(5, (@"Windows/ShouYeGuanLi"))]
 public class Window_ShouYeGuanLi : AWindow

@@ -7,6 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine;
 using DG.Tweening;
 using LitJson;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 /// <summary>
 /// 祈愿历史记录

@@ -10,7 +10,7 @@ using BDFramework.Mgr;
 /// <summary>
 /// Window 模板类
 /// </summary>
-[UI((int)WinOrder.YongJinTixian, "Windows/YongJinTixian")]
+[UI((int)WindowsID.YongJinTixian, "Windows/YongJinTixian")]
 public class Window_YongJinTixian : AWindow
 {
     [TransformPath("StatusBar")]

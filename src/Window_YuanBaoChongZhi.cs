@@ -10,7 +10,7 @@ using LitJson;
 /// <summary>
 /// Window 模板类
 /// </summary>
-[UI((int)WinOrder.YuanBaoChongZhi, "Windows/YuanBaoChongZhi")]
+[UI((int)WindowsID.YuanBaoChongZhi, "Windows/YuanBaoChongZhi")]
 public class Window_YuanBaoChongZhi : AWindow
 {
     [TransformPath("StatusBar")]

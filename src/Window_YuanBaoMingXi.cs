@@ -11,7 +11,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Window 模板类
 /// </summary>
-[UI((int)WinOrder.YuanBaoMingXi, "Windows/YuanBaoMingXi")]
+[UI((int)WindowsID.YuanBaoMingXi, "Windows/YuanBaoMingXi")]
 public class Window_YuanBaoMingXi : AWindow
 {
     [TransformPath("StatusBar")]

@@ -6,6 +6,7 @@ using BDFramework;
 using BDFramework.Configure;
 using BDFramework.UI;
 using BDFramework.ScreenView;
+using ResourceMgr = BDFramework.ResourceMgr;
 
 /// <summary>
 /// Screen and window are tied by id 60: BeginInit loads and shows it, BeginExit unloads it, so the

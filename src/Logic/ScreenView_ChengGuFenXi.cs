@@ -34,7 +34,7 @@ namespace Logic
             // The load flag is cleared before unloading so a re-entry starts from an unloaded
             // state.
             this.IsLoad = false;
-            UIManager.instance.UnLoadWindows((int)WindowID.ChengGuFenXi);
+            UIManager.instance.UnLoadWindows((int)WindowsID.ChengGuFenXi);
         }
 
         /// <summary>
@@ -46,10 +46,10 @@ namespace Logic
             // preloaded.
             this.IsLoad=IsLoadPage;
             
-            UIManager.instance.LoadWindows((int)WindowID.ChengGuFenXi, true);
+            UIManager.instance.LoadWindows((int)WindowsID.ChengGuFenXi, true);
             if (IsLoadPage)
             {
-                UIManager.instance.ShowWindow((int) WindowID.ChengGuFenXi, true, UILayer.Bottom);
+                UIManager.instance.ShowWindow((int) WindowsID.ChengGuFenXi, true, UILayer.Bottom);
             }
         }
 

@@ -33,7 +33,7 @@ namespace Logic
         {
             // The load flag is cleared before the window is unloaded.
             this.IsLoad = false;
-            UIManager.instance.UnLoadWindows((int)WindowID.ChooseDaShi);
+            UIManager.instance.UnLoadWindows((int)WindowsID.ChooseDaShi);
         }
 
         /// <summary>
@@ -44,11 +44,11 @@ namespace Logic
             // With IsLoadPage false the window is only loaded, not shown.
             this.IsLoad = IsLoadPage;
             
-            UIManager.instance.LoadWindows((int)WindowID.ChooseDaShi, true);
+            UIManager.instance.LoadWindows((int)WindowsID.ChooseDaShi, true);
             
             if (IsLoadPage)
             {
-                UIManager.instance.ShowWindow((int)WindowID.ChooseDaShi, true, UILayer.Bottom);
+                UIManager.instance.ShowWindow((int)WindowsID.ChooseDaShi, true, UILayer.Bottom);
             }
         }
 

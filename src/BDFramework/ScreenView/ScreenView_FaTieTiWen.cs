@@ -20,17 +20,17 @@ namespace BDFramework.ScreenView
         public void BeginExit()
         {
             this.IsLoad = false;
-            UIManager.instance.UnLoadWindows((int)WindowID.Window_FaTieTiWen);
+            UIManager.instance.UnLoadWindows((int)WindowsID.Window_FaTieTiWen);
         }
 
         public void BeginInit(bool IsLoadPage = true)
         {
             this.IsLoad = IsLoadPage;
-            UIManager.instance.LoadWindows((int)WindowID.Window_FaTieTiWen, true);
+            UIManager.instance.LoadWindows((int)WindowsID.Window_FaTieTiWen, true);
 
             if (IsLoadPage)
             {
-                UIManager.instance.ShowWindow((int)WindowID.Window_FaTieTiWen, true, UILayer.Bottom);
+                UIManager.instance.ShowWindow((int)WindowsID.Window_FaTieTiWen, true, UILayer.Bottom);
             }
         }
 

@@ -28,17 +28,17 @@ namespace BDFramework.ScreenView
         public void BeginExit()
         {
             this.IsLoad = false;
-            UIManager.instance.UnLoadWindows((int)WindowID.Window_FeedBackPage);
+            UIManager.instance.UnLoadWindows((int)WindowsID.Window_FeedBackPage);
         }
 
         public void BeginInit(bool IsLoadPage = true)
         {
             this.IsLoad = IsLoadPage;
-            UIManager.instance.LoadWindows((int)WindowID.Window_FeedBackPage,true);
+            UIManager.instance.LoadWindows((int)WindowsID.Window_FeedBackPage,true);
 
             if (IsLoadPage)
             {
-                UIManager.instance.ShowWindow((int)WindowID.Window_FeedBackPage, true, UILayer.Bottom);
+                UIManager.instance.ShowWindow((int)WindowsID.Window_FeedBackPage, true, UILayer.Bottom);
             }
             Debug.Log("进入  FeedBackPage");
         }

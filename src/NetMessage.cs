@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// 网络消息: binds the handlers of the API's replies by action name on the "NetData" channel, and
+/// keeps the data that one page loads for the next.
+/// </summary>
+public static class NetMessage
+{
+    static DataListenerService netData = DataListenerServer.Create("NetData");
+    static Dictionary<string, object> dataManager = new Dictionary<string, object>();
+
+    /// <summary>
+    /// 绑定: the handler receives the reply of the action; unless IsMany, it takes the place of the
+    /// handlers already bound under the action.
+    /// </summary>
+    public static void BlindCode(string optname, Action<object> action, bool IsMany = false)
+    {
+        netData.AddData(optname);
+        netData.AddListenerMany(optname, action, IsMany);
+    }
+
+    public static void AddDataManager(string key, object data)
+    {
+        dataManager[key] = data;
+    }
+
+    /// <summary>
+    /// The data kept under the key (default when there is none); isRemove forgets it once read.
+    /// </summary>
+    public static T GetDataManager<T>(string key, bool isRemove = false)
+    {
+        object data;
+        if (!dataManager.TryGetValue(key, out data))
+        {
+            return default(T);
+        }
+        if (isRemove)
+        {
+            dataManager.Remove(key);
+        }
+        return (T)data;
+    }
+
+    public static void ClearDataManager()
+    {
+        dataManager.Clear();
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using Player;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Hotfix.Tests
+{
+    /// <summary>One world a test class: the server stand-in and the project's start, as the Player runs them.</summary>
+    public class WorldFixture : IDisposable
+    {
+        public World World { get; }
+        public string DataDir { get; }
+
+        public WorldFixture()
+        {
+            DataDir = Path.Combine(Path.GetTempPath(), "hotfix-tests-" + Guid.NewGuid().ToString("N"));
+            var settings = Settings.Load(Path.Combine(World.RepoRoot, "stubs", "Player", "settings.json"));
+            World = World.Start(settings, DataDir);
+            World.Wait(5);
+        }
+
+        public void Dispose()
+        {
+            World.Dispose();
+            try { Directory.Delete(DataDir, true); } catch (IOException) { }
+        }
+    }
+}
