@@ -14,6 +14,7 @@ using Sodao.FastSocket.Client;
 using Sodao.FastSocket.Client.Protocol;
 using Sodao.FastSocket.Client.Command;
 using BDFramework.ResourceMgr;
+using BDFramework;
 using System.Diagnostics;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BDFramework.ScreenView;
 
 /// <summary>
 /// 网络消息: binds the handlers of the API's replies by action name on the "NetData" channel, and
@@ -18,6 +19,34 @@ public static class NetMessage
     {
         netData.AddData(optname);
         netData.AddListenerMany(optname, action, IsMany);
+    }
+
+    /// <summary>
+    /// 分发: hands a reply to the handlers bound under its action.
+    /// </summary>
+    public static void Dispatch(string optname, object reply)
+    {
+        netData.SetData(optname, reply, true);
+    }
+
+    /// <summary>
+    /// 预加载: the screen being bound opens only after this request is answered. The reply is kept
+    /// under the action (GetDataManager), and the page opens when IsLoad is null or says true;
+    /// then the handlers bound under the action get it too.
+    /// </summary>
+    public static void ExpectedLoad(string optname, string code, Func<object, bool> IsLoad = null)
+    {
+        ScreenViewManager.instance.MainLayer.ExpectLoad(() =>
+        {
+            MonoSingleton<HttpHelper>.instance.RequestPost(optname, code);
+        }, reply =>
+        {
+            AddDataManager(optname, reply);
+            return IsLoad == null || IsLoad(reply) ? 0 : 1;
+        }, reply =>
+        {
+            Dispatch(optname, reply);
+        });
     }
 
     public static void AddDataManager(string key, object data)

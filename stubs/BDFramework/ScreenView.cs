@@ -41,7 +41,9 @@ namespace BDFramework.ScreenView
             {
                 var view = (IScreenView)Activator.CreateInstance(pair.Key);
                 MainLayer.Register(pair.Value.Tag, view);
+                MainLayer.Binding = pair.Value.Tag;
                 view.ScreenViewCodeBinding();
+                MainLayer.Binding = null;
                 if (pair.Value.IsDefault) first = pair.Value.Tag;
             }
             if (first != null) MainLayer.BeginNavTo(first);
@@ -53,8 +55,19 @@ namespace BDFramework.ScreenView.Layer
 {
     public class ScreenViewLayer
     {
+        /// <summary>A request a screen waits for: it opens when onReply says 0 for the reply.</summary>
+        class Load
+        {
+            public string Name;
+            public Action Request;
+            public Func<object, int> OnReply;
+            public Action<object> OnOpened;
+        }
+
         readonly Dictionary<string, IScreenView> views = new Dictionary<string, IScreenView>();
+        readonly Dictionary<string, Load> expected = new Dictionary<string, Load>();
         readonly List<string> history = new List<string>();
+        Load loading;
 
         internal void Register(string name, IScreenView view) { views[name] = view; }
 
@@ -62,10 +75,21 @@ namespace BDFramework.ScreenView.Layer
         public IEnumerable<string> Names { get { return views.Keys; } }
         /// <summary>The open screen's name, or null.</summary>
         public string Current { get { return history.Count == 0 ? null : history[history.Count - 1]; } }
+        /// <summary>The screen whose code binding runs, or null.</summary>
+        public string Binding { get; internal set; }
         public IScreenView Get(string name) { views.TryGetValue(name, out var v); return v; }
 
-        /// <summary>Exits the open screen and opens the named one; a name with no screen is logged and ignored.</summary>
+        /// <summary>
+        /// Opens the named screen (after the request it expects is answered, if it expects one); a name
+        /// with no screen is logged and ignored.
+        /// </summary>
         public void BeginNavTo(string name)
+        {
+            if (expected.TryGetValue(name, out var load)) Begin(load);
+            else Open(name);
+        }
+
+        void Open(string name)
         {
             if (!views.TryGetValue(name, out var next))
             {
@@ -76,6 +100,39 @@ namespace BDFramework.ScreenView.Layer
             history.Add(name);
             next.BeginInit();
         }
+
+        void Begin(Load load)
+        {
+            loading = load;
+            load.Request();
+        }
+
+        /// <summary>Sends the request, and opens the screen when onReply returns 0 for its reply.</summary>
+        public void BeginNavToLoadApi(string name, Action request, Func<object, int> onReply)
+        {
+            Begin(new Load { Name = name, Request = request, OnReply = onReply });
+        }
+
+        /// <summary>The screen being bound expects this request to be answered before it opens.</summary>
+        public void ExpectLoad(Action request, Func<object, int> onReply, Action<object> onOpened)
+        {
+            expected[Binding] = new Load { Name = Binding, Request = request, OnReply = onReply, OnOpened = onOpened };
+        }
+
+        /// <summary>Hands a reply to the screen that waits for one; false when none waits.</summary>
+        public bool TakeLoadReply(object reply)
+        {
+            var load = loading;
+            if (load == null) return false;
+            loading = null;
+            if (load.OnReply(reply) != 0) return true;
+            Open(load.Name);
+            load.OnOpened?.Invoke(reply);
+            return true;
+        }
+
+        /// <summary>Forgets the screen that waits for a reply (the request failed).</summary>
+        public void CancelLoad() { loading = null; }
 
         /// <summary>Goes back n screens through the history; false when there is nothing to go back to.</summary>
         public bool BeginToBack(int n)

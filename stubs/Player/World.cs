@@ -46,17 +46,26 @@ namespace Player
             // The main scene: the UI root with its layers and toast, and the objects whose settings it serializes.
             var uiRoot = new GameObject("UIRoot");
             foreach (var layer in new[] { "Bottom", "Center", "Top" }) new GameObject(layer).transform.SetParent(uiRoot.transform, false);
+            var notice = uiRoot.transform.Find("Top/OffLineNotice");
+            notice.Find("Image").gameObject.AddComponent<Image>();
+            notice.Find("Text").gameObject.AddComponent<Text>();
             var toast = uiRoot.transform.Find("Top/toast");
             toast.gameObject.AddComponent<Image>();
             toast.Find("Text").gameObject.AddComponent<Text>();
             toast.gameObject.SetActive(false);
             new GameObject("EventSystem", typeof(EventSystem));
+            var loading = new GameObject("UILoadAssest").transform;
+            var tip = loading.GetChild(2);
+            tip.name = "NoNetworkTip";
+            tip.Find("sure").gameObject.AddComponent<UIMessageButton>();
+            tip.gameObject.SetActive(false);
 
             var setting = new GameObject("ProjectSetting").AddComponent<ProjectSetting>();
             setting.assetLoadUrl = settings.AssetLoadUrl;
             setting.VersionCode = settings.VersionCode;
             new GameObject("HttpHelper", typeof(HttpHelper));
             HttpHelper.UrlDomain = settings.UrlDomain;
+            new GameObject("ConnecteManager", typeof(ConnecteManager));
             new GameObject("MainStart", typeof(MainStart));
             world.Frames(2);
             return world;

@@ -103,3 +103,16 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int index) { }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>A ping: every address answered here is on this machine, so it answers at once.</summary>
+    public sealed class Ping
+    {
+        public Ping(string address) { ip = address; }
+        public string ip { get; private set; }
+        public bool isDone { get { return true; } }
+        public int time { get { return 1; } }
+        public void DestroyPing() { }
+    }
+}

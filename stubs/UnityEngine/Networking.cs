@@ -142,6 +142,7 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
+        public float downloadProgress { get { return isDone ? 1f : 0f; } }
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get; private set; }
 

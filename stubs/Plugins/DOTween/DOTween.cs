@@ -107,3 +107,9 @@ namespace DG.Tweening
 }
 
 namespace DG { }
+
+namespace DG.Tweening.Core
+{
+    public delegate T DOGetter<out T>();
+    public delegate void DOSetter<in T>(T pNewValue);
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using BDFramework.Mgr;
+using BDFramework.ScreenView;
+using UnityEngine;
+
+namespace BDFramework.Net
+{
+    /// <summary>
+    /// 网络消息处理: takes what HttpHelper publishes on the "NetData" channel and hands each reply
+    /// on: first to a page that waits for it to open, else to ApiMsgCallBack and to the handlers
+    /// bound under the reply's action. Login errors (998) go to the login page.
+    /// </summary>
+    public class NetMessageProcessing : ManagerBase<NetMessageProcessing, NETAttribute>
+    {
+        /// <summary>
+        /// 接口回调: given every reply while it is set.
+        /// </summary>
+        public Action<object> ApiMsgCallBack;
+        /// <summary>
+        /// 支付回调: run once a payment has succeeded.
+        /// </summary>
+        public Action PayCallBack;
+
+        public override void Start()
+        {
+            DataListenerService netData = DataListenerServer.Create("NetData");
+            string extra = BDLauncher.LoadDllExtraPath;
+            netData.AddListenerMany("ReceiveApiMessage1" + extra, obj => Receive(((ApiResult)obj).HandleCode, obj, true), false);
+            netData.AddListenerMany("ReceiveApiMessage" + extra, obj => Receive(((ApiResult)obj).HandleCode, obj, true), false);
+            netData.AddListenerMany("ReceiveApiMessage2" + extra, obj => Receive(((KeyValuePair<Transform, ApiResult>)obj).Value.HandleCode, obj, false), false);
+            netData.AddListenerMany("ReceiveApiError" + extra, obj =>
+            {
+                ScreenViewManager.instance.MainLayer.CancelLoad();
+                CommonUtil.Toast("网络请求失败,请稍后重试");
+            }, false);
+            netData.AddListenerMany("ErrorLoginmain", ErrorLogin, false);
+            netData.AddListenerMany("ErrorLogin" + extra, ErrorLogin, false);
+        }
+
+        /// <summary>
+        /// A reply without a transform may be the one a page waits for before it opens.
+        /// </summary>
+        private void Receive(string action, object reply, bool mayOpenPage)
+        {
+            if (mayOpenPage && ScreenViewManager.instance.MainLayer.TakeLoadReply(reply))
+            {
+                return;
+            }
+            if (ApiMsgCallBack != null)
+            {
+                ApiMsgCallBack(reply);
+            }
+            NetMessage.Dispatch(action, reply);
+        }
+
+        private void ErrorLogin(object obj)
+        {
+            ScreenViewManager.instance.MainLayer.CancelLoad();
+            CommonUtil.Toast(((ApiResult)obj).ReturnMessage);
+            CommonUtil.NextPage("LoginRegisterPage");
+        }
+    }
+}
