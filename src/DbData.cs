@@ -191,7 +191,7 @@ public class DbData
                     JRY = reader.GetInt32(reader.GetOrdinal("JRY")),
                     JRR = reader.GetInt32(reader.GetOrdinal("JRR")),
                     JRMC = reader.GetString(reader.GetOrdinal("JRMC")),
-                    JRZT = reader.GetInt32(reader.GetOrdinal("BXZT")),
+                    JRZT = reader.GetInt32(reader.GetOrdinal("JRZT")),
                 });
             };
         }

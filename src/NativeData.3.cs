@@ -2,7 +2,7 @@
 /// Static holder for fixed rating texts of room placements. It keeps no state, so the lookup can be
 /// called from anywhere without an instance.
 /// </summary>
-public class NativeData
+public partial class NativeData
 {
     /// <summary>
     /// Returns the rating text for room bj placed in zone js. Both keys must equal a case label
