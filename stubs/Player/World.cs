@@ -76,12 +76,12 @@ namespace Player
             for (int i = 0; i < n; i++) EngineLoop.Frame();
         }
 
-        /// <summary>Runs frames until the requests sent are answered, or the seconds (on the loop's clock) are up.</summary>
+        /// <summary>Runs frames until the requests sent are answered, or the seconds are up.</summary>
         public void Wait(float seconds = 10f)
         {
-            float end = Time.time + seconds;
+            var clock = System.Diagnostics.Stopwatch.StartNew();
             int quiet = 0;
-            while (Time.time < end && quiet < 3)
+            while (quiet < 3 && clock.Elapsed.TotalSeconds < seconds)
             {
                 EngineLoop.Frame();
                 if (WebHosts.Pending > 0) { quiet = 0; Thread.Sleep(5); }
