@@ -16,10 +16,8 @@ namespace BDFramework.ResourceMgr
         {
             return Resources.Load<T>(folder + "/" + name);
         }
-        public static T Load<T>(string path) where T : UnityEngine.Object { return Resources.Load<T>(path); }
         public static Sprite LoadSprite(string folder, string name) { return Load<Sprite>(folder, name); }
         public static void UnloadAsset(string path, bool isForceUnload = false) { }
-        public static void UnloadAsset(UnityEngine.Object o) { }
     }
 }
 
@@ -60,8 +58,6 @@ public class DataListenerService
     readonly Dictionary<string, List<Action<object>>> listeners = new Dictionary<string, List<Action<object>>>();
 
     public void AddData(string name) { if (!data.ContainsKey(name)) data[name] = null; }
-    public void AddData(string name, object value) { data[name] = value; }
-    public T GetData<T>(string name) { return data.TryGetValue(name, out var v) && v is T t ? t : default(T); }
 
     /// <summary>Stores the value and, when isTrigger, hands it to the key's listeners.</summary>
     public void SetData(string name, object value, bool isTrigger = true)
@@ -70,8 +66,6 @@ public class DataListenerService
         if (isTrigger) TriggerEvent(name);
     }
 
-    public void AddListener(string name, Action<object> action) { AddListenerMany(name, action, true); }
-
     /// <summary>Listens under a key; unless isMany, the listener takes the place of those already there.</summary>
     public void AddListenerMany(string name, Action<object> action, bool isMany)
     {
@@ -79,9 +73,6 @@ public class DataListenerService
         if (!isMany) list.Clear();
         list.Add(action);
     }
-
-    public void RemoveListener(string name) { listeners.Remove(name); }
-    public void RemoveListener(string name, Action<object> action) { if (listeners.TryGetValue(name, out var l)) l.Remove(action); }
 
     public void TriggerEvent(string name)
     {
@@ -94,7 +85,6 @@ public class DataListenerService
 public static class BDebug
 {
     public static void Log(object message, string color = null) { UnityEngine.Debug.Log(message); }
-    public static void LogError(object message) { UnityEngine.Debug.LogError(message); }
 }
 
 /// <summary>Runs coroutines on the frame loop, outside any behaviour.</summary>
@@ -114,7 +104,6 @@ public static class IEnumeratorTool
         }
     }
 
-    public static Coroutine StartCoroutine(IEnumerator ie) { return Runner.StartCoroutine(ie); }
     public static int StartCoroutine(IEnumerator ie, string name)
     {
         int id = ++next;

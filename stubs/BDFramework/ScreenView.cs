@@ -77,7 +77,6 @@ namespace BDFramework.ScreenView.Layer
         public string Current { get { return history.Count == 0 ? null : history[history.Count - 1]; } }
         /// <summary>The screen whose code binding runs, or null.</summary>
         public string Binding { get; internal set; }
-        public IScreenView Get(string name) { views.TryGetValue(name, out var v); return v; }
 
         /// <summary>
         /// Opens the named screen (after the request it expects is answered, if it expects one); a name

@@ -107,9 +107,6 @@ namespace BDFramework.UI
             return GameObject.Find("UIRoot/" + (layer == UILayer.Windows ? "Center" : layer.ToString())).transform;
         }
 
-        /// <summary>The loaded window with this id, or null.</summary>
-        public AWindow GetWindow(int id) { windows.TryGetValue(id, out var w); return w; }
-
         public void LoadWindows(Enum id, bool isAsyn = false) { LoadWindows(Convert.ToInt32(id), isAsyn); }
         public void LoadWindows(int id, bool isAsyn = false)
         {
@@ -140,11 +137,6 @@ namespace BDFramework.UI
                 w.FirstLoadData();
             }
             w.Open();
-        }
-
-        public void CloseWindow(int id)
-        {
-            if (windows.TryGetValue(id, out var w) && w.IsOpen) w.Close();
         }
 
         public void UnLoadWindows(Enum id) { UnLoadWindows(Convert.ToInt32(id)); }

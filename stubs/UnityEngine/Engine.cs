@@ -132,10 +132,8 @@ namespace UnityEngine
         static GameObject Placeholder(string name)
         {
             var go = new GameObject(name);
-            go.SetActive(false);
-            // A prefab asset lives outside the scene: it is never shown, only copied.
+            // A prefab asset lives outside the scene, under an inactive root: it is never shown, only copied.
             go.transform.SetParent(PrefabStore.transform, false);
-            go.SetActive(true);
             return go;
         }
         static GameObject store;

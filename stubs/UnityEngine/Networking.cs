@@ -92,7 +92,6 @@ namespace UnityEngine
             if (form != null) message.Content = form.ToContent();
             WebHosts.Send(message, 30, (code, bytes, err) => { body = bytes; error = err; done = true; });
         }
-        public WWW(string url, byte[] postData) : this(url, (WWWForm)null) { }
 
         public bool isDone { get { return done; } }
         public override bool keepWaiting { get { return !done; } }

@@ -217,7 +217,6 @@ namespace UnityEngine
                 map[c] = cc;
                 copy.components.Add(cc);
             }
-            ((Transform)copy.components[0]).children.Clear();
             foreach (var child in transform.children)
             {
                 var cg = child.gameObject.CopyHierarchy(map);
