@@ -49,7 +49,8 @@ public class ChooseGongNongLi
     GongNongLiZhuanHuan glzh;
     GongNongLiZhuanHuan nlzh;
 
-    private GameObject gongNongLi;
+    public GameObject gongNongLi;
+    public int gStartYear = 1901, gYearCount = 149, nStartYear = 1900, nYearCount = 149;
     private Color skinColor;
     /// <summary>
     /// Number of items on the lunar day wheel. It must be set before that wheel is rebuilt, because
@@ -141,8 +142,8 @@ public class ChooseGongNongLi
 
             // Lunar year items start at 1900, and the panel is moved to the item one before the
             // target. Example: 2024 gives index 123, which holds 2023.
-            nLoopListViewYear.MovePanelToItemIndex(glzh.ChineseYear - 1900 - 1, 0);
-            nLoopListViewYear.MovePanelToItemIndex(glzh.ChineseYear - 1900 - 1, 0);
+            nLoopListViewYear.MovePanelToItemIndex(glzh.ChineseYear - nStartYear - 1, 0);
+            nLoopListViewYear.MovePanelToItemIndex(glzh.ChineseYear - nStartYear - 1, 0);
             nLoopListViewHour.MovePanelToItemIndex(DateTime.Now.Hour - 1, 0);
             nLoopListViewHour.MovePanelToItemIndex(DateTime.Now.Hour - 1, 0);
             nLoopListViewMinute.MovePanelToItemIndex(DateTime.Now.Minute - 1, 0);
@@ -158,8 +159,8 @@ public class ChooseGongNongLi
             }
             else
             {
-                nLoopListViewYear.MovePanelToItemIndex(glzh.ChineseYear - 1900 - 1, 0);
-                nLoopListViewYear.MovePanelToItemIndex(glzh.ChineseYear - 1900 - 1, 0);
+                nLoopListViewYear.MovePanelToItemIndex(glzh.ChineseYear - nStartYear - 1, 0);
+                nLoopListViewYear.MovePanelToItemIndex(glzh.ChineseYear - nStartYear - 1, 0);
                 nLoopListViewHour.MovePanelToItemIndex(DateTime.Now.Hour - 1, 0);
                 nLoopListViewHour.MovePanelToItemIndex(DateTime.Now.Hour - 1, 0);
                 nLoopListViewMinute.MovePanelToItemIndex(DateTime.Now.Minute - 1, 0);
@@ -226,7 +227,7 @@ public class ChooseGongNongLi
         // Each wheel is moved to the item one before the wanted value. Example: year 2024 gives
         // index 122, which holds 2023, month 5 gives index 3, which holds 4, and hour 10 gives
         // index 9.
-        gLoopListViewYear.MovePanelToItemIndex(dataTime.Year - 1901 - 1, 0);
+        gLoopListViewYear.MovePanelToItemIndex(dataTime.Year - gStartYear - 1, 0);
         gLoopListViewMonth.MovePanelToItemIndex(dataTime.Month - 2, 0);
         gLoopListViewDay.MovePanelToItemIndex(dataTime.Day - 2, 0);
         gLoopListViewHour.MovePanelToItemIndex(dataTime.Hour - 1, 0);
@@ -241,9 +242,9 @@ public class ChooseGongNongLi
         {
             item.IsInitHandlerCalled = true;
         }
-        // The wheel holds 149 years, 1901 to 2049, repeating.
-        int firstIndexValue = 1901;
-        int viewItemTotalCount = 149;
+        // The wheel holds gYearCount years from gStartYear (1901 to 2049 by default), repeating.
+        int firstIndexValue = gStartYear;
+        int viewItemTotalCount = gYearCount;
         int itemDataIndex = 0;
         if (index >= 0)
         {
@@ -418,9 +419,9 @@ public class ChooseGongNongLi
         {
             item.IsInitHandlerCalled = true;
         }
-        // The lunar year wheel holds 149 years, 1900 to 2048, one lower than the Western wheel.
-        int firstIndexValue = 1900;
-        int viewItemTotalCount = 149;
+        // The lunar year wheel holds nYearCount years from nStartYear (1900 to 2048 by default), one lower than the Western wheel.
+        int firstIndexValue = nStartYear;
+        int viewItemTotalCount = nYearCount;
         int itemDataIndex = 0;
         if (index >= 0)
         {

@@ -513,7 +513,7 @@ public class ConnecteManager : MonoBehaviour
     /// <summary>
     /// 弹出提示框
     /// </summary>
-    public static void ShowNotice(string notice)
+    public static void ShowNotice(string notice = "正在加载......")
     {
         if (OffLineNotice != null)
         {

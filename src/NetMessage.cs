@@ -10,6 +10,10 @@ public static class NetMessage
 {
     static DataListenerService netData = DataListenerServer.Create("NetData");
     static Dictionary<string, object> dataManager = new Dictionary<string, object>();
+    /// <summary>聊天室: the rooms the user is in, with their unread counts.</summary>
+    public static List<ChatRoomMessageKey> chatRoomMessageKeys = new List<ChatRoomMessageKey>();
+    /// <summary>The room being opened.</summary>
+    public static ChatRoomMessageKey chatRoomMessageKey;
 
     /// <summary>
     /// 绑定: the handler receives the reply of the action; unless IsMany, it takes the place of the

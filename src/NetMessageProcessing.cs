@@ -22,6 +22,21 @@ namespace BDFramework.Net
         /// </summary>
         public Action PayCallBack;
 
+        /// <summary>
+        /// 在线: whether the chat socket is connected; when it is not, it connects again and the
+        /// user is asked to try once more.
+        /// </summary>
+        public bool OnlineSocket()
+        {
+            if (ConnecteManager.instance.connected)
+            {
+                return true;
+            }
+            ConnecteManager.instance.StartConnect(ConnecteManager.instance.ServerIP);
+            CommonUtil.Toast("正在连接服务器,请稍后重试");
+            return false;
+        }
+
         public override void Start()
         {
             DataListenerService netData = DataListenerServer.Create("NetData");

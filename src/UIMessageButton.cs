@@ -12,6 +12,11 @@ public class UIMessageButton : Button
         onClick.AddListener(() => action());
     }
 
+    /// <summary>The handler gets the button's name as its message.</summary>
+    public void AddClickEvent(Action<object> action)
+    {
+        onClick.AddListener(() => action(gameObject.name));
+    }
     public void AddClickEvent(Action<object> action, object message)
     {
         onClick.AddListener(() => action(message));

@@ -9,7 +9,6 @@ using LitJson;
 using DG.Tweening;
 using System.Linq;
 
-[UI(UILayer.Windows,"Windows/MainPage")]
 public partial class Window_MainPage : AWindow
 {
 	void NavigationBarClick(object _Message)

@@ -9,58 +9,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using ResourceMgr = BDFramework.ResourceMgr;
 
-[UI(1, "Windows/MainPage")]
-public class Window_MainPage : AWindow
+public partial class Window_MainPage : AWindow
 {
-    #region 控件
-    Color skinColor;
-    [TransformPath("WanNianLiBan/TitleBar/Title")]
-    public Text WanNianLi_Title;
-    [TransformPath("WanNianLiBan/ScrollView/Viewport/Content/ChaoDaiInfo")]
-    public RawImage Wnl_ChaoDai;
-
-    [TransformPath("WanNianLiBan/DataChoose/ChooseYear")]
-    public UIMessageButton btn_ChooseYear;
-    [TransformPath("WanNianLiBan/DataChoose/ChooseMonth")]
-    public UIMessageButton btn_ChooseMonth;
-    [TransformPath("WanNianLiBan/DataChoose/ChooseHoliday")]
-    public UIMessageButton btn_ChooseHoliday;
-    [TransformPath("WanNianLiBan/DataChoose/ChooseToday")]
-    public UIMessageButton btn_ChooseToday;
-    [TransformPath("WanNianLiBan/DataChoose/ChooseYear/num")]
-    public Text text_ChooseYear;
-    [TransformPath("WanNianLiBan/DataChoose/ChooseMonth/num")]
-    public Text text_ChooseMonth;
-    [TransformPath("WanNianLiBan/ScrollView/Viewport/Content")]
-    public VerticalLayoutGroup ScrollViewContent;
-    [TransformPath("WanNianLiBan/ScrollView/Viewport/Content/ScrollViewRiLi")]
-    public SuperScrollView.LoopListView2 ScrollViewRiLi;
-    private SuperScrollView.LoopListView2 mScrollViewRiLi;
-    [TransformPath("WanNianLiBan/ScrollView/Viewport/Content/GongLiDetail")]
-    public Image GongLiDetail;
-    [TransformPath("WanNianLiBan/ScrollView/Viewport/Content/NongLiDetail")]
-    public Image NongLiDetail;
-    [TransformPath("WanNianLiBan/ScrollView/Viewport/Content/JieQiLiDetail")]
-    public Image JieQiLiDetail;
-    #endregion
-
-    #region 数据
-    /// <summary>
-    /// 是否闰月
-    /// </summary>
-    public bool IsRun;
-    private int mPageCount;
-    private bool toItemType;
-    private int year;
-    private int month;
-    private bool IsInit;
-    private int nlliPage;
-    List<NongLiInitData> nlInitList = null;
-    List<JieQiLiInitData> jqlInitList = null;
-    private string NIAN_NAME = "〇一二三四五六七八九";
-    private string YUE_NAME = "正二三四五六七八九十冬腊";
-    string[] diZhiList = new string[] { "子", "丑", "寅", "卯", "辰", "巳", "午", "未", "申", "酉", "戌", "亥" };
-    #endregion
 
     #region 方法
 
@@ -231,11 +181,11 @@ public class Window_MainPage : AWindow
                     }
                     docs.transform.Find("Operation/Cancel").GetComponent<UIMessageButton>().AddClickEvent(() =>
                     {
-                        Destroy(docs);
+                        GameObject.Destroy(docs);
                     });
                     docs.transform.Find("Operation/GainData").GetComponent<UIMessageButton>().AddClickEvent(() =>
                     {
-                        Destroy(docs);
+                        GameObject.Destroy(docs);
                         text_ChooseMonth.text = choose.ToString();
                         toItemType = false;
                         // The page is computed from the year shown on screen, so the solar year
@@ -325,11 +275,11 @@ public class Window_MainPage : AWindow
                     GameObject.Destroy(oneMonth.gameObject);
                     dsc.transform.Find("Operation/Cancel").GetComponent<UIMessageButton>().AddClickEvent(() =>
                     {
-                        Destroy(dsc);
+                        GameObject.Destroy(dsc);
                     });
                     dsc.transform.Find("Operation/GainData").GetComponent<UIMessageButton>().AddClickEvent(() =>
                     {
-                        Destroy(dsc);
+                        GameObject.Destroy(dsc);
                         // The year is parsed again at confirm time, in case the text changed while
                         // the dialog was open.
                         nian = text_ChooseYear.text;
@@ -401,11 +351,11 @@ public class Window_MainPage : AWindow
                     }
                     docs.transform.Find("Operation/Cancel").GetComponent<UIMessageButton>().AddClickEvent(() =>
                     {
-                        Destroy(docs);
+                        GameObject.Destroy(docs);
                     });
                     docs.transform.Find("Operation/GainData").GetComponent<UIMessageButton>().AddClickEvent(() =>
                     {
-                        Destroy(docs);
+                        GameObject.Destroy(docs);
                         // If the dialog is confirmed while choose is still 0, diZhiList[-1]
                         // throws.
                         text_ChooseMonth.text = diZhiList[choose - 1];
@@ -447,11 +397,11 @@ public class Window_MainPage : AWindow
                 }
                 docj.transform.Find("Operation/Cancel").GetComponent<UIMessageButton>().AddClickEvent(() =>
                 {
-                    Destroy(docj);
+                    GameObject.Destroy(docj);
                 });
                 docj.transform.Find("Operation/GainData").GetComponent<UIMessageButton>().AddClickEvent(() =>
                 {
-                    Destroy(docj);
+                    GameObject.Destroy(docj);
                     text_ChooseMonth.text = dt.Month.ToString();
                     toItemType = false;
                     // Uses the same solar page formula as the solar picker, taking the holiday's
@@ -481,7 +431,7 @@ public class Window_MainPage : AWindow
         nlInitList = JsonMapper.ToObject<List<NongLiInitData>>(riliStr);
         // The first child of the content is the current calendar list. It is replaced by a new
         // instance of the ScrollViewRiLi template.
-        Destroy(ScrollViewContent.transform.GetChild(0).gameObject);
+        GameObject.Destroy(ScrollViewContent.transform.GetChild(0).gameObject);
         btn_ChooseHoliday.gameObject.SetActive(false);
         WanNianLi_Title.text = "农历日历";
         var OneSV = GameObject.Instantiate(ScrollViewRiLi);
@@ -553,7 +503,7 @@ public class Window_MainPage : AWindow
     void InitJieQiLiScrollView(string riliStr)
     {
         jqlInitList = JsonMapper.ToObject<List<JieQiLiInitData>>(riliStr);
-        Destroy(ScrollViewContent.transform.GetChild(0).gameObject);
+        GameObject.Destroy(ScrollViewContent.transform.GetChild(0).gameObject);
         btn_ChooseHoliday.gameObject.SetActive(false);
         WanNianLi_Title.text = "节气日历";
         var OneSV = GameObject.Instantiate(ScrollViewRiLi);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BDFramework;
+using BDFramework.UI;
 using DG.Tweening;
 using LitJson;
 using SuperScrollView;

@@ -16,6 +16,7 @@ using Random = UnityEngine.Random;
 [UI(24, "Windows/QiFuTaiMainPage")]
 public class Window_QiFuTaiMainPage : AWindow
 {
+    DataListenerService dd = DataListenerServer.Create("NetData");
     #region ui变量
 
     [TransformPath("StatusBar")] public RawImage StatusBar;

@@ -23,9 +23,11 @@ namespace Server
         /// <summary>The seed file's content.</summary>
         public JObject Seed { get; }
 
+        /// <summary>Keeps the seed and copies its "users" into the table "accounts".</summary>
         public Store(JObject seed)
         {
             Seed = seed;
+            Table("accounts").AddRange((seed["users"] as JArray ?? new JArray()).Select(u => (JObject)u.DeepClone()));
         }
 
         /// <summary>

@@ -16,9 +16,7 @@ using BDFramework.Http;
 using Framework;
 using GameBox.HunCha;
 
-namespace BDFramework.UI
-{
-    [UI(1, "Windows/MainPage")]
+using BDFramework.UI;
     public partial class Window_MainPage : AWindow
     {
         #region 定义
@@ -452,4 +450,3 @@ namespace BDFramework.UI
             base.FirstLoadData();
         }
     }
-}

@@ -1,0 +1,20 @@
+// Replacement of the BDFramework runtime: namespaces of it that the files name only in using lines.
+namespace BDFramework.Core { internal class NamespaceMarker { } }
+namespace BDFramework.Core.Tools { internal class NamespaceMarker { } }
+namespace BDFramework.Configure { internal class NamespaceMarker { } }
+namespace BDFramework.Asset { internal class NamespaceMarker { } }
+namespace BDFramework.Http { internal class NamespaceMarker { } }
+namespace BDFramework.UMP { internal class NamespaceMarker { } }
+namespace BDFramework.Parse { internal class NamespaceMarker { } }
+namespace BDFramework.JsonFx { internal class NamespaceMarker { } }
+namespace BDFramework.HotUpdate { internal class NamespaceMarker { } }
+namespace BDFramework.Editor.BuildTools { internal class NamespaceMarker { } }
+namespace BDFramework.Sql { internal class NamespaceMarker { } }
+namespace BDFramework.Resource { internal class NamespaceMarker { } }
+namespace BDFramework.EventSystem { internal class NamespaceMarker { } }
+namespace BDFramework.UI.Item { internal class NamespaceMarker { } }
+namespace BDFramework.Tools { internal class NamespaceMarker { } }
+namespace BDFramework.Table { internal class NamespaceMarker { } }
+namespace BDFramework.Log { internal class NamespaceMarker { } }
+namespace BDFramework.ILHotfixSystem { internal class NamespaceMarker { } }
+namespace BDFramework.AB { internal class NamespaceMarker { } }
