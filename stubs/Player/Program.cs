@@ -13,7 +13,7 @@ namespace Player
             string dataDir = Path.Combine(World.RepoRoot, "stubs", "Player", settings.DataFolder);
             using (var world = World.Start(settings, dataDir))
             {
-                Console.WriteLine("server stand-in on " + world.Server.BaseUrl + "; commands: show [path], click path, type path text, toggle path on|off, wait [seconds], back, quit");
+                Console.WriteLine("server stand-in on " + world.Server.BaseUrl + "; commands: show [path], click path, type path text, toggle path on|off, drag path dx dy, wait [seconds], back, quit");
                 world.Wait(3);
                 string line;
                 while ((line = Console.ReadLine()) != null)
@@ -26,6 +26,7 @@ namespace Player
                         {
                             case "show": Console.Write(world.Show(parts.Length > 1 ? parts[1] : "UIRoot")); break;
                             case "click": world.Click(parts[1]); world.Wait(1); break;
+                            case "drag": var d = parts[2].Split(' '); world.Drag(parts[1], float.Parse(d[0]), float.Parse(d[1])); world.Wait(1); break;
                             case "type": world.Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
                             case "toggle": world.Toggle(parts[1], parts.Length > 2 && parts[2] == "on"); world.Wait(1); break;
                             case "wait": world.Wait(parts.Length > 1 ? float.Parse(parts[1]) : 10f); break;

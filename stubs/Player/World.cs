@@ -114,6 +114,23 @@ namespace Player
             Frames(1);
         }
 
+        /// <summary>A finger drags the object at a path by (dx, dy) over a few frames, then lets go.</summary>
+        public void Drag(string path, float dx, float dy)
+        {
+            var go = Touchable(path);
+            var data = new PointerEventData(EventSystem.current);
+            foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
+            for (int i = 0; i < 4; i++)
+            {
+                data.delta = new Vector2(dx / 4, dy / 4);
+                data.position += data.delta;
+                foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
+                Frames(1);
+            }
+            foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
+            Frames(1);
+        }
+
         public void Type(string path, string text)
         {
             Touchable(path).GetComponent<InputField>().Type(text);
