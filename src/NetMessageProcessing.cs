@@ -23,18 +23,23 @@ namespace BDFramework.Net
         public Action PayCallBack;
 
         /// <summary>
-        /// 在线: whether the chat socket is connected; when it is not, it connects again and the
-        /// user is asked to try once more.
+        /// 在线: whether the chat socket is or can be online. A dropped connection is started again;
+        /// without the chat server's address (ip.txt not read) the user is told to try later.
         /// </summary>
         public bool OnlineSocket()
         {
-            if (ConnecteManager.instance.connected)
+            ConnecteManager manager = ConnecteManager.instance;
+            if (manager.connected)
             {
                 return true;
             }
-            ConnecteManager.instance.StartConnect(ConnecteManager.instance.ServerIP);
-            CommonUtil.Toast("正在连接服务器,请稍后重试");
-            return false;
+            if (string.IsNullOrEmpty(manager.ServerIP))
+            {
+                CommonUtil.Toast("网络连接失败,请稍后重试");
+                return false;
+            }
+            manager.StartConnect(manager.ServerIP);
+            return true;
         }
 
         public override void Start()

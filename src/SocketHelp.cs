@@ -14,6 +14,8 @@ public class SocketHelp
 {
     private TcpClient client;
     private StreamWriter writer;
+    /// <summary>The manager this connection reports to, taken on the main thread when it connects.</summary>
+    private ConnecteManager manager;
 
     /// <summary>
     /// 连接地址 "ip:port"
@@ -31,19 +33,20 @@ public class SocketHelp
     public void ClientConnection(string ip)
     {
         string[] address = ip.Split(':');
+        manager = ConnecteManager.instance;
         client = new TcpClient();
         TcpClient connecting = client;
         connecting.ConnectAsync(address[0], int.Parse(address[1])).ContinueWith(t =>
         {
             if (t.IsFaulted || connecting != client)
             {
-                ConnecteManager.instance.SetConnectStateLock(false);
+                manager.SetConnectStateLock(false);
                 return;
             }
             NetworkStream stream = connecting.GetStream();
             writer = new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = true, NewLine = "\n" };
             ReceIveTime = DateTime.Now;
-            ConnecteManager.instance.SetConnectStateLock(true);
+            manager.SetConnectStateLock(true);
             new Thread(() => Receive(connecting, stream)) { IsBackground = true }.Start();
         });
     }
@@ -57,7 +60,7 @@ public class SocketHelp
             while ((line = reader.ReadLine()) != null)
             {
                 ReceIveTime = DateTime.Now;
-                ConnecteManager.instance.AddMsg(JsonConvert.DeserializeObject<OperationResponse>(line));
+                manager.AddMsg(JsonConvert.DeserializeObject<OperationResponse>(line));
             }
         }
         catch (IOException)
@@ -68,7 +71,7 @@ public class SocketHelp
         }
         if (connection == client || client == null)
         {
-            ConnecteManager.instance.SetConnectStateLock(false);
+            manager.SetConnectStateLock(false);
         }
     }
 

@@ -21,12 +21,13 @@ namespace Server.Chat
         /// <summary>A line from a client, with the writer that answers it.</summary>
         public Action<StreamWriter, string> Received;
 
-        /// <summary>Listens on the port of an address "127.0.0.1:port".</summary>
-        public void Start(string address)
+        /// <summary>Listens on the port of an address "127.0.0.1:port" (0: a free one); returns the address.</summary>
+        public string Start(string address)
         {
             listener = new TcpListener(IPAddress.Loopback, int.Parse(address.Split(':')[1]));
             listener.Start();
             new Thread(Accept) { IsBackground = true, Name = "ChatServer" }.Start();
+            return "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
         }
 
         private void Accept()
