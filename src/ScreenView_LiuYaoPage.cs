@@ -58,9 +58,10 @@ public class ScreenView_LiuYaoPage : BDFramework.ScreenView.IScreenView
     /// </summary>
     public void ScreenViewCodeBinding()
     {
-        NetMessage.BlindCode("qg/GetIsBuyDivination", (obj) => { Window_LiuYaoPage._thisPage.HandleIsBuyDivination((ApiResult)obj); }, false);
+        // The plum-blossom page sends the purchase actions too: each page takes them while it is open.
+        NetMessage.BlindCode("qg/GetIsBuyDivination", (obj) => { if (IsLoad) Window_LiuYaoPage._thisPage.HandleIsBuyDivination((ApiResult)obj); }, true);
         NetMessage.BlindCode("qg/GetLiuYaoZhanBuData", (obj) => { Window_LiuYaoPage._thisPage.HandleLiuYaoZhanBuData((ApiResult)obj); }, false);
-        NetMessage.BlindCode("qg/UserGouMaiDivination", (obj) => { Window_LiuYaoPage._thisPage.HandleUserGouMaiDivination((ApiResult)obj); }, false);
+        NetMessage.BlindCode("qg/UserGouMaiDivination", (obj) => { if (IsLoad) Window_LiuYaoPage._thisPage.HandleUserGouMaiDivination((ApiResult)obj); }, true);
     }
 }
 [global::BDFramework.UI.UI(52,"Windows/LiuYaoPage")]

@@ -430,7 +430,7 @@ public class Window_GuaXiangJieGua :AWindow
         
         //当文本赋值后触发该函数，刷新节点布局数据
         LayoutRebuilder.ForceRebuildLayoutImmediate(ZhuGua.GetComponent<RectTransform>());
-        LayoutRebuilder.ForceRebuildLayoutImmediate(ZhuGua.GetComponent<RectTransform>());
+        LayoutRebuilder.ForceRebuildLayoutImmediate(BianGua.GetComponent<RectTransform>());
     }
     /// <summary>
     /// Posts the base hexagram to the server. The reply is not handled here; it arrives through

@@ -158,10 +158,10 @@ public class Window_QiMenDunJia : AWindow
 			 // is not shown.
 			 if (apiResult.ReturnCode == 0)
 			 {
-				 return (int)HttpLoaderItem.State.Downloaded;
+				 return 0;
 			 }
 			 else
-				 return (int)HttpLoaderItem.State.Error;
+				 return 1;
 		 });
 
 		

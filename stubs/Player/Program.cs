@@ -13,7 +13,7 @@ namespace Player
             string dataDir = Path.Combine(World.RepoRoot, "stubs", "Player", settings.DataFolder);
             using (var world = World.Start(settings, dataDir))
             {
-                Console.WriteLine("server stand-in on " + world.Server.BaseUrl + "; commands: show [path], click path, type path text, toggle path on|off, drag path dx dy, wait [seconds], back, quit");
+                Console.WriteLine("server stand-in on " + world.Server.BaseUrl + "; commands: show [path], click path, type path text, toggle path on|off, drag path dx dy, wait [seconds], play seconds, shake, back, quit");
                 world.Wait(3);
                 string line;
                 while ((line = Console.ReadLine()) != null)
@@ -30,6 +30,8 @@ namespace Player
                             case "type": world.Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
                             case "toggle": world.Toggle(parts[1], parts.Length > 2 && parts[2] == "on"); world.Wait(1); break;
                             case "wait": world.Wait(parts.Length > 1 ? float.Parse(parts[1]) : 10f); break;
+                            case "play": world.Play(float.Parse(parts[1])); break;
+                            case "shake": world.Shake(); world.Wait(1); break;
                             case "back": world.Back(); world.Wait(1); break;
                             case "quit": return 0;
                             default: Console.WriteLine("unknown command " + parts[0]); break;

@@ -143,6 +143,22 @@ namespace Player
             Frames(1);
         }
 
+        /// <summary>Runs frames for that many seconds of the game's clock (tweens, timers), then waits for requests.</summary>
+        public void Play(float seconds)
+        {
+            float end = Time.time + seconds;
+            while (Time.time < end) EngineLoop.Frame();
+            Wait(1);
+        }
+
+        /// <summary>Shakes the phone: the accelerometer reads three times gravity for one frame.</summary>
+        public void Shake()
+        {
+            Input.acceleration = new Vector3(0, -3, 0);
+            Frames(1);
+            Input.acceleration = Vector3.zero;
+        }
+
         /// <summary>The Android back key.</summary>
         public void Back()
         {

@@ -61,6 +61,8 @@ namespace UnityEngine
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int i) { return new Touch(); }
         public static LocationService location { get; } = new LocationService();
+        /// <summary>The accelerometer, in g: nothing moves the phone here, the host sets it.</summary>
+        public static Vector3 acceleration;
     }
 
     /// <summary>The Android bridges: no Java runs here, so calls answer nothing.</summary>
