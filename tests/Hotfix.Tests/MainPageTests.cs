@@ -44,6 +44,19 @@ namespace Hotfix.Tests
         }
 
         [Fact]
+        public void TheStarSignChosenOnTheTileIsRemembered()
+        {
+            LogIn(2001);
+            Tap(Page + "NavigationBar/shouye");
+            const string tile = Page + "ShouYeMianBan/ScrollView/Viewport/Content/XingZuoYunShi/";
+            Tap(tile + "SetXingZuo");
+            fixture.World.Toggle(Page + "XingZuoDialog(Clone)/XingZuo/XZItem(Clone)", true);
+            Tap(Page + "XingZuoDialog(Clone)/Operation/Sure");
+            Assert.Equal(1, PlayerPrefs.GetInt("XingZuoChoose"));
+            Assert.Equal("白羊座", TextAt(tile + "XingZuoName"));
+        }
+
+        [Fact]
         public void ATileSwitchedOffOnTheManagementPageIsHiddenOnReturn()
         {
             LogIn(2001);
