@@ -20,6 +20,7 @@ namespace UnityEngine
         public static string temporaryCachePath { get { return Path.GetTempPath(); } }
         public static int targetFrameRate { get; set; } = -1;
         public static string version { get; set; } = "1.0.0";
+        public static string productName { get; set; } = "万年历";
         public static string identifier { get; set; } = "com.example.almanac";
         public static bool runInBackground { get; set; }
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;

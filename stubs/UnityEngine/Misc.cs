@@ -36,7 +36,7 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Escape = 27, Home = 278 }
     public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
-    public struct LocationInfo { public float latitude; public float longitude; }
+    public struct LocationInfo { public float latitude; public float longitude; public float altitude; public float horizontalAccuracy; public float verticalAccuracy; public double timestamp; }
     public class LocationService
     {
         public bool isEnabledByUser { get { return false; } }
@@ -46,7 +46,8 @@ namespace UnityEngine
         public void Start(float a, float b) { }
         public void Stop() { }
     }
-    public struct Touch { public Vector2 position; public Vector2 deltaPosition; }
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public struct Touch { public Vector2 position; public Vector2 deltaPosition; public TouchPhase phase; }
     public static class Input
     {
         /// <summary>Keys pressed this frame; the host presses Escape for the Android back key.</summary>
