@@ -55,7 +55,7 @@ public partial class NativeData
         }
         else if (142 <= degree && degree < 157)
         {
-            msg = "坐亥向已";
+            msg = "坐亥向巳";
         }
         else if (157 <= degree && degree < 172)
         {
@@ -103,7 +103,7 @@ public partial class NativeData
         }
         else if (322 <= degree && degree < 337)
         {
-            msg = "坐已向亥";
+            msg = "坐巳向亥";
         }
         else
         {

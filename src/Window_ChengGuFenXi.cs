@@ -7,7 +7,6 @@ using BDFramework.ResourceMgr;
 using BDFramework.ScreenView;
 using BDFramework.UI;
 using LitJson;
-using ThirdParty.Lunar;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -35,7 +34,11 @@ public class Window_ChengGuFenXi : AWindow
     public UIMessageButton btn_KaiShiCeSuan;
 
 
-    private int XING_BIE { get; set; }
+    /// <summary>
+    /// 1 man, 2 woman; man until a toggle says otherwise, as the naming form defaults it, since the
+    /// verdict table has no row for 0.
+    /// </summary>
+    private int XING_BIE { get; set; } = 1;
     
     private int CHU_SHENG_NIAN { get; set; }
     
@@ -111,14 +114,13 @@ public class Window_ChengGuFenXi : AWindow
             }
             else
             {
-                // The solar branch never assigns SHI_FOU_RUN_YUE, so a leap flag left by an
-                // earlier lunar pick is still sent.
                 CHU_SHENG_NIAN = int.Parse(chooseGongNongLi.gSelectedYear);
                 CHU_SHENG_YUE = int.Parse(chooseGongNongLi.gSelectedMonth);
                 CHU_SHENG_RI = int.Parse(chooseGongNongLi.gSelectedDay);
                 CHU_SHENG_SHI = int.Parse(chooseGongNongLi.gSelectedHour);
                 CHU_SHENG_FEN = int.Parse(chooseGongNongLi.gSelectedMinute);
                 SHENG_RI_LEI_XING = 1;
+                SHI_FOU_RUN_YUE = false;
                 text_ChuShengRiQi.GetComponent<Text>().color = CommonUtil.HexToColor("323232");
                 text_ChuShengRiQi.GetComponent<Text>().text =
                     chooseGongNongLi.gSelectedYear+"年"+chooseGongNongLi.gSelectedMonth+"月"+
@@ -135,7 +137,7 @@ public class Window_ChengGuFenXi : AWindow
     /// <param name="_Message"></param>
     private void KaiShiCeSuanClick(object _Message)
     {
-        // The gender stays as it was when no toggle is active, and it is 0 if none was ever
+        // The gender stays as it was when no toggle is active, and it is man if none was ever
         // chosen.
         foreach (Toggle toggle in toggle_XingBie.GetComponent<ToggleGroup>().ActiveToggles())
         {

@@ -669,11 +669,11 @@ public class Window_QiMingList : AWindow
     private IEnumerator DanZiShaiXuan(List<NamingNameBean> wzsxList)
     {
         dzsxmzList.Clear();
-        List<NamingShengDiaoBean> _sdList = sdList.Where(W => W.DSZ == 2).ToList();
-        // Only rows with 3-character text are used here, matched against surname pinyin plus the
+        List<NamingShengDiaoBean> _sdList = sdList.Where(W => W.DSZ == 1).ToList();
+        // Only rows with 2-character text are used here, matched against surname pinyin plus the
         // character's pinyin.
-        List<NamingYouDiaoXieYinBean> _ydList = ydxyList.Where(W => W.HZ.Length == 3).ToList();
-        List<NamingWuDiaoXieYinBean> _wdList = wdxyList.Where(W => W.HZ.Length == 3).ToList();
+        List<NamingYouDiaoXieYinBean> _ydList = ydxyList.Where(W => W.HZ.Length == 2).ToList();
+        List<NamingWuDiaoXieYinBean> _wdList = wdxyList.Where(W => W.HZ.Length == 2).ToList();
         int zongCount = wzsxList.Count;
         int dangCount = 0;
         foreach (var item in wzsxList)

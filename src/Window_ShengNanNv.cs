@@ -140,11 +140,9 @@ public class Window_ShengNanNv : AWindow
                 CommonUtil.Toast("请选择末次经期");
                 return;
             }
-            // Lunar dates parse as ordinary dates here; a lunar day 30 in a 30-day lunar month
-            // would still parse, but a lunar day that is invalid in the Gregorian calendar would
-            // throw.
-            DateTime BirthDday_ = DateTime.Parse(BirthDday);
-            DateTime MoCiDate_ = DateTime.Parse(MoCiDate);
+            // Both dates are lunar y-m-d, compared and counted as dates (lunar years).
+            DateTime BirthDday_ = LunarAsDate(BirthDday);
+            DateTime MoCiDate_ = LunarAsDate(MoCiDate);
             // Age counts one extra year on top of whole elapsed years, e.g. 27 full years gives
             // 28.
             int age = CommonUtil.CalculationDate(BirthDday_, MoCiDate_, CommonUtil.diffResultFormat.yy)[0] + 1;
@@ -175,6 +173,16 @@ public class Window_ShengNanNv : AWindow
 
         });
     }
+    /// <summary>
+    /// A lunar "y-m-d" as a date in the same order: a lunar day past the solar month's end (2-30)
+    /// is no solar date, so it is held at the month's last day.
+    /// </summary>
+    static DateTime LunarAsDate(string ymd)
+    {
+        int[] p = Array.ConvertAll(ymd.Split('-'), int.Parse);
+        return new DateTime(p[0], p[1], Math.Min(p[2], DateTime.DaysInMonth(p[0], p[1])));
+    }
+
     public override void Destroy()
     {
         base.Destroy();

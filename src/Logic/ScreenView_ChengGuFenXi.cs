@@ -5,7 +5,6 @@ using BDFramework.Core.Tools;
 using BDFramework.ScreenView;
 using BDFramework.UI;
 using UnityEngine;
-using ThirdParty.Lunar;
 using UnityEngine.UI;
 
 namespace Logic

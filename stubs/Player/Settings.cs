@@ -18,6 +18,8 @@ namespace Player
         public string[] Hosts { get; set; } = new string[0];
         /// <summary>The Player's data folder (persistent data, PlayerPrefs, the server's built files).</summary>
         public string DataFolder { get; set; } = "data";
+        /// <summary>The device compass's heading in degrees.</summary>
+        public float CompassHeading { get; set; }
 
         public static Settings Load(string path)
         {

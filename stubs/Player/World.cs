@@ -33,6 +33,7 @@ namespace Player
             EngineLoop.Reset();
             Application.targetFrameRate = -1;
             Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), settings.Platform);
+            Input.compass.magneticHeading = settings.CompassHeading;
             Application.persistentDataPath = Path.Combine(dataDir, "persistent");
             Directory.CreateDirectory(Application.persistentDataPath);
             PlayerPrefs.Reload();

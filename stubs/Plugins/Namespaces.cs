@@ -16,3 +16,4 @@ namespace Assets.ScreenViews.Network { internal class NamespaceMarker { } }
 namespace Assets.Extends.UI { internal class NamespaceMarker { } }
 namespace Vuplex.WebView { internal class NamespaceMarker { } }
 namespace DG.Tweening.Plugins.Options { internal class NamespaceMarker { } }
+namespace Excel { internal class NamespaceMarker { } }

@@ -48,6 +48,12 @@ namespace UnityEngine
     }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch { public Vector2 position; public Vector2 deltaPosition; public TouchPhase phase; }
+    /// <summary>The device compass: its heading is whatever the Player's settings or a test set.</summary>
+    public class Compass
+    {
+        public bool enabled { get; set; }
+        public float magneticHeading { get; set; }
+    }
     public static class Input
     {
         /// <summary>Keys pressed this frame; the host presses Escape for the Android back key.</summary>
@@ -64,6 +70,7 @@ namespace UnityEngine
         public static LocationService location { get; } = new LocationService();
         /// <summary>The accelerometer, in g: nothing moves the phone here, the host sets it.</summary>
         public static Vector3 acceleration;
+        public static Compass compass { get; } = new Compass();
     }
 
     /// <summary>The Android bridges: no Java runs here, so calls answer nothing.</summary>

@@ -137,53 +137,53 @@ namespace BDFramework.UI
             Set_hunbian.RemoveClickEvents();
             Set_xiaoren.RemoveClickEvents();
             Set_pocai.RemoveClickEvents();
-            // Each choice reloads info, refreshes the panel, then closes the dialog. The title
-            // also changes, since InitInfo sets it.
+            // Each choice sets the type the room detail reads, reloads info, refreshes the panel,
+            // then closes the dialog. The title also changes, since InitInfo sets it.
             Set_taohua.AddClickEvent(() =>
             {
-                info = FangWeiDuiYing("桃花").Split('#');
+                info = FangWeiDuiYing(UserData.instance.FengShuiType = "桃花").Split('#');
                 InitInfo();
                 SettingDialog.gameObject.SetActive(false);
             });
             Set_huohai.AddClickEvent(() =>
             {
-                info = FangWeiDuiYing("祸害").Split('#');
+                info = FangWeiDuiYing(UserData.instance.FengShuiType = "祸害").Split('#');
                 InitInfo();
                 SettingDialog.gameObject.SetActive(false);
             });
             Set_wenchang.AddClickEvent(() =>
             {
-                info = FangWeiDuiYing("文昌").Split('#');
+                info = FangWeiDuiYing(UserData.instance.FengShuiType = "文昌").Split('#');
                 InitInfo();
                 SettingDialog.gameObject.SetActive(false);
             });
             Set_jiankang.AddClickEvent(() =>
             {
-                info = FangWeiDuiYing("健康").Split('#');
+                info = FangWeiDuiYing(UserData.instance.FengShuiType = "健康").Split('#');
                 InitInfo();
                 SettingDialog.gameObject.SetActive(false);
             });
             Set_caiwei.AddClickEvent(() =>
             {
-                info = FangWeiDuiYing("财位").Split('#');
+                info = FangWeiDuiYing(UserData.instance.FengShuiType = "财位").Split('#');
                 InitInfo();
                 SettingDialog.gameObject.SetActive(false);
             });
             Set_hunbian.AddClickEvent(() =>
             {
-                info = FangWeiDuiYing("婚变").Split('#');
+                info = FangWeiDuiYing(UserData.instance.FengShuiType = "婚变").Split('#');
                 InitInfo();
                 SettingDialog.gameObject.SetActive(false);
             });
             Set_xiaoren.AddClickEvent(() =>
             {
-                info = FangWeiDuiYing("小人").Split('#');
+                info = FangWeiDuiYing(UserData.instance.FengShuiType = "小人").Split('#');
                 InitInfo();
                 SettingDialog.gameObject.SetActive(false);
             });
             Set_pocai.AddClickEvent(() =>
             {
-                info = FangWeiDuiYing("破财").Split('#');
+                info = FangWeiDuiYing(UserData.instance.FengShuiType = "破财").Split('#');
                 InitInfo();
                 SettingDialog.gameObject.SetActive(false);
             });

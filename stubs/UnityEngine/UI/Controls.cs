@@ -137,6 +137,8 @@ namespace UnityEngine.UI
                 if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
                 if (this.value == v) return;
                 this.value = v;
+                // The field shows its text in its text component, the child "Text" as Unity makes it.
+                (textComponent ?? (textComponent = transform.Find("Text").GetComponent<Text>())).text = v;
                 onValueChanged.Invoke(v);
             }
         }
