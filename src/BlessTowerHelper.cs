@@ -654,6 +654,36 @@ public class BlessTowerHelper
         }
     }
     /// <summary>
+    /// A lamp bought: the lamp page opens again, and with IsBuyLamp set it fetches the bought lamps
+    /// (ReceiveGetLamps) before drawing. Otherwise the server's message is shown.
+    /// </summary>
+    internal static void ReceiveBuyLamp(object obj)
+    {
+        var a = (ApiResult)obj;
+        CommonUtil.Toast(a.ReturnMessage);
+        if (a.ReturnCode == 0)
+        {
+            IsBuyLamp = true;
+            BDFramework.Mgr.ManagerBase<BDFramework.ScreenView.ScreenViewManager, BDFramework.ScreenView.ScreenViewAttribute>.instance.MainLayer.BeginToBack(0);
+        }
+    }
+    /// <summary>
+    /// The bought lamps, fetched when the lamp page opens after a purchase: the page is drawn with them.
+    /// </summary>
+    internal static void ReceiveGetLamps(object obj)
+    {
+        var a = (ApiResult)obj;
+        if (a.ReturnCode == 0)
+        {
+            blessTowerLampBuys = JsonMapper.ToObject<List<BlessTowerLampBuyRecord>>(a.ReturnData);
+            Window_DianDengPage._thisPage.LoadPageThis();
+        }
+        else
+        {
+            CommonUtil.Toast(a.ReturnMessage);
+        }
+    }
+    /// <summary>
     /// Adds the returned Sincerity to the altar's running total; it does not replace the total. For
     /// example, 10 + 5 becomes 15. The reply's ReturnCode is not checked here.
     /// </summary>

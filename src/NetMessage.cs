@@ -40,9 +40,18 @@ public static class NetMessage
     /// </summary>
     public static void ExpectedLoad(string optname, string code, Func<object, bool> IsLoad = null)
     {
+        ExpectedLoad(optname, () => code, IsLoad);
+    }
+
+    /// <summary>
+    /// 预加载, with the request's parameters read each time the screen opens rather than once when
+    /// it is bound.
+    /// </summary>
+    public static void ExpectedLoad(string optname, Func<string> code, Func<object, bool> IsLoad = null)
+    {
         ScreenViewManager.instance.MainLayer.ExpectLoad(() =>
         {
-            MonoSingleton<HttpHelper>.instance.RequestPost(optname, code);
+            MonoSingleton<HttpHelper>.instance.RequestPost(optname, code());
         }, reply =>
         {
             AddDataManager(optname, reply);

@@ -22,8 +22,8 @@ public class PleaseGodsRecord
     public int Sincerity { get; set; }
     /// <summary>请神时间</summary>
     public DateTime PleaseGodTime { get; set; }
-    /// <summary>供品: 供品类型 → (供品代码, 名称)</summary>
-    public Dictionary<string, MyKeyValue<int, string>> TributeList { get; set; }
+    /// <summary>供品: 供品类型 → (供品代码, 名称); 空台也有一个空的</summary>
+    public Dictionary<string, MyKeyValue<int, string>> TributeList { get; set; } = new Dictionary<string, MyKeyValue<int, string>>();
     /// <summary>是否已许愿</summary>
     public bool IsPray { get; set; }
     /// <summary>今天是否已拜神</summary>

@@ -49,7 +49,7 @@ public class ScreenView_QiFuLiChengPage : IScreenView
         // On ReturnCode 0 the records from ReturnData are stored, and a null parse becomes an
         // empty list; any other code returns false and the records are left unchanged.
         NetMessage.ExpectedLoad("qft/GetTributeRecord",  //请愿记录
-         "UId=" + UserData.instance.UserId +
+         () => "UId=" + UserData.instance.UserId +
          "&PleaseGodId=" + BlessTowerHelper.PleaseGodId,
          (objs) => {
              var _data = ((ApiResult)objs);

@@ -41,16 +41,17 @@ public class ScreenView_XuYuanChaKanPage : IScreenView
     /// </summary>
     public void ScreenViewCodeBinding()
     {
-        // The prayer records are requested for the deity chosen in BlessTowerHelper.PleaseGodId;
-        // returning true marks the load as successful.
-        NetMessage.ExpectedLoad("qft/GetPrayRecords", string.Format("PleaseGodId={0}", BlessTowerHelper.PleaseGodId),(api) =>
+        // The prayer records are requested for the deity chosen in BlessTowerHelper.PleaseGodId when
+        // the page opens; returning true marks the load as successful.
+        NetMessage.ExpectedLoad("qft/GetPrayRecords", () => string.Format("PleaseGodId={0}", BlessTowerHelper.PleaseGodId),(api) =>
         {
             ApiResult data = (ApiResult) api;
             if (data.ReturnCode == 0)
             {
                 QFTPrayRecord record = LitJson.JsonMapper.ToObject<QFTPrayRecord>(data.ReturnData);
-                // Records are appended and never replaced, so the window looks up the first record
-                // matching the deity id.
+                // The deity's earlier record is replaced, as the window reads the first one matching
+                // the deity id.
+                BlessTowerHelper.qFTPrayRecords.RemoveAll(n => n.PleaseGodId == record.PleaseGodId);
                 BlessTowerHelper.qFTPrayRecords.Add(record);
                 return true;
             }

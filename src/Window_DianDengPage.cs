@@ -70,10 +70,9 @@ public class Window_DianDengPage : AWindow
         // be wired whichever way the page data arrives.
         btn_DianDeng.AddClickEvent(() =>
         {
-            // Lampid is 1..4 from the type toggles and indexes the price list as stored, while
-            // LoadPageThis labels the rows after sorting by Duration, so the two orders must match
-            // for the dialog to show the lamp the user picked.
-            var lampData = BlessTowerHelper.blessTowerLampPrices[Lampid - 1];
+            // Lampid is 1..4 from the type toggles: the row LoadPageThis labels after sorting by
+            // Duration, so the price is read in that order.
+            var lampData = BlessTowerHelper.blessTowerLampPrices.OrderBy(n => n.Duration).ElementAt(Lampid - 1);
             // Equipment is reset here because the first toggle in a previous dialog may have left
             // it at 0; each new dialog starts from the platform value, 2 on iPhone and 1
             // elsewhere.

@@ -491,6 +491,7 @@ public class Window_QiFuTaiMainPage : AWindow
         showPageIndex = 0;
         if (Gods.TributeList.ContainsKey(5.ToString()))
         {
+            showPageIndex = Gods.TributeList[5.ToString()].Key;
             var instantiate = UnityEngine.Object.Instantiate(BResources.Load<GameObject>("PrefabCommon", "HuoMiao"));
             instantiate.transform.localScale = new Vector3(0.5f, 0.5f, 0);
             instantiate.transform.localPosition = new Vector3(-25, 40, 0);

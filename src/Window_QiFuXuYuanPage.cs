@@ -16,6 +16,7 @@ using UnityEngine.UI;
 [UI(26, "Windows/QiFuXuYuanPage")]
 public class Window_QiFuXuYuanPage : AWindow
 {
+	DataListenerService dd = DataListenerServer.Create("NetData");
 	public Window_QiFuXuYuanPage(string path) : base(path)
 	{
 	}

@@ -10,6 +10,7 @@ public enum WindowsID
     Window_DaShiDetail = 11,
     Window_QiMingClassify = 23,
     Window_QiFuTaiMainPage = 24,
+    Window_DianDengPage = 25,
     Window_GuaXiangJieGua = 53,
     YueBuKeTiMingXi = 75,
     Window_FeedBackPage = 79,

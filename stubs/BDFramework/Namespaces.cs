@@ -1,4 +1,4 @@
-// Replacement of the BDFramework runtime: namespaces of it that the files name only in using lines.
+// Replacement of the BDFramework runtime: namespaces of it that the files name only in using lines (and the one type named only in a using alias).
 namespace BDFramework.Core { internal class NamespaceMarker { } }
 namespace BDFramework.Core.Tools { internal class NamespaceMarker { } }
 namespace BDFramework.Configure { internal class NamespaceMarker { } }
@@ -18,3 +18,4 @@ namespace BDFramework.Table { internal class NamespaceMarker { } }
 namespace BDFramework.Log { internal class NamespaceMarker { } }
 namespace BDFramework.ILHotfixSystem { internal class NamespaceMarker { } }
 namespace BDFramework.AB { internal class NamespaceMarker { } }
+namespace BDFramework.PPConvert { public class ByteBuffer { } }

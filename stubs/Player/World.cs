@@ -67,6 +67,9 @@ namespace Player
             new GameObject("HttpHelper", typeof(HttpHelper));
             HttpHelper.UrlDomain = settings.UrlDomain;
             new GameObject("ConnecteManager", typeof(ConnecteManager));
+            var sound = new GameObject("SoundManger"); // the sound manager with its five audio sources
+            for (int i = 0; i < 5; i++) sound.AddComponent<AudioSource>();
+            sound.AddComponent<SoundManger>();
             new GameObject("MainStart", typeof(MainStart));
             world.Frames(2);
             return world;
