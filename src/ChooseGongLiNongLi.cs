@@ -13,7 +13,7 @@ public class ChooseGongLiNongLi : ChooseGongNongLi
     /// <summary>The calendar the caller wants the result in.</summary>
     public string BiaoZhunType = "";
     public Action GetChaoDaiAction;
-    /// <summary>The chosen lunar year as a number, set when the user confirms.</summary>
+    /// <summary>The chosen lunar year as a number, set when the user confirms a lunar date.</summary>
     public int nSelectedYear2;
     /// <summary>The branch of each hour of the day: index 0 is 子, 1 and 2 are 丑, ... 23 is 子.</summary>
     public string[] SHI_JIAN_SHI_CHEN = { "子", "丑", "丑", "寅", "寅", "卯", "卯", "辰", "辰", "巳", "巳", "午", "午", "未", "未", "申", "申", "酉", "酉", "戌", "戌", "亥", "亥", "子" };
@@ -23,7 +23,10 @@ public class ChooseGongLiNongLi : ChooseGongNongLi
         var gainData = GainDataAction;
         GainDataAction = () =>
         {
-            nSelectedYear2 = int.Parse(nSelectedYear);
+            if (SelectedRiLi == "农历")
+            {
+                nSelectedYear2 = int.Parse(nSelectedYear);
+            }
             gainData();
         };
         base.Init(transform);

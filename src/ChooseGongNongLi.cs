@@ -93,6 +93,8 @@ public class ChooseGongNongLi
 
         RawImage gongli = gongNongLi.transform.Find("Type/gongli").GetComponent<RawImage>();
         RawImage nongli = gongNongLi.transform.Find("Type/nongli").GetComponent<RawImage>();
+        // The picker opens on the Western tab; the lunar wheels run only once their tab is chosen.
+        gongNongLi.transform.Find("NongLiData").gameObject.SetActive(false);
 
         // Tapping the backdrop closes the picker without calling GainDataAction.
         gongNongLi.transform.Find("BG").GetComponent<UIMessageButton>().AddClickEvent(() =>
@@ -112,7 +114,11 @@ public class ChooseGongNongLi
             SelectedRiLi = "公历";
 
             // Turns the current lunar selection back into a Western date, so the Western wheels
-            // open on the same day.
+            // open on the same day; before the lunar tab was ever opened there is none.
+            if (nSelectedYear == null)
+            {
+                return;
+            }
             nlzh = new GongNongLiZhuanHuan(int.Parse(nSelectedYear), nSelectedMonth2, nSelectedDay2, isRunYue);
             Debug.LogError("公历年  " + nlzh.Date.Year + "  公历月  " + nlzh.Date.Month + " 公历日  " + nlzh.Date.Day);
 
@@ -132,9 +138,10 @@ public class ChooseGongNongLi
             SelectedRiLi = "农历";
 
 
-            // Throws if the Western wheels show a day the month lacks, such as 2-30, because the
-            // day wheel always offers 31 days.
-            var date = Convert.ToDateTime(gSelectedYear + "-" + gSelectedMonth + "-" + gSelectedDay);
+            // The day wheel always offers 31 days; a day the month lacks, such as 2-30, is taken as
+            // the month's last day.
+            int year = int.Parse(gSelectedYear), month = int.Parse(gSelectedMonth);
+            var date = new DateTime(year, month, Math.Min(int.Parse(gSelectedDay), DateTime.DaysInMonth(year, month)));
             // glzh is only assigned here. The lunar wheels' snap handlers read it, so this tab
             // must be opened before they run.
             glzh = new GongNongLiZhuanHuan(date);
@@ -796,18 +803,15 @@ public class ChooseGongNongLi
 
     void OnMonthSnapItemFinished(LoopListView2 listView, LoopListViewItem2 item)
     {
-        // Only plain month names are found in YUE_NAME. A 闰-prefixed label is not found, so
-        // IndexOf returns -1 and tempMonth becomes 0.
-        int tempMonth = YUE_NAME.IndexOf(nSelectedMonth) + 1;
-        if (runYue > 0 && tempMonth == runYue)
+        // The month's number and leap flag were decoded from its label when it snapped; the leap
+        // month has its own length, separate from the regular month with the same number.
+        if (isRunYue)
         {
-            // The leap month has its own length, separate from the regular month with the same
-            // number.
             YUE_DA_XIAO = DbData.GetRunYueDays(int.Parse(nSelectedYear));
         }
         else
         {
-            YUE_DA_XIAO = DbData.GetYueDays(int.Parse(nSelectedYear), tempMonth);
+            YUE_DA_XIAO = DbData.GetYueDays(int.Parse(nSelectedYear), nSelectedMonth2);
         }
        
         // Rebuilt for the same reason as the month wheel: the item count changes with the month.

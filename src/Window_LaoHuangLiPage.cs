@@ -592,12 +592,12 @@ public class Window_LaoHuangLiPage : AWindow
                 YiJiContent yiJiContent = DbData.GetDayYiJi(lhlData.BZSJ.YGZ[1].ToString(), lhlData.BZSJ.RGZ);
                 hlBottomTRF.Find("yishi/Text").GetComponent<Text>().text = yiJiContent.ys;
                 hlBottomTRF.Find("jishi/Text").GetComponent<Text>().text = yiJiContent.js;
-                // Unlike the other rows, 宜 and 忌 add handlers without clearing them first, so on a
-                // reused item each tap also opens the dialogs of earlier days.
+                hlBottomTRF.Find("yishi").GetComponent<UIMessageButton>().RemoveClickEvents();
                 hlBottomTRF.Find("yishi").GetComponent<UIMessageButton>().AddClickEvent(() =>
                 {
                     ShowYiJiDialog(yiJiContent, "ys");
                 });
+                hlBottomTRF.Find("jishi").GetComponent<UIMessageButton>().RemoveClickEvents();
                 hlBottomTRF.Find("jishi").GetComponent<UIMessageButton>().AddClickEvent(() =>
                 {
                     ShowYiJiDialog(yiJiContent, "js");
@@ -934,7 +934,7 @@ public class Window_LaoHuangLiPage : AWindow
             transform.gameObject.SetActive(true);
             transform.SetParent(this.CommonContent.transform, false);
             transform.Find("title").GetComponent<Text>().text = shiErShen.nr;
-            transform.Find("detail").GetComponent<Text>().text = diZhiBaiJi.js;
+            transform.Find("detail").GetComponent<Text>().text = shiErShen.js;
         }
 
         this.CommonDialog.gameObject.SetActive(true);
@@ -1055,7 +1055,7 @@ public class Window_LaoHuangLiPage : AWindow
                         {
                             xingshen.text = shiChenJiXiong.xs + "黑道";
                         }
-                        wuxing.text = wuxing.text = NativeData.GetJxwx(SGZ);
+                        wuxing.text = NativeData.GetJxwx(NativeData.GanZhiDayString(RGZ[0].ToString(), c * 2));
                         shengxiao.text = shiChenNeiRong.sx;
                         jixiang.text = shiChenNeiRong.jx;
                         qiguan.text = shiChenNeiRong.qg;

@@ -97,7 +97,7 @@ public class Window_ZeRiChaXun : AWindow
         new string[]{"求医疗病","裁衣","扫舍","整手足甲","酝酿","会亲友","移徙","入宅","出行","修置产室","经络","安碓",
             "进人口","入学","针刺","剃头","扫舍","伐木","栽种","牧养","取鱼","纳畜","畋猎","捕捉"}),
         new ZeRiType("建筑",new string[]{"动土","破土","开渠","穿井","修造","鼓铸","筑堤","竖柱上梁","补垣","平治道涂","修饰垣墙",
-            "修仓库","破屋坏垣","补垣塞穴","翻修屋顶"},new string[]{"动土","破土","开渠","穿井","修造","鼓铸","筑堤","竖柱,上梁","补垣","平治道涂","修饰垣墙",
+            "修仓库","破屋坏垣","补垣塞穴","翻修屋顶"},new string[]{"动土","破土","开渠","穿井","修造","鼓铸","筑堤","竖柱","补垣","平治道涂","修饰垣墙",
                 "修仓库","破屋坏垣","补垣塞穴","苫盖"}),
         new ZeRiType("工商",new string[]{ "开市","立券交易","纳财","出货","上官赴任","基层视察","策划提案","上册受封","开仓库"},
         new string[]{"开市","立券交易","纳财","出货财","上官赴任","临政亲民","上表章","上册受封","开仓库"}),
@@ -312,14 +312,14 @@ public class Window_ZeRiChaXun : AWindow
                             if (chooseRiLi.SelectedRiLi == "农历")
                             {
                                 GongNongLiZhuanHuan ss = new GongNongLiZhuanHuan(int.Parse(chooseRiLi.nSelectedYear), chooseRiLi.nSelectedMonth2, chooseRiLi.nSelectedDay2, chooseRiLi.isRunYue);
-                                this.str3 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day;
+                                this.str3 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day + " " + chooseRiLi.nSelectedHour.Substring(0, chooseRiLi.nSelectedHour.Length - 1) + ":" + chooseRiLi.nSelectedMinute;
                                 Dialog_Birth.color = CommonUtil.HexToColor("323232");
                                 Dialog_Birth.text = chooseRiLi.nSelectedYear + "年" + chooseRiLi.nSelectedMonth + "月" + chooseRiLi.nSelectedDay + chooseRiLi.nSelectedHour + "时" + chooseRiLi.nSelectedMinute + "分";
                             }
                             else
                             {
                                 GongNongLiZhuanHuan ss = new GongNongLiZhuanHuan(Convert.ToDateTime(chooseRiLi.gSelectedYear + "-" + chooseRiLi.gSelectedMonth + "-" + chooseRiLi.gSelectedDay));
-                                this.str3 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day;
+                                this.str3 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day + " " + chooseRiLi.gSelectedHour + ":" + chooseRiLi.gSelectedMinute;
                                 Dialog_Birth.color = CommonUtil.HexToColor("323232");
                                 Dialog_Birth.text = chooseRiLi.gSelectedYear + "年" + chooseRiLi.gSelectedMonth + "月" + chooseRiLi.gSelectedDay + "日" + chooseRiLi.gSelectedHour + "时" + chooseRiLi.gSelectedMinute + "分";
                             }
@@ -334,14 +334,14 @@ public class Window_ZeRiChaXun : AWindow
                             if (chooseRiLi.SelectedRiLi == "农历")
                             {
                                 GongNongLiZhuanHuan ss = new GongNongLiZhuanHuan(int.Parse(chooseRiLi.nSelectedYear), chooseRiLi.nSelectedMonth2, chooseRiLi.nSelectedDay2, chooseRiLi.isRunYue);
-                                this.str4 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day;
+                                this.str4 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day + " " + chooseRiLi.nSelectedHour.Substring(0, chooseRiLi.nSelectedHour.Length - 1) + ":" + chooseRiLi.nSelectedMinute;
                                 Dialog_ManDate.color = CommonUtil.HexToColor("323232");
                                 Dialog_ManDate.text = chooseRiLi.nSelectedYear + "年" + chooseRiLi.nSelectedMonth + "月" + chooseRiLi.nSelectedDay + chooseRiLi.nSelectedHour + "时" + chooseRiLi.nSelectedMinute + "分";
                             }
                             else
                             {
                                 GongNongLiZhuanHuan ss = new GongNongLiZhuanHuan(Convert.ToDateTime(chooseRiLi.gSelectedYear + "-" + chooseRiLi.gSelectedMonth + "-" + chooseRiLi.gSelectedDay));
-                                this.str4 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day;
+                                this.str4 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day + " " + chooseRiLi.gSelectedHour + ":" + chooseRiLi.gSelectedMinute;
                                 Dialog_ManDate.color = CommonUtil.HexToColor("323232");
                                 Dialog_ManDate.text = chooseRiLi.gSelectedYear + "年" + chooseRiLi.gSelectedMonth + "月" + chooseRiLi.gSelectedDay + "日" + chooseRiLi.gSelectedHour + "时" + chooseRiLi.gSelectedMinute + "分";
                             }
@@ -356,14 +356,14 @@ public class Window_ZeRiChaXun : AWindow
                             if (chooseRiLi.SelectedRiLi == "农历")
                             {
                                 GongNongLiZhuanHuan ss = new GongNongLiZhuanHuan(int.Parse(chooseRiLi.nSelectedYear), chooseRiLi.nSelectedMonth2, chooseRiLi.nSelectedDay2, chooseRiLi.isRunYue);
-                                this.str5 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day;
+                                this.str5 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day + " " + chooseRiLi.nSelectedHour.Substring(0, chooseRiLi.nSelectedHour.Length - 1) + ":" + chooseRiLi.nSelectedMinute;
                                 Dialog_WomanDate.color = CommonUtil.HexToColor("323232");
                                 Dialog_WomanDate.text = chooseRiLi.nSelectedYear + "年" + chooseRiLi.nSelectedMonth + "月" + chooseRiLi.nSelectedDay + chooseRiLi.nSelectedHour + "时" + chooseRiLi.nSelectedMinute + "分";
                             }
                             else
                             {
                                 GongNongLiZhuanHuan ss = new GongNongLiZhuanHuan(Convert.ToDateTime(chooseRiLi.gSelectedYear + "-" + chooseRiLi.gSelectedMonth + "-" + chooseRiLi.gSelectedDay));
-                                this.str5 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day;
+                                this.str5 = ss.Date.Year + "-" + ss.Date.Month + "-" + ss.Date.Day + " " + chooseRiLi.gSelectedHour + ":" + chooseRiLi.gSelectedMinute;
                                 Dialog_WomanDate.color = CommonUtil.HexToColor("323232");
                                 Dialog_WomanDate.text = chooseRiLi.gSelectedYear + "年" + chooseRiLi.gSelectedMonth + "月" + chooseRiLi.gSelectedDay + "日" + chooseRiLi.gSelectedHour + "时" + chooseRiLi.gSelectedMinute + "分";
                             }
@@ -552,13 +552,12 @@ public class Window_ZeRiChaXun : AWindow
             YiJiAllData date1 = yiJiAllList.Find(F => F.YDZ == YGZ[1].ToString() && F.RGZ == RGZ);
             if (date1 != null)
             {
-                // The term must equal one YS entry exactly. Terms containing a comma, such as
-                // 竖柱,上梁, need an identical entry.
+                // The term must equal one entry of YS (宜) or JS (忌) exactly.
                 if (YiJiFlag == 1 && MyLinq.Count(date1.YS, C => C == ZeRiList[index_i].value[index_j]) > 0)
                 {
                     dateList.Add(new ZeRiChaXunData { ZRSJ = chineseDateTime, BZSJ = new BaZiShuJuModel() { NGZ = NGZ, YGZ = YGZ, RGZ = RGZ, SGZ = SGZ } });
                 }
-                if (YiJiFlag == 2 && MyLinq.Count(date1.YS, C => C == ZeRiList[index_i].value[index_j]) > 0)
+                if (YiJiFlag == 2 && MyLinq.Count(date1.JS, C => C == ZeRiList[index_i].value[index_j]) > 0)
                 {
                     dateList.Add(new ZeRiChaXunData { ZRSJ = chineseDateTime, BZSJ = new BaZiShuJuModel() { NGZ = NGZ, YGZ = YGZ, RGZ = RGZ, SGZ = SGZ } });
                 }

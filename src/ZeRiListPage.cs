@@ -133,7 +133,7 @@ public class Window_ZeRiListPage : AWindow
                 var m1 = UserData.instance.ZeRiWomanDate;
                 jiben2.Find("icon").GetComponent<Image>().sprite = ResourceMgr.BResources.LoadSprite("PicHead", m1.Animal.ToString());
                 jiben2.Find("sx").GetComponent<Text>().text = "<color=#AE7D34>生肖：</color> " + m1.AnimalString;
-                jiben2.Find("mg").GetComponent<Text>().text = "<color=#AE7D34>命宫：</color> " + NativeData.ChaXunMingGong(m1.Date.Year, m1.Date.Month, m1.Date.Day, "男");
+                jiben2.Find("mg").GetComponent<Text>().text = "<color=#AE7D34>命宫：</color> " + NativeData.ChaXunMingGong(m1.Date.Year, m1.Date.Month, m1.Date.Day, "女");
                 jiben2.Find("bz").GetComponent<Text>().text = "<color=#AE7D34>八字：</color> " + m1.GanZhiYearString[0] + "" + m1.GanZhiYearString[1] + "  " + m1.GanZhiMonthString[0] + "" + m1.GanZhiMonthString[1] + "  " + m1.GanZhiDayString[0] + "" + m1.GanZhiDayString[1] + "  " + NativeData.GanZhiDayString(m1.GanZhiDayString[0].ToString(), m1.Date.Hour);
             }
             else

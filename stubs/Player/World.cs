@@ -97,9 +97,9 @@ namespace Player
         public static GameObject Existing(string path)
         {
             string[] parts = path.Trim('/').Split('/');
-            var t = GameObject.All().FirstOrDefault(g => g.transform.parent == null && g.name == parts[0])?.transform;
+            var t = GameObject.All().FirstOrDefault(g => g.transform.parent == null && g.name == parts[0] && g != null)?.transform;
             for (int i = 1; t != null && i < parts.Length; i++)
-                t = t.Cast<Transform>().FirstOrDefault(c => c.gameObject.name == parts[i]);
+                t = t.Cast<Transform>().FirstOrDefault(c => c.gameObject.name == parts[i] && c.gameObject != null);
             return t == null ? null : t.gameObject;
         }
 
