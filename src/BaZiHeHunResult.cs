@@ -15,8 +15,10 @@ public class BaZiHeHunResult
     public string NMG { get; set; }
     /// <summary>女方命宫</summary>
     public string VMG { get; set; }
-    /// <summary>投胎</summary>
+    /// <summary>男方投胎</summary>
     public string NTT { get; set; }
+    /// <summary>女方投胎</summary>
+    public string VTT { get; set; }
     /// <summary>命宫</summary>
     public HeHunMingGong MGSJ { get; set; }
     /// <summary>年支同气分数</summary>

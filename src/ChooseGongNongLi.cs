@@ -95,6 +95,7 @@ public class ChooseGongNongLi
         RawImage nongli = gongNongLi.transform.Find("Type/nongli").GetComponent<RawImage>();
         // The picker opens on the Western tab; the lunar wheels run only once their tab is chosen.
         gongNongLi.transform.Find("NongLiData").gameObject.SetActive(false);
+        SelectedRiLi = "公历";
 
         // Tapping the backdrop closes the picker without calling GainDataAction.
         gongNongLi.transform.Find("BG").GetComponent<UIMessageButton>().AddClickEvent(() =>

@@ -63,7 +63,7 @@ namespace BDFramework.Net
         /// </summary>
         private void Receive(string action, object reply, bool mayOpenPage)
         {
-            if (mayOpenPage && ScreenViewManager.instance.MainLayer.TakeLoadReply(reply))
+            if (mayOpenPage && ScreenViewManager.instance.MainLayer.TakeLoadReply(action, reply))
             {
                 return;
             }

@@ -8,7 +8,7 @@ using BDFramework.Core.Tools;
 using BDFramework.HotUpdate;
 
 /// <summary>
-/// Screen for the saved-chart list: it loads window 37 and sends the list, pin, unpin and delete
+/// Screen for the saved-chart list: it loads its window and sends the list, pin, unpin and delete
 /// responses to that window.
 /// </summary>
 [ScreenView("BaZiListPage")]
@@ -19,20 +19,20 @@ public class ScreenView_BaZiListPage : IScreenView
 
     public void BeginExit()
     {
-        // Clears IsLoad before unloading window 37, the same id that BeginInit loads.
+        // Clears IsLoad before unloading the window, the same id that BeginInit loads.
         IsLoad = false;
-        UIManager.instance.UnLoadWindows(37);
+        UIManager.instance.UnLoadWindows((int)WindowsID.Window_BaZiListPage);
     }
 
     public void BeginInit(bool IsLoadPage = true)
     {
         IsLoad = IsLoadPage;
 
-        UIManager.instance.LoadWindows(37);
+        UIManager.instance.LoadWindows((int)WindowsID.Window_BaZiListPage);
 
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow(37, true);
+            UIManager.instance.ShowWindow((int)WindowsID.Window_BaZiListPage, true);
         }
     }
 

@@ -51,16 +51,17 @@ public class ScreenView_BaZiPaiPan : IScreenView
     {
         
         // These handlers go through the static _thisPage, so they need Window_BaZiPaiPan to be
-        // loaded before a reply arrives.
+        // loaded before a reply arrives. BaZiZalraRix binds the same two actions beside them: each
+        // page handles the replies while it is the one shown.
         NetMessage.BlindCode("bz/GetIsBuyPuTongPan", (data =>
         {
-            Window_BaZiPaiPan._thisPage.HandleGetIsBuyPuTongPan((ApiResult)data);
-        }),false);
+            if (IsLoad) Window_BaZiPaiPan._thisPage.HandleGetIsBuyPuTongPan((ApiResult)data);
+        }),true);
         
         NetMessage.BlindCode("bz/UserGouMaiPuTongPan", (data =>
         {
-            Window_BaZiPaiPan._thisPage.HandleGouMaiPuTongPan((ApiResult)data);
-        }),false);
+            if (IsLoad) Window_BaZiPaiPan._thisPage.HandleGouMaiPuTongPan((ApiResult)data);
+        }),true);
     }
 
     #endregion

@@ -51,14 +51,15 @@ public class ScreenView_BaZiZalraRix : IScreenView
             Window_BaZiZalraRix._thisPage.HandleZalraRixList((ApiResult)obj);
         });
 
+        // BaZiPaiPan binds these two beside this page; each handles them while it is shown.
         NetMessage.BlindCode("bz/GetIsBuyPuTongPan", (obj) =>
         {
-            Window_BaZiZalraRix._thisPage.HandleGetIsBuyPuTongPan((ApiResult)obj);
-        });
+            if (IsLoad) Window_BaZiZalraRix._thisPage.HandleGetIsBuyPuTongPan((ApiResult)obj);
+        }, true);
 
         NetMessage.BlindCode("bz/UserGouMaiPuTongPan", (obj) =>
         {
-            Window_BaZiZalraRix._thisPage.HandleGouMaiPuTongPan((ApiResult)obj);
-        });
+            if (IsLoad) Window_BaZiZalraRix._thisPage.HandleGouMaiPuTongPan((ApiResult)obj);
+        }, true);
     }
 }

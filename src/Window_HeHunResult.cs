@@ -92,8 +92,7 @@ public class Window_HeHunResult : AWindow
             Recr_BaZiHeHunResult.Find("NvFang/bz/bazi").GetComponent<Text>().text = bzhhr.VBZ.NGZ+" "+bzhhr.VBZ.YGZ+" "+bzhhr.VBZ.RGZ+" "+bzhhr.VBZ.SGZ;
             Recr_BaZiHeHunResult.Find("NvFang/sx/shengxiao").GetComponent<Text>().text = bzhhr.VSX;
             Recr_BaZiHeHunResult.Find("NvFang/mg/minggong").GetComponent<Text>().text = bzhhr.VMG;
-            // Fills the woman's row with bzhhr.NTT, the same field used for the man's row.
-            Recr_BaZiHeHunResult.Find("NvFang/tt/toutai").GetComponent<Text>().text = bzhhr.NTT;
+            Recr_BaZiHeHunResult.Find("NvFang/tt/toutai").GetComponent<Text>().text = bzhhr.VTT;
             
             Recr_BaZiHeHunResult.Find("Detail/MingGong").GetComponent<Text>().text = bzhhr.MGSJ.FS+"";
             // The label states this item is worth 30 points; the flag NDXSM/VDXSM picks between

@@ -62,6 +62,8 @@ namespace BDFramework.ScreenView.Layer
             public Action Request;
             public Func<object, int> OnReply;
             public Action<object> OnOpened;
+            /// <summary>The URL its request went to, which ends with the action whose reply it waits for.</summary>
+            public string Url;
         }
 
         readonly Dictionary<string, IScreenView> views = new Dictionary<string, IScreenView>();
@@ -104,6 +106,7 @@ namespace BDFramework.ScreenView.Layer
         {
             loading = load;
             load.Request();
+            load.Url = UnityEngine.WebHosts.LastUrl;
         }
 
         /// <summary>Sends the request, and opens the screen when onReply returns 0 for its reply.</summary>
@@ -118,11 +121,11 @@ namespace BDFramework.ScreenView.Layer
             expected[Binding] = new Load { Name = Binding, Request = request, OnReply = onReply, OnOpened = onOpened };
         }
 
-        /// <summary>Hands a reply to the screen that waits for one; false when none waits.</summary>
-        public bool TakeLoadReply(object reply)
+        /// <summary>Hands the reply of an action to the screen that waits for it; false when none waits.</summary>
+        public bool TakeLoadReply(string action, object reply)
         {
             var load = loading;
-            if (load == null) return false;
+            if (load == null || load.Url == null || !load.Url.Split('?')[0].EndsWith("/" + action)) return false;
             loading = null;
             if (load.OnReply(reply) != 0) return true;
             Open(load.Name);

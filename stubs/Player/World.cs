@@ -85,7 +85,7 @@ namespace Player
         {
             var clock = System.Diagnostics.Stopwatch.StartNew();
             int quiet = 0;
-            while (quiet < 3 && clock.Elapsed.TotalSeconds < seconds)
+            while (quiet < 10 && clock.Elapsed.TotalSeconds < seconds)
             {
                 EngineLoop.Frame();
                 if (WebHosts.Pending > 0) { quiet = 0; Thread.Sleep(5); }

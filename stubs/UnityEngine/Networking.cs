@@ -25,8 +25,12 @@ namespace UnityEngine
             return uri.IsLoopback ? url : null;
         }
 
+        /// <summary>The URL of the last request sent, as the code wrote it.</summary>
+        public static string LastUrl { get; private set; }
+
         internal static void Send(HttpRequestMessage message, int timeoutSeconds, Action<int, byte[], string> done)
         {
+            LastUrl = message.RequestUri.OriginalString;
             string url = Resolve(message.RequestUri.OriginalString);
             if (url == null)
             {
