@@ -23,6 +23,24 @@ public static class MasterHelper
     /// <summary>订单类型: 1 互动问答, 2 即时咨询</summary>
     public static int OTypeId;
     public static List<LC_T_Master_Order> Master_Orders;
+    /// <summary>正在咨询的订单, 即当前的聊天室</summary>
+    public static LC_T_Master_Order NowChatRoom;
+
+    /// <summary>
+    /// 即时咨询: the main page opens on its consult tab when it is shown again.
+    /// </summary>
+    public static void ToZiXun()
+    {
+        UserData.instance.NavigationFlag = "btn_zixun";
+    }
+
+    /// <summary>
+    /// 大师详情: the master's page, which comes with the masters' screens.
+    /// </summary>
+    public static void ToDaShiDetail(int masterId)
+    {
+        CommonUtil.NextPage("DaShiDetail");
+    }
 
     /// <summary>
     /// 即时咨询: all question types (tid=0), then the question type page.

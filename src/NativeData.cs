@@ -2,8 +2,9 @@ using System.Collections.Generic;
 
 public partial class NativeData
 {
-    public static string[] QuHaoCountry;
-    public static string[] QuHaoCode;
+    /// <summary>区号选择: the countries and regions, and their dial codes at the same index.</summary>
+    public static string[] QuHaoCountry = { "中国大陆", "中国香港", "中国澳门", "中国台湾", "新加坡", "马来西亚", "日本", "韩国", "美国", "加拿大", "英国", "澳大利亚" };
+    public static string[] QuHaoCode = { "+86", "+852", "+853", "+886", "+65", "+60", "+81", "+82", "+1", "+1", "+44", "+61" };
     public static List<QiuQian> QiuQianList;
 
 

@@ -19,6 +19,10 @@ public class ProjectSetting : MonoSingleton<ProjectSetting>
     /// </summary>
     public int VersionCode;
     /// <summary>
+    /// 渠道号, sent with a login
+    /// </summary>
+    public int QuDaoHao;
+    /// <summary>
     /// 页面记录, the newest page at index 0
     /// </summary>
     public List<string> PageList = new List<string>();

@@ -63,26 +63,8 @@ public class ScreenView_BindingPhone : IScreenView
     public void ScreenViewCodeBinding()
     {
 
-        //获取图形验证码
-        BlindCode("GetVerifyCode",
-      (obj) =>
-      {
-          // Every handler goes through the static Window_BindingPhone._thisPage, which must be set
-          // before any reply arrives.
-          Window_BindingPhone._thisPage.HandleVerifyCode((ApiResult)obj);
-      });
-        //获取验证码
-        BlindCode("GetSmsCode",
-       (obj) =>
-       {
-           Window_BindingPhone._thisPage.HandleSmsCode((ApiResult)obj);
-       });
-        // The "Login" reply is routed to the registration handler HandleZhuChe.
-        BlindCode("Login",
-          (obj) =>
-          {
-              Window_BindingPhone._thisPage.HandleZhuChe((ApiResult)obj);
-          });
+        // GetVerifyCode, GetSmsCode and Login are bound once, in ScreenView_LoginRegisterPage,
+        // which hands their replies to this page while it is open.
         BlindCode("ChangeTelePhone",
        (obj) =>
        {

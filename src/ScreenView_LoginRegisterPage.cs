@@ -62,10 +62,11 @@ public class ScreenView_LoginRegisterPage : BDFramework.ScreenView.IScreenView
     /// </summary>
     public void ScreenViewCodeBinding()
     {
-        // The replies go to Window_LoginRegisterPage._thisPage, so that window must already be
-        // initialised when a reply arrives. The "Login" reply is handled by HandleZhuChe.
-        BlindCode("GetVerifyCode", (obj) => { Window_LoginRegisterPage._thisPage.HandleVerifyCode((ApiResult)obj); }, false);
-        BlindCode("GetSmsCode", (obj) => { Window_LoginRegisterPage._thisPage.HandleSmsCode((ApiResult)obj); }, false);
-        BlindCode("Login", (obj) => { Window_LoginRegisterPage._thisPage.HandleZhuChe((ApiResult)obj); }, false);
+        // The login actions are bound here only, for this page and phone binding: each reply goes
+        // to the one of the two that is open (its _thisPage is cleared when it closes). The "Login"
+        // reply is handled by HandleZhuChe.
+        BlindCode("GetVerifyCode", (obj) => { if (Window_BindingPhone._thisPage != null) Window_BindingPhone._thisPage.HandleVerifyCode((ApiResult)obj); else Window_LoginRegisterPage._thisPage?.HandleVerifyCode((ApiResult)obj); }, false);
+        BlindCode("GetSmsCode", (obj) => { if (Window_BindingPhone._thisPage != null) Window_BindingPhone._thisPage.HandleSmsCode((ApiResult)obj); else Window_LoginRegisterPage._thisPage?.HandleSmsCode((ApiResult)obj); }, false);
+        BlindCode("Login", (obj) => { if (Window_BindingPhone._thisPage != null) Window_BindingPhone._thisPage.HandleZhuChe((ApiResult)obj); else Window_LoginRegisterPage._thisPage?.HandleZhuChe((ApiResult)obj); }, false);
     }
 }

@@ -41,7 +41,7 @@ public class ScreenView_WoDeYongHu : IScreenView
             UIManager.instance.ShowWindow(71);
         }
         
-        Debug.Log("进入  AboutUs");
+        Debug.Log("进入  WoDeYongHu");
     }
 
     /// <summary>

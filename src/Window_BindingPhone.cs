@@ -58,8 +58,8 @@ public class Window_BindingPhone : AWindow
     public InputField input_yaoqingma;
 
     /// <summary>
-    /// Set in Init so response handlers reached by name from outside can find the open window; it
-    /// keeps pointing at the last window initialised.
+    /// Set in Init so response handlers reached by name from outside can find the open window;
+    /// cleared when the window is destroyed.
     /// </summary>
     public static Window_BindingPhone _thisPage;
 
@@ -288,7 +288,7 @@ public class Window_BindingPhone : AWindow
     void GetSmsCode()
     {
         MonoSingleton<HttpHelper>.instance.RequestPost("GetSmsCode",
-            "Telephone=" + text_phone.text + "&VerifyCode=" + text_picture.text + "&QuHao=" + button_quhao.GetComponent<Text>().text + "&MAC=" + CommonUtil.GetMacValue(), null);
+            "Telephone=" + input_phone.text + "&VerifyCode=" + text_picture.text + "&QuHao=" + button_quhao.GetComponent<Text>().text + "&MAC=" + CommonUtil.GetMacValue(), null);
     }
 
     public void HandleSmsCode(ApiResult data)
@@ -405,6 +405,7 @@ public class Window_BindingPhone : AWindow
     public override void Destroy()
     {
         base.Destroy();
+        _thisPage = null;
         // Unloads the "LiCaiPic" asset group when the window is destroyed.
         BResources.UnloadAsset("LiCaiPic", false);
     }

@@ -62,7 +62,8 @@ public class Window_LoginRegisterPage : AWindow
     public UIMessageButton button_QQ;
 
     /// <summary>
-    /// Set in Init so that network handlers bound elsewhere can reach the live page instance.
+    /// Set in Init so that network handlers bound elsewhere can reach the live page instance;
+    /// cleared when the page is destroyed.
     /// </summary>
     public static Window_LoginRegisterPage _thisPage;
 
@@ -207,6 +208,8 @@ public class Window_LoginRegisterPage : AWindow
         // LoginType "3" marks phone login. WeChat uses "1" and QQ uses "2", and each sets it
         // before calling GetZhuChe.
         UserData.instance.LoginType = "3";
+        // A phone login carries no third-party identity left from an earlier attempt.
+        UserData.instance.OpenId = UserData.instance.ThirdName = UserData.instance.ThirdGender = UserData.instance.ThirdHeadUrl = null;
         GetZhuChe(); 
     }
 
@@ -257,7 +260,7 @@ public class Window_LoginRegisterPage : AWindow
     /// </summary>
     private void GetSmsCode()
     {
-        HttpHelper.instance.RequestPost("GetSmsCode", "Telephone=" + text_phone.text + "&VerifyCode=" + text_picture.text + "&QuHao=" + button_quhao.GetComponent<Text>().text + "&MAC=" + CommonUtil.GetMacValue());
+        HttpHelper.instance.RequestPost("GetSmsCode", "Telephone=" + input_phone.text + "&VerifyCode=" + text_picture.text + "&QuHao=" + button_quhao.GetComponent<Text>().text + "&MAC=" + CommonUtil.GetMacValue());
     }
 
     public void HandleSmsCode(ApiResult data)
@@ -433,6 +436,7 @@ public class Window_LoginRegisterPage : AWindow
             // Expects at least four comma-separated fields. Fewer fields throw
             // IndexOutOfRangeException.
             string[] infos = pp.Split(',');//openID,nickName,headIcon,gender
+            PlayerPrefs.SetString("QQ_Info", "");
             UserData.instance.OpenId = infos[0];
             UserData.instance.ThirdName = infos[1];
             UserData.instance.ThirdHeadUrl = infos[2];
@@ -445,6 +449,7 @@ public class Window_LoginRegisterPage : AWindow
     public override void Destroy()
     {
         base.Destroy();
+        _thisPage = null;
         //卸载游戏公共图集
         BResources.UnloadAsset("RenreRelPic", false);
     }

@@ -204,7 +204,7 @@ public class Window_PersonalSetting : AWindow
 
             UIMessageButton cancel = NickNameDialog.transform.Find("Cancel").GetComponent<UIMessageButton>();
             cancel.RemoveClickEvents();
-            cancel.AddClickEvent(delegate { NickNameDialog.gameObject.SetActive(false); });
+            cancel.AddClickEvent(() => { NickNameDialog.gameObject.SetActive(false); });
 
             UIMessageButton ok = NickNameDialog.transform.Find("Sure").GetComponent<UIMessageButton>();
             ok.RemoveClickEvents();
@@ -232,7 +232,7 @@ public class Window_PersonalSetting : AWindow
 
             UIMessageButton cancel = BindPhoneDialog.transform.Find("Cancel").GetComponent<UIMessageButton>();
             cancel.RemoveClickEvents();
-            cancel.AddClickEvent(delegate { BindPhoneDialog.gameObject.SetActive(false); });
+            cancel.AddClickEvent(() => { BindPhoneDialog.gameObject.SetActive(false); });
 
             UIMessageButton ok = BindPhoneDialog.transform.Find("Change").GetComponent<UIMessageButton>();
             ok.RemoveClickEvents();
@@ -253,7 +253,7 @@ public class Window_PersonalSetting : AWindow
                 BindQQDialog.gameObject.SetActive(true);
                 UIMessageButton cancel = BindQQDialog.transform.Find("Cancel").GetComponent<UIMessageButton>();
                 cancel.RemoveClickEvents();
-                cancel.AddClickEvent(delegate { BindQQDialog.gameObject.SetActive(false); });
+                cancel.AddClickEvent(() => { BindQQDialog.gameObject.SetActive(false); });
 
                 UIMessageButton ok = BindQQDialog.transform.Find("Unbind").GetComponent<UIMessageButton>();
                 ok.RemoveClickEvents();
@@ -271,7 +271,7 @@ public class Window_PersonalSetting : AWindow
                 BindWXDialog.gameObject.SetActive(true);
                 UIMessageButton cancel = BindWXDialog.transform.Find("Cancel").GetComponent<UIMessageButton>();
                 cancel.RemoveClickEvents();
-                cancel.AddClickEvent(delegate { BindWXDialog.gameObject.SetActive(false); });
+                cancel.AddClickEvent(() => { BindWXDialog.gameObject.SetActive(false); });
 
                 UIMessageButton ok = BindWXDialog.transform.Find("Unbind").GetComponent<UIMessageButton>();
                 ok.RemoveClickEvents();
@@ -288,7 +288,7 @@ public class Window_PersonalSetting : AWindow
             ExitDialog.gameObject.SetActive(true);
             ExitDialog.RemoveClickEvents();
             // Tapping the dialog backdrop itself closes it.
-            ExitDialog.AddClickEvent(delegate { ExitDialog.gameObject.SetActive(false); });
+            ExitDialog.AddClickEvent(() => { ExitDialog.gameObject.SetActive(false); });
 
             UIMessageButton ExitBzwnl = ExitDialog.transform.Find("ExitBzwnl").GetComponent<UIMessageButton>();
             ExitBzwnl.RemoveClickEvents();

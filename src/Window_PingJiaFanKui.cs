@@ -107,7 +107,6 @@ public class Window_PingJiaFanKui : AWindow
 		btn_back.AddClickEvent(() => { CommonUtil.BackPage(); });
 
         input_detail.onValueChanged.AddListener(DetailValueChange);
-        Commit.AddClickEvent(ClickCommit);
 
         Debug.LogError("___"+ ZhiLiang_pingfen.childCount);
         for (int i = 0; i < ZhiLiang_pingfen.childCount; i++)
@@ -209,10 +208,6 @@ public class Window_PingJiaFanKui : AWindow
     {
         // Shows the typed length against 140, for example "37/140".
         text_num.text = content.Length+ "/140";
-    }
-    private void ClickCommit(object _Message)
-    { 
-        
     }
     #endregion
 

@@ -54,7 +54,7 @@ public class Window_SharePicPage : AWindow
         ditu.texture = BResources.Load<Texture2D>("PicShare", UserData.instance.ShareFlag);
         // A head icon that contains "http" is fetched from the network; otherwise it is taken as a
         // sprite name in "PicHead".
-        if(UserData.instance.HeadIcon.Contains("http")){
+        if(!string.IsNullOrEmpty(UserData.instance.HeadIcon) && UserData.instance.HeadIcon.Contains("http")){
             HttpHelper.instance.GetPIC(UserData.instance.HeadIcon, texture =>
             {
                 // The poster is built only inside the callback, so until the download finishes,

@@ -123,8 +123,6 @@ public class Window_ShengJiFenXiangKe : AWindow
                     decimal dvalue = (decimal) lC_T_MoneyGradePrice.FirstPrice / 365;
                     decimal value = 0;
                     decimal value1 = System.Math.Round((dvalue * Days));
-                    // The upgrade branch never returns early, so the renew post at the end still
-                    // runs as well as the dialog.
                     if (UserData.instance.userMyMoney.IsFirstGrade)
                     {
                         value = (decimal) lC_T_MoneyGradePrices.Find(n => n.Grade == Grade).FirstPrice -
@@ -151,6 +149,8 @@ public class Window_ShengJiFenXiangKe : AWindow
                                     ? "合伙人"
                                     : "注册会员", value);
                     transform_TiShiDialog.gameObject.SetActive(true);
+                    // The order is posted by the dialog's sure button.
+                    return;
                 }
                 else if (UserData.instance.userMyMoney.Grade == 0) //开通会员
                 {

@@ -156,7 +156,7 @@ public class Window_WoDeYongHu : AWindow
                 // appended after the existing rows.
                 GameObject.Destroy(_tranf.gameObject);
                 Pageindex++;
-                MonoSingleton<HttpHelper>.instance.RequestPost("GetMyMambers", $"UId={UserData.instance.UserId}&Page={Pageindex}&IsFx={IsFx}");
+                MonoSingleton<HttpHelper>.instance.RequestPost("GetMyMambers", $"UId={UserData.instance.UserId}&Page={Pageindex}&IsFx={(IsFx ? "true" : "false")}");
             });
             _tranf.gameObject.SetActive(true);
             _tranf.SetParent(IsFx? transform_fxkContent :transform_zcyhContent,false);

@@ -84,10 +84,9 @@ public class Window_YongJinTixian : AWindow
         TitleBar.color=skinColor;
         transform_Line.GetComponent<Image>().color = skinColor;
 
-        // Integer division floors the team spend to whole 500000 blocks and pays 20000 per block,
-        // so 1,250,000 gives 2 blocks and 40000; anything under 500000 gives 0. The cast applies
-        // before the division, so the decimal is truncated to int first.
-        teamMoney=(int)UserData.instance.userMyMoney.TeamSpend/500000*20000;
+        // The team spend is floored to whole 500000 blocks and pays 20000 per block, so 1,250,000
+        // gives 2 blocks and 40000; anything under 500000 gives 0.
+        teamMoney=(int)(UserData.instance.userMyMoney.TeamSpend/500000)*20000;
         // A zero reward disables the confirm button so no zero-amount team withdrawal can be
         // posted.
         if (teamMoney==0)
@@ -240,24 +239,13 @@ public class Window_YongJinTixian : AWindow
     {
         // Type 1 sends the team amount with T=2; any other type sends the typed balance amount
         // with T=0.
+        // Nothing is paid here, so no PayCallBack is set: the reply freezes the amount.
         if (type==1)
         {
-            // PayCallBack is a single shared slot, so the last assignment wins; the frozen amount
-            // is only added when that callback is invoked.
-            ManagerBase<NetMessageProcessing, NETAttribute>.instance.PayCallBack=()=>
-            {
-                UserData.instance.userMyMoney.FrozenTeamMoney+=teamMoney;
-            };
             HttpHelper.instance.RequestPost("tg/CommissionTake",string.Format("UId={0}&Money={1}&T=2",UserData.instance.UserId,teamMoney));
         }
         else
         {
-            ManagerBase<NetMessageProcessing, NETAttribute>.instance.PayCallBack=()=>
-            {
-                // The amount is read again from the input at callback time, so editing the field
-                // before the reply changes what gets frozen.
-                UserData.instance.userMyMoney.FrozenMoney+=decimal.Parse(input_yue.text);
-            };
             // The raw input text is posted as Money, so the server gets exactly what the user
             // typed.
             HttpHelper.instance.RequestPost("tg/CommissionTake",string.Format("UId={0}&Money={1}&T=0",UserData.instance.UserId,input_yue.text));
@@ -282,10 +270,10 @@ public class Window_YongJinTixian : AWindow
         }
 
         // On a balance withdrawal the new available balance comes back in ReturnData and replaces
-        // the local value.
+        // the local value; the amount is frozen until it is paid out, and stays in AllMoney.
         if (data.ReturnCode==0)
         {
-            UserData.instance.userMyMoney.AllMoney-=decimal.Parse(input_yue.text);
+            UserData.instance.userMyMoney.FrozenMoney+=decimal.Parse(input_yue.text);
             UserData.instance.Commission =UserData.instance.userMyMoney.AllMoney;
             UserData.instance.userMyMoney.CanMoney=decimal.Parse(data.ReturnData);
             text_yongjin.text=string.Format("<color=#E85757>{0}</color>",UserData.instance.userMyMoney.CanMoney);
@@ -298,7 +286,7 @@ public class Window_YongJinTixian : AWindow
             
             UserData.instance.userMyMoney.FrozenTeamMoney+=teamMoney;
 
-            teamMoney=(int)UserData.instance.userMyMoney.TeamSpend/500000*20000;
+            teamMoney=(int)(UserData.instance.userMyMoney.TeamSpend/500000)*20000;
             text_team.text=string.Format("<color=#E85757>{0}</color>",teamMoney);
             if (teamMoney==0)
             {

@@ -17,3 +17,4 @@ namespace Assets.Extends.UI { internal class NamespaceMarker { } }
 namespace Vuplex.WebView { internal class NamespaceMarker { } }
 namespace DG.Tweening.Plugins.Options { internal class NamespaceMarker { } }
 namespace Excel { internal class NamespaceMarker { } }
+namespace dormevo { internal class NamespaceMarker { } }

@@ -78,9 +78,11 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) { return default(T); }
+        public T Call<T>(string methodName, params object[] args) { return Nothing<T>(); }
         public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Nothing<T>(); }
+        /// <summary>No answer: an empty string where Java returns a String, else the default.</summary>
+        static T Nothing<T>() { return typeof(T) == typeof(string) ? (T)(object)"" : default(T); }
         public T Get<T>(string fieldName) { return default(T); }
         public T GetStatic<T>(string fieldName) { return default(T); }
         public void Dispose() { }
@@ -126,3 +128,6 @@ namespace UnityEngine
         public void DestroyPing() { }
     }
 }
+
+// Named only in using lines.
+namespace UnityEngine.Rendering { internal class NamespaceMarker { } }

@@ -29,13 +29,15 @@ namespace Hotfix.Tests
         void OpenAltar(int userId)
         {
             PlayerPrefs.SetInt("IsLogin", 1);
-            PlayerPrefs.SetInt("UserId", userId);
+            PlayerPrefs.SetInt("UserId", userId == 0 ? 2002 : userId);
             PlayerPrefs.DeleteKey("qftGetPleaseGods");
             UserData.instance.UserId = 0;
             UIManager.instance.UnLoadWindows(1);
             CommonUtil.NextPage("MainPage");
             W.Wait();
             W.Click(Main + "/NavigationBar/shouye");
+            // A guest: the tile is tapped before the profile has told who the user is.
+            if (userId == 0) UserData.instance.UserId = 0;
             W.Click(Main + "/ShouYeMianBan/ScrollView/Viewport/Content/QiFuTai/ToQiFu");
             W.Wait();
         }
@@ -92,7 +94,8 @@ namespace Hotfix.Tests
             // An offering bought with 元宝 is refused unpaid, and the recharge page is asked for.
             BlessTowerHelper.UpTribute(5, 5005, int.Parse(At(page).name), At(page).transform, true);
             W.Wait();
-            Assert.Equal("YuanBaoChongZhi", LastPage);
+            Assert.Equal("YuanBaoChongZhi", Current);
+            W.Back();
 
             W.Click(page + "/Child4");
             Assert.Equal("祖天师", Text(Altar + "/SongShenDialog/BG/Name/Text"));
@@ -114,7 +117,8 @@ namespace Hotfix.Tests
             Assert.Equal("兑换6元宝", Text(shop + "/ShangGong(Clone)/Child0/Child2/Child0"));
             W.Click(shop + "/ShangGong(Clone)/Child0/Child2");
             W.Wait();
-            Assert.Equal("YuanBaoChongZhi", LastPage);
+            Assert.Equal("YuanBaoChongZhi", Current);
+            W.Back();
             Assert.Equal("QiFuShopPage", Current);
             Assert.Equal("莲花(0)", Text(lotus + "/Child3"));
 
@@ -225,8 +229,7 @@ namespace Hotfix.Tests
 
             W.Click(page + "/Child1/Child1");
             Assert.Equal("跳转登录", Text("UIRoot/Top/toast/Text"));
-            Assert.Equal("LoginRegisterPage", LastPage);
-            Assert.Equal("QiFuTaiMainPage", Current);
+            Assert.Equal("LoginRegisterPage", Current);
         }
 
         [Fact]

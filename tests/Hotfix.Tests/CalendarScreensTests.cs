@@ -127,6 +127,7 @@ namespace Hotfix.Tests
             Tap(Day.Find("Top/jieqi"));
             Assert.Equal("WebviewPage", MonoSingleton<ProjectSetting>.instance.PageList[0]);
             Assert.EndsWith("/chunjie.html", UserData.instance.WebViewUrl);
+            W.Back();
 
             // 2024-01-01, a 甲子 day, is the 11th of 冬至 (2023-12-22) and the second day of 二九.
             JumpTo(new DateTime(2024, 1, 1));

@@ -313,11 +313,14 @@ namespace Hotfix.Tests
             World.Click(page + "Pay/Sure");
             World.Wait();
             Assert.StartsWith("http://assets.almanac.example/pay/qiming?Id=", UserData.instance.WebViewUrl);
+            World.Back();
+            World.Frames(30);
             Assert.False(Shown(page + "FuncButton/ShaiXuan"));
 
             World.Server.Store.MarkPaid(user);
             World.Click(page + "FuncButton/JiXuChaKan");
             World.Wait();
+            World.Frames(30);
             Assert.StartsWith("第2页/共", Text(page + "PageCount"));
             Assert.True(Shown(page + "FuncButton/ShaiXuan"));
         }

@@ -16,6 +16,8 @@ namespace Hotfix.Tests
         public WorldFixture()
         {
             DataDir = Path.Combine(Path.GetTempPath(), "hotfix-tests-" + Guid.NewGuid().ToString("N"));
+            // A start is a new process: the app's shared state begins again.
+            typeof(ClassSingleTon<UserData>).GetField("assBundleLoader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             var settings = Settings.Load(Path.Combine(World.RepoRoot, "stubs", "Player", "settings.json"));
             World = World.Start(settings, DataDir);
             World.Wait(5);

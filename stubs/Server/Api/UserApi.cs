@@ -31,7 +31,7 @@ namespace Server.Api
             return request.Params.TryGetValue("UId", out var text) && int.TryParse(text, out id) ? request.Store.Account(id) : null;
         }
 
-        static ApiReply NoUser()
+        public static ApiReply NoUser()
         {
             return ApiReply.Fail(998, "用户不存在，请重新登录");
         }
@@ -138,17 +138,18 @@ namespace Server.Api
         }
 
         /// <summary>
-        /// AllMoney is Commission; CanNotMoney (top-ups) cannot be withdrawn, the rest (CanMoney) can.
+        /// AllMoney is Commission; CanNotMoney (top-ups) cannot be withdrawn, FrozenMoney waits to be
+        /// paid out (a withdrawal asked for), the rest (CanMoney) can be withdrawn.
         /// ExpireTime is the sharer grade's end, the registration time when there is none.
         /// </summary>
-        static JObject Money(JObject a)
+        public static JObject Money(JObject a)
         {
             decimal all = Num(a, "Commission");
             decimal canNot = Num(a, "CanNotMoney");
             return new JObject
             {
                 ["AllMoney"] = all,
-                ["CanMoney"] = Math.Max(0m, all - canNot),
+                ["CanMoney"] = Math.Max(0m, all - canNot - Num(a, "FrozenMoney")),
                 ["CanNotMoney"] = canNot,
                 ["FrozenMoney"] = Num(a, "FrozenMoney"),
                 ["LimitMoney"] = Num(a, "LimitMoney"),
@@ -203,7 +204,7 @@ namespace Server.Api
             return DateTime.TryParse((string)row["CreateTime"], CultureInfo.InvariantCulture, DateTimeStyles.None, out time) && time.Date == day;
         }
 
-        static decimal Num(JObject row, string key)
+        public static decimal Num(JObject row, string key)
         {
             return (decimal?)row[key] ?? 0m;
         }
