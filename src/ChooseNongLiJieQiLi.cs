@@ -124,7 +124,7 @@ public class ChooseNongLiJieQiLi
                             nSelectedMonth = dateBean.RYZT ? ("闰" + dateBean.Month) : dateBean.Month;
                             // LastIndexOf is used because "腊" sits at both index 0 and index 12.
                             // The later one is the twelfth month, so it maps to 12, not 0.
-                            nSelectedMonth2 = YUE_NAME_LIST.LastIndexOf(dateBean.Month);
+                            nSelectedMonth2 = YUE_NAME_INIT.LastIndexOf(dateBean.Month);
                             nSelectedDay = dateBean.Day;
                             // Builds the lunar hour label, such as "13未": the digits followed by
                             // one branch character. Other code strips the last character again to
@@ -181,7 +181,7 @@ public class ChooseNongLiJieQiLi
                             nSelectedYear = yearCode;
                             nSelectedYear2 = int.Parse(dateBean.Year);
                             nSelectedMonth = dateBean.RYZT ? ("闰" + dateBean.Month) : dateBean.Month;
-                            nSelectedMonth2 = YUE_NAME_LIST.LastIndexOf(dateBean.Month);
+                            nSelectedMonth2 = YUE_NAME_INIT.LastIndexOf(dateBean.Month);
                             nSelectedDay = dateBean.Day;
                             nSelectedDay2 = RI_NAME_ARRAY.ToList().LastIndexOf(nSelectedDay);
                             nSelectedHour = jSelectedHour + SHI_JIAN_SHI_CHEN[int.Parse(jSelectedHour)];
@@ -510,8 +510,8 @@ public class ChooseNongLiJieQiLi
         // with count 12, index -1 gives 11 and index -13 also gives 11, so scrolling backwards
         // cycles.
         int offset = 1;
-        // Years run 1..9999 on the wheel.
-        int count = 9999;
+        // Years run 1..9998 on the wheel, the years of the solar-term calendar's list.
+        int count = 9998;
         int theDataIndex = 0;
 
         if (index >= 0)
@@ -1058,10 +1058,8 @@ public class ChooseNongLiJieQiLi
 
     void nOnMonthSnapItemFinished(LoopListView2 listView, LoopListViewItem2 item)
     {
-        // When the leap month comes before this month, the month sits one slot later. The index it
-        // gets is then compared with runYue to find the leap month itself.
-        int index = YUE_NAME_LIST.LastIndexOf(nSelectedMonth);
-        if (runYue > 0 && index == runYue)
+        // The month number and leap flag come from the label (nOnMonthSnapTargetChanged).
+        if (runYue > 0 && isRunYue)
         {
             YUE_DA_XIAO = DbData.GetRunYueDays(nSelectedYear2);
             // Only two day-name tables exist, so any length other than 29 falls back to the 30-day
@@ -1071,7 +1069,7 @@ public class ChooseNongLiJieQiLi
         }
         else
         {
-            YUE_DA_XIAO = DbData.GetYueDays(nSelectedYear2, index);
+            YUE_DA_XIAO = DbData.GetYueDays(nSelectedYear2, nSelectedMonth2);
             RI_NAME_ARRAY = YUE_DA_XIAO == 29 ? RI_NAME_29 : RI_NAME_30;
         }
 
@@ -1112,8 +1110,8 @@ public class ChooseNongLiJieQiLi
                 }
             }
             // The leap month goes at runYue+1 because index 0 is "腊", so month n is at index n.
-            // For example, runYue 4 puts "闰四" at index 5.
-            YUE_NAME_LIST.Insert(runYue + 1, "闰" + NIAN_NAME[runYue]);
+            // For example, runYue 4 puts "闰四" at index 5, and runYue 1 "闰正".
+            YUE_NAME_LIST.Insert(runYue + 1, "闰" + YUE_NAME_INIT[runYue]);
         }
         else
         {

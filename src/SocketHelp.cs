@@ -69,6 +69,10 @@ public class SocketHelp
         catch (ObjectDisposedException)
         {
         }
+        catch (ArgumentException)
+        {
+            // closed (e.g. by a tab switch's Dispose) before the reader was made
+        }
         if (connection == client || client == null)
         {
             manager.SetConnectStateLock(false);

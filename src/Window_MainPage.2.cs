@@ -588,9 +588,10 @@ public partial class Window_MainPage : AWindow
 				{
 					HttpHelper.instance.GetTxtText($"https://calendar-data.cdn.example/NongLiData/{DateTime.Now.Year}.wnl", (riliStr) =>
 					{
-						// The downloaded text is written to disk before the view is built.
-						// Whatever arrives is cached, and later opens read that file instead of
-						// downloading again.
+						// The downloaded text is written to disk before the view is built, and
+						// later opens read that file instead of downloading again. A failed
+						// download ("error") is not cached.
+						if (riliStr == "error") { CommonUtil.Toast("农历数据下载失败"); return; }
 						CommonUtil.SaveFiles(riliStr, Path);
 						InitNongLiScrollView(riliStr);
 					});
@@ -619,6 +620,7 @@ public partial class Window_MainPage : AWindow
 				{
 					HttpHelper.instance.GetTxtText($"https://calendar-data.cdn.example/JieQiLiData/{DateTime.Now.Year}.wnl", (riliStr) =>
 					{
+						if (riliStr == "error") { CommonUtil.Toast("节气历数据下载失败"); return; }
 						CommonUtil.SaveFiles(riliStr, Path);
 						InitJieQiLiScrollView(riliStr);
 					});

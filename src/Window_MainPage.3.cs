@@ -29,11 +29,11 @@ public partial class Window_MainPage : AWindow
                     {
                         ChooseGongLiNongLi doc = new ChooseGongLiNongLi();
                         doc.gStartYear = -4712;
-                        doc.gYearCount = 4712 + 10000;
+                        doc.gYearCount = 4712 + 9999;
                         doc.nStartYear = -104;
                         doc.nYearCount = 104 + 9999;
-                        doc.gTitle = "公元前4712年—公元9999年";
-                        doc.nTitle = "公元前104年—公元9999年";
+                        doc.gTitle = "公元前4712年—公元9998年";
+                        doc.nTitle = "公元前104年—公元9998年";
                         doc.BiaoZhunType = "公历";
                         doc.GainDataAction = () =>
                         {
@@ -60,11 +60,11 @@ public partial class Window_MainPage : AWindow
                     {
                         ChooseGongLiNongLi doc = new ChooseGongLiNongLi();
                         doc.gStartYear = -4712;
-                        doc.gYearCount = 4712 + 10000;
+                        doc.gYearCount = 4712 + 9999;
                         doc.nStartYear = -104;
                         doc.nYearCount = 104 + 9999;
-                        doc.gTitle = "公元前4712年—公元9999年";
-                        doc.nTitle = "公元前104年—公元9999年";
+                        doc.gTitle = "公元前4712年—公元9998年";
+                        doc.nTitle = "公元前104年—公元9998年";
                         doc.BiaoZhunType = "农历";
 
                         doc.GainDataAction = () =>
@@ -73,11 +73,7 @@ public partial class Window_MainPage : AWindow
                             this.month = doc.nSelectedMonth2;
                             IsRun = doc.isRunYue;
 
-                            // Lunar page index is the row offset plus a count of leap years from
-                            // DbData, so leap months take pages of their own. The selected month
-                            // is then added as a zero-based offset.
-                            int pages = mPageCount / 12 + DbData.GetRunNianCount(this.year);
-                            nlliPage = pages + month - 1;
+                            nlliPage = NongLiPage(this.year, this.month, IsRun);
                             string newStr = this.year.ToString();
                             string yearAll = "";
                             // Builds the year label digit by digit from NIAN_NAME. A leading minus
@@ -151,7 +147,7 @@ public partial class Window_MainPage : AWindow
                     yuefen.transform.Find("NianFen").GetComponent<Text>().text = "公历" + text_ChooseYear.text + "年";
                     LayoutRebuilder.ForceRebuildLayoutImmediate(docs.GetComponent<RectTransform>());
                     var monthTF = docs.transform.Find("Month");
-                    for (int i = 0; i < monthTF.childCount; i++)
+                    for (int i = 0; i < 12; i++)
                     {
                         // text_ChooseMonth holds a plain month number in solar mode, so int.Parse
                         // succeeds here. Any other text in this field would throw.
@@ -291,8 +287,7 @@ public partial class Window_MainPage : AWindow
                         int nn = int.Parse(str);
                         year = nn;
                         month = choose;
-                        int pages = mPageCount / 12 + DbData.GetRunNianCount(nn);
-                        nlliPage = pages + month - 1;
+                        nlliPage = NongLiPage(nn, month, IsRun);
 
                         // yueList[0] is a placeholder, so choose (1-12) indexes month names
                         // directly.
@@ -320,7 +315,7 @@ public partial class Window_MainPage : AWindow
                     bjTF.transform.Find("NianFen").GetComponent<Text>().text = "节气历" + text_ChooseYear.text + "年";
                     LayoutRebuilder.ForceRebuildLayoutImmediate(docs.GetComponent<RectTransform>());
                     var monthTF = docs.transform.Find("Month");
-                    for (int i = 0; i < monthTF.childCount; i++)
+                    for (int i = 0; i < diZhiList.Length; i++)
                     {
 
                         monthTF.GetChild(i).Find("Text").GetComponent<Text>().text = diZhiList[i] + "月";
@@ -376,7 +371,7 @@ public partial class Window_MainPage : AWindow
                 docj.transform.Find("Title").GetComponent<RawImage>().color = skinColor;
                 docj.transform.Find("Operation/GainData").GetComponent<Text>().color = skinColor;
                 var jiejiari = docj.transform.Find("Month");
-                for (int i = 0; i < jiejiari.childCount; i++)
+                for (int i = 0; i < time.Count; i++)
                 {
                     jiejiari.GetChild(i).GetComponent<UIMessageButton>().AddClickEvent((X) =>
                     {
@@ -486,11 +481,9 @@ public partial class Window_MainPage : AWindow
             text_ChooseMonth.text = data.NLRQ.NLY;
         }
         UserData.instance.NongLiData = data;
+        IsRun = data.NLRQ.RYZT;
         Debug.LogError("当前农历年******" + year + "******当前农历月" + month + "******汉字月 ******" + data.NLRQ.NLY);
-        // The leap-year count is taken for the current solar year, while the pickers pass the
-        // lunar year.
-        int pages = year * 12 + DbData.GetRunNianCount(System.DateTime.Now.Year);
-        nlliPage = pages + month - 1;
+        nlliPage = NongLiPage(year, month, IsRun);
         OneSV.MovePanelToItemIndex(nlliPage, 0);
         // Sets the order of the panels under the content for lunar mode: dynasty info, then the
         // lunar detail, then the solar and solar-term details.
@@ -567,6 +560,16 @@ public partial class Window_MainPage : AWindow
         // Runs for every case. An unknown code still opens the web view, showing whatever title
         // and URL were set before.
         CommonUtil.NextPage("WebviewPage");
+    }
+
+    /// <summary>
+    /// Page of lunar month (y, m, leap) in the lunar list: 12 pages a year and one for each leap
+    /// month before it, so every month, leap or not, has a page of its own.
+    /// </summary>
+    int NongLiPage(int y, int m, bool run)
+    {
+        int runYue = DbData.GetIsRunYue(y);
+        return y * 12 + DbData.GetRunNianCount(y - 1) + m - 1 + (run || (runYue > 0 && m > runYue) ? 1 : 0);
     }
 
     /// <summary>

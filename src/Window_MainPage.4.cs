@@ -434,8 +434,8 @@ public partial class Window_MainPage:AWindow
                     idxStr += NIAN_NAME.IndexOf(strtemp[i]);
                 }
                 // The chosen lunar month is turned into a number from its position in YUE_NAME,
-                // plus 1, so the first name is month 1.
-                if (data.ThisY == int.Parse(idxStr) && data.ThisM == (YUE_NAME.IndexOf(text_ChooseMonth.text) + 1))
+                // plus 1, so the first name is month 1; a "闰" label is the leap month.
+                if (data.ThisY == int.Parse(idxStr) && data.ThisM == (YUE_NAME.IndexOf(text_ChooseMonth.text.TrimStart('闰')) + 1) && data.IsRun == text_ChooseMonth.text.StartsWith("闰"))
                 {
                     Transform.DORotate(new Vector3(0f, 0f, 0f), 0.1f).OnComplete(delegate ()
                     {

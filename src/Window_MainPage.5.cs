@@ -263,9 +263,7 @@ public partial class Window_MainPage : AWindow
     //公历当前日期其他详情信息
     private void GetMeiRiInfoData(int year, int month, int day)
     {
-        // The key joins the numbers with no separator, so 2024-1-11 and 2024-11-1 both give
-        // "2024111". The second of these dates would then skip its request.
-        var message = $"{year}{month}{day}";
+        var message = $"{year}-{month}-{day}";
         // Asking for the same date twice in a row sends no request, so repeated clicks or rebuilds
         // do not repeat the call.
         if (SHANG_CI_QING_QIU != message)
@@ -451,6 +449,7 @@ public partial class Window_MainPage : AWindow
                                                          && F.GLRQ.Month == newDT.Month && F.GLRQ.Day == newDT.Day);
         year = int.Parse(dangqianriqi.NLRQ.NLN);
         month = YUE_NAME.IndexOf(dangqianriqi.NLRQ.NLY)+1;
+        IsRun = dangqianriqi.NLRQ.RYZT;
         var n_year = year.ToString();//获取年份
         var n_name = "";
         // The year is written digit by digit from NIAN_NAME. A minus sign becomes "前", so -206 is
@@ -468,11 +467,8 @@ public partial class Window_MainPage : AWindow
             }
         }
         text_ChooseYear.text = n_name;
-        text_ChooseMonth.text = dangqianriqi.NLRQ.NLY;
-        // The lunar page index adds a leap-month count from DbData to year * 12, because leap
-        // months take pages of their own.
-        int num = (year * 12) + DbData.GetRunNianCount(DateTime.Now.Year);
-        this.nlliPage = num + month - 1;
+        text_ChooseMonth.text = (IsRun ? "闰" : "") + dangqianriqi.NLRQ.NLY;
+        this.nlliPage = NongLiPage(year, month, IsRun);
         this.toItemType = false;
         this.mScrollViewRiLi.MovePanelToItemIndex(nlliPage, 0);
     }

@@ -99,7 +99,10 @@ namespace Player
             string[] parts = path.Trim('/').Split('/');
             var t = GameObject.All().FirstOrDefault(g => g.transform.parent == null && g.name == parts[0] && g != null)?.transform;
             for (int i = 1; t != null && i < parts.Length; i++)
-                t = t.Cast<Transform>().FirstOrDefault(c => c.gameObject.name == parts[i] && c.gameObject != null);
+            {
+                var named = t.Cast<Transform>().Where(c => c.gameObject.name == parts[i] && c.gameObject != null).ToList();
+                t = named.FirstOrDefault(c => c.gameObject.activeSelf) ?? named.FirstOrDefault(); // a shown one first
+            }
             return t == null ? null : t.gameObject;
         }
 
@@ -129,7 +132,7 @@ namespace Player
                 data.delta = new Vector2(dx / 4, dy / 4);
                 data.position += data.delta;
                 foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(data);
-                Frames(1);
+                Wait(1); // a finger takes its time: what the drag brings into view is answered meanwhile
             }
             foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
             Frames(1);
