@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// 问大师: the state the master pages share (question types, the chosen type and question, paging,
-/// orders) and the ways into those pages.
+/// orders, the open chat room) and the ways into those pages.
 /// </summary>
 public static class MasterHelper
 {
@@ -15,6 +15,8 @@ public static class MasterHelper
     public static List<LC_T_Master_QuestionType> Master_QuestionTypes;
     /// <summary>所选类型下的大师及价格</summary>
     public static List<LC_V_Master_QTypePrice> Master_QTypePrices;
+    /// <summary>所选分类下的标准问题</summary>
+    public static List<LC_T_Master_Question> Master_Questions;
     public static int QTypeId;
     public static int QId;
     public static string Question;
@@ -22,25 +24,14 @@ public static class MasterHelper
     public static int AllPage;
     /// <summary>订单类型: 1 互动问答, 2 即时咨询</summary>
     public static int OTypeId;
+    /// <summary>互动问答付款后返回的页数</summary>
+    public static int DsBuyInteractBackPage;
+    public static List<MasterOrder> UnpaidOrders;
     public static List<LC_T_Master_Order> Master_Orders;
-    /// <summary>正在咨询的订单, 即当前的聊天室</summary>
+    /// <summary>当前的订单, 也是当前的聊天室</summary>
     public static LC_T_Master_Order NowChatRoom;
-
-    /// <summary>
-    /// 即时咨询: the main page opens on its consult tab when it is shown again.
-    /// </summary>
-    public static void ToZiXun()
-    {
-        UserData.instance.NavigationFlag = "btn_zixun";
-    }
-
-    /// <summary>
-    /// 大师详情: the master's page, which comes with the masters' screens.
-    /// </summary>
-    public static void ToDaShiDetail(int masterId)
-    {
-        CommonUtil.NextPage("DaShiDetail");
-    }
+    /// <summary>正在看的大师</summary>
+    public static DaShiDetailModel DaShiDetail;
 
     /// <summary>
     /// 即时咨询: all question types (tid=0), then the question type page.
@@ -69,11 +60,13 @@ public static class MasterHelper
     }
 
     /// <summary>
-    /// The master list of QTypeId, first page, then ChooseDaShi.
+    /// The master list of QTypeId, first page, then ChooseDaShi; type is the number of pages to go
+    /// back once the order is paid.
     /// </summary>
     public static void ToChooseDaShi(int type)
     {
         PageIndex = 1;
+        DsBuyInteractBackPage = type;
         ScreenViewManager.instance.MainLayer.BeginNavToLoadApi("ChooseDaShi", () =>
         {
             MonoSingleton<HttpHelper>.instance.RequestPost("ds/SelectMaster", string.Format("QTypeId={0}&Page={1}", QTypeId, PageIndex), null);
@@ -86,9 +79,113 @@ public static class MasterHelper
         });
     }
 
-    /// <summary>我的订单: the orders of OTypeId.</summary>
+    /// <summary>
+    /// A master's profile, then DaShiDetail.
+    /// </summary>
+    public static void ToDaShiDetail(int masterId)
+    {
+        ScreenViewManager.instance.MainLayer.BeginNavToLoadApi("DaShiDetail", () =>
+        {
+            MonoSingleton<HttpHelper>.instance.RequestPost("ds/GetMasterDetail", string.Format("UId={0}&MId={1}", UserData.instance.UserId, masterId), null);
+        }, obj =>
+        {
+            DaShiDetail = JsonMapper.ToObject<DaShiDetailModel>(((ApiResult)obj).ReturnData);
+            return 0;
+        });
+    }
+
+    /// <summary>
+    /// 咨询: the main page opens again on its consultation tab, which keeps the chat socket.
+    /// </summary>
+    public static void ToZiXun()
+    {
+        UserData.instance.NavigationFlag = "btn_zixun";
+    }
+
+    /// <summary>The next page of ChooseDaShi's masters.</summary>
+    public static void ReceiveDsSelectMaster(object obj)
+    {
+        var result = (ApiResult)obj;
+        AllPage = result.ReturnCode;
+        Window_ChooseDaShi._thisPage.ReceiveDsSelectMaster(JsonMapper.ToObject<List<LC_V_Master_QTypePrice>>(result.ReturnData));
+    }
+
+    /// <summary>
+    /// 互动问答下单: -1 pays on the web page, 0 is paid and goes back DsBuyInteractBackPage pages.
+    /// </summary>
+    public static void ReceiveDsBuyInteract(object obj)
+    {
+        var result = (ApiResult)obj;
+        if (result.ReturnCode == -1)
+        {
+            ToPay(result);
+            return;
+        }
+        CommonUtil.Toast(result.ReturnMessage);
+        if (result.ReturnCode == 0)
+        {
+            ScreenViewManager.instance.MainLayer.BeginToBack(DsBuyInteractBackPage);
+        }
+    }
+
+    /// <summary>
+    /// 未付款订单付款: -1 pays on the web page, 0 is paid and the client's details come next.
+    /// </summary>
+    public static void ReceiveDsPayOrders(object obj)
+    {
+        var result = (ApiResult)obj;
+        if (result.ReturnCode == -1)
+        {
+            ToPay(result);
+        }
+        else if (result.ReturnCode == 0)
+        {
+            CommonUtil.NextPage("ZiXunTianXiePage");
+        }
+        else
+        {
+            CommonUtil.Toast(result.ReturnMessage);
+        }
+    }
+
+    /// <summary>我的订单: the unpaid orders and the paid ones of OTypeId.</summary>
     public static void ReceiveDsGetOrders(object obj)
     {
-        Master_Orders = JsonMapper.ToObject<List<LC_T_Master_Order>>(((ApiResult)obj).ReturnData);
+        JsonData data = JsonMapper.ToObject(((ApiResult)obj).ReturnData);
+        UnpaidOrders = JsonMapper.ToObject<List<MasterOrder>>(data["UnpaidOrders"].ToJson());
+        Master_Orders = JsonMapper.ToObject<List<LC_T_Master_Order>>(data["Orders"].ToJson());
+    }
+
+    /// <summary>互动问答: the standard questions of the chosen category; 0 opens WenDaTiWen.</summary>
+    public static int ReceiveDsGetQuestions(object obj)
+    {
+        Master_Questions = JsonMapper.ToObject<List<LC_T_Master_Question>>(((ApiResult)obj).ReturnData);
+        return 0;
+    }
+
+    /// <summary>
+    /// 咨询聊天室: a page of a consultation room. An older page goes to the open room's page;
+    /// otherwise the room is kept as the one being opened and ZiXunChatPage opens.
+    /// </summary>
+    public static void ReceiveChatRoom(object obj)
+    {
+        ChatRoomMessageKey room = JsonMapper.ToObject<ChatRoomMessageKey>(((OperationResponse)obj).ReturnData);
+        AllPage = room.allPage;
+        if (ScreenViewManager.instance.MainLayer.Current == "ZiXunChatPage" && NetMessage.chatRoomMessageKey.MessageKey == room.MessageKey)
+        {
+            Window_ZiXunChatPage._thisPage.SetMessages(room.chatRoomMessages);
+            return;
+        }
+        NetMessage.chatRoomMessageKey = room;
+        CommonUtil.NextPage("ZiXunChatPage");
+    }
+
+    /// <summary>The payment web page of a reply's PayBean.</summary>
+    static void ToPay(ApiResult result)
+    {
+        PayBean payBean = JsonMapper.ToObject<PayBean>(result.ReturnData);
+        UserData.instance.WebViewTitle = "支付";
+        UserData.instance.WebViewUrl = payBean.url;
+        CommonUtil.NextPage("WebviewPage");
     }
 }

@@ -14,6 +14,10 @@ public static class NetMessage
     public static List<ChatRoomMessageKey> chatRoomMessageKeys = new List<ChatRoomMessageKey>();
     /// <summary>The room being opened.</summary>
     public static ChatRoomMessageKey chatRoomMessageKey;
+    /// <summary>悬赏: the people a reward post may be about.</summary>
+    public const string CeShiDuiXiangList = "xs/GetCeShiDuiXiangList";
+    public const string AddCeShiDuiXiang = "xs/AddCeShiDuiXiang";
+    public const string DeleteCeShiDuiXiang = "xs/DeleteCeShiDuiXiang";
 
     /// <summary>
     /// 绑定: the handler receives the reply of the action; unless IsMany, it takes the place of the

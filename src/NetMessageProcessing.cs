@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using BDFramework.Mgr;
 using BDFramework.ScreenView;
+using LitJson;
 using UnityEngine;
 
 namespace BDFramework.Net
@@ -56,6 +57,59 @@ namespace BDFramework.Net
             }, false);
             netData.AddListenerMany("ErrorLoginmain", ErrorLogin, false);
             netData.AddListenerMany("ErrorLogin" + extra, ErrorLogin, false);
+            // 聊天: a socket reply goes to the handlers bound under its ChildCode's name followed by
+            // its MainCode, the room kind: 0 customer service, 1 notices, 2 consultation.
+            netData.AddListenerMany("ReceiveMsg" + extra, obj =>
+            {
+                var response = (OperationResponse)obj;
+                NetMessage.Dispatch((SendMessageTypeCode)response.ChildCode + response.MainCode.ToString(), response);
+            }, false);
+            NetMessage.BlindCode("SendMessage0", ReceiveChatMessage);
+            NetMessage.BlindCode("SendMessage2", ReceiveChatMessage);
+            NetMessage.BlindCode("GetMessageMambers0", obj =>
+            {
+                NetMessage.chatRoomMessageKey.Mambers = JsonMapper.ToObject<ChatRoomMessageKey>(((OperationResponse)obj).ReturnData).Mambers;
+            });
+        }
+
+        /// <summary>
+        /// 聊天室 Key: the user's own room of a plate, e.g. "KeFu2001".
+        /// </summary>
+        public string GetChatRoomKey(int plate)
+        {
+            return ((PlateEnumCode)plate).ToString() + UserData.instance.UserId;
+        }
+
+        /// <summary>
+        /// 新消息: the room's LastMessage, with the unread count it leaves the user. The open page of
+        /// the room shows it; the room is kept in NetMessage.chatRoomMessageKeys with its count.
+        /// </summary>
+        private void ReceiveChatMessage(object obj)
+        {
+            ChatRoomMessageKey key = JsonMapper.ToObject<ChatRoomMessageKey>(((OperationResponse)obj).ReturnData);
+            ChatRoomMessageKey room = NetMessage.chatRoomMessageKeys.Find(n => n.MessageKey == key.MessageKey);
+            if (room == null)
+            {
+                NetMessage.chatRoomMessageKeys.Add(room = key);
+            }
+            room.Plate = key.Plate;
+            room.CreateUserId = key.CreateUserId;
+            room.UnreadNumber = key.UnreadNumber;
+            room.LastMessage = key.LastMessage;
+            string page = ScreenViewManager.instance.MainLayer.Current;
+            if (key.Plate == PlateEnumCode.Master.ToString())
+            {
+                if (page == "ZiXunChatPage" && MasterHelper.NowChatRoom != null && MasterHelper.NowChatRoom.OrderNumber == key.MessageKey)
+                {
+                    room.UnreadNumber = 0;
+                    Window_ZiXunChatPage._thisPage.SendMessage(key.LastMessage);
+                }
+            }
+            else if (page == "KeFuChatPage")
+            {
+                room.UnreadNumber = 0;
+                Window_KeFuChatPage._thisPage.SendMessage(key.LastMessage);
+            }
         }
 
         /// <summary>

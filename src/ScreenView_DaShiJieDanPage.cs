@@ -35,8 +35,9 @@ public class ScreenView_DaShiJieDanPage:IScreenView
 
     public void ScreenViewCodeBinding()
     {
-        // Requests the first page of orders with Zt=0 for the current user's MasterId.
-        NetMessage.ExpectedLoad("ds/GetMasterOrders", string.Format("MId={0}&PageIndex=1&Zt=0", UserData.instance.MasterId));
+        // Requests the first page of orders with Zt=0 for the current user's MasterId, read when
+        // the page opens.
+        NetMessage.ExpectedLoad("ds/GetMasterOrders", () => string.Format("MId={0}&PageIndex=1&Zt=0", UserData.instance.MasterId));
         NetMessage.BlindCode("ds/GetMasterOrders", obj =>
         {
             ApiResult rs = (ApiResult)obj;

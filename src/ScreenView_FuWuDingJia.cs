@@ -19,23 +19,23 @@ public class ScreenView_FuWuDingJia : IScreenView
     {
         IsLoad = false;
         // Must unload the same window id that BeginInit loads.
-        UIManager.instance.UnLoadWindows(15);
+        UIManager.instance.UnLoadWindows((int)WindowsID.Window_FuWuDingJia);
     }
 
     public void BeginInit(bool IsLoadPage = true)
     {
         IsLoad = IsLoadPage;
         // The window is always loaded, but shown only when IsLoadPage is true.
-        UIManager.instance.LoadWindows(15, true);
+        UIManager.instance.LoadWindows((int)WindowsID.Window_FuWuDingJia, true);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow(15, true, UILayer.Bottom);
+            UIManager.instance.ShowWindow((int)WindowsID.Window_FuWuDingJia, true, UILayer.Bottom);
         }
     }
     public void ScreenViewCodeBinding()
     {
-        // The price list request carries the current master's id.
-        NetMessage.ExpectedLoad("ds/MasterSetPriceList", "MId=" + UserData.instance.MasterId, null);
+        // The price list request carries the current master's id, read when the page opens.
+        NetMessage.ExpectedLoad("ds/MasterSetPriceList", () => "MId=" + UserData.instance.MasterId, null);
         NetMessage.BlindCode("ds/MasterAddPrice", api =>
         {
             ApiResult r = (ApiResult)api;

@@ -43,6 +43,8 @@ public class ScreenView_ZiXunChatPage : IScreenView
     //防止屏蔽代码的方法
     public void ScreenViewCodeBinding()
     {
+        // A page of a consultation room: the room opened from an order, or an older page of it.
+        NetMessage.BlindCode(string.Format("GetMessage{0}", 2), MasterHelper.ReceiveChatRoom, false);
         // The server message is always shown; only ReturnCode 0 goes on to update the open chat
         // page through its static instance.
         NetMessage.BlindCode("ds/MasterStatement", (object api) =>

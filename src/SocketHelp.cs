@@ -16,6 +16,7 @@ public class SocketHelp
     private StreamWriter writer;
     /// <summary>The manager this connection reports to, taken on the main thread when it connects.</summary>
     private ConnecteManager manager;
+    private int connectFrame;
 
     /// <summary>
     /// 连接地址 "ip:port"
@@ -35,6 +36,7 @@ public class SocketHelp
         string[] address = ip.Split(':');
         manager = ConnecteManager.instance;
         client = new TcpClient();
+        connectFrame = UnityEngine.Time.frameCount;
         TcpClient connecting = client;
         connecting.ConnectAsync(address[0], int.Parse(address[1])).ContinueWith(t =>
         {
@@ -63,11 +65,9 @@ public class SocketHelp
                 manager.AddMsg(JsonConvert.DeserializeObject<OperationResponse>(line));
             }
         }
-        catch (IOException)
+        catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is ArgumentException)
         {
-        }
-        catch (ObjectDisposedException)
-        {
+            // closed, or closed before it was read
         }
         catch (ArgumentException)
         {
@@ -92,12 +92,16 @@ public class SocketHelp
         }
     }
 
+    /// <summary>
+    /// Closes the connection. One asked for in this frame is left to finish: the main page drops
+    /// the socket in the same tap that asks OnlineSocket for it.
+    /// </summary>
     public void Stop()
     {
         TcpClient old = client;
-        client = null;
-        if (old != null)
+        if (old != null && connectFrame != UnityEngine.Time.frameCount)
         {
+            client = null;
             old.Close();
         }
     }

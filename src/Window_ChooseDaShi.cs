@@ -85,8 +85,7 @@ public class Window_ChooseDaShi : AWindow
     /// </summary>
     int PayWay;
     /// <summary>
-    /// Sent as Qsex; nothing shown here changes it from its initial value, so the gender toggles do
-    /// not affect the request.
+    /// Sent as Qsex; the gender toggle switched on sets it, and it is 男 until one is.
     /// </summary>
     string Sex = "男";
     #endregion
@@ -208,6 +207,8 @@ public class Window_ChooseDaShi : AWindow
 
 
 
+        Toggle_Man.onValueChanged.AddListener(obj => { if (obj) Sex = "男"; });
+        Toggle_Woman.onValueChanged.AddListener(obj => { if (obj) Sex = "女"; });
         Toggle_XianJin.onValueChanged.AddListener(obj =>
         {
             if (obj)

@@ -73,8 +73,9 @@ public class Window_FindDaShi : AWindow
                     this.txt_title.text = item2.Name;
                     this.txt_desc.text = item2.Intro;
                     LayoutRebuilder.ForceRebuildLayoutImmediate(txt_desc.transform.parent.GetComponent<RectTransform>());
-                    // Child 2 of the dialog's first child is the Find button.
-                    btn_TypeDialog.transform.GetChild(0).GetChild(2).GetComponent<UIMessageButton>().AddClickEvent(() =>
+                    // The Find button searches for the type shown last: its handler is replaced.
+                    btn_find.RemoveClickEvents();
+                    btn_find.AddClickEvent(() =>
                     {
                         MasterHelper.ToMasterlist(item2.Id, item2.Name);
                     });

@@ -1,3 +1,5 @@
+using BDFramework.Mgr;
+using BDFramework.ScreenView;
 using BDFramework.UI;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using BDFramework.Core.Tools;
 using BDFramework.ResourceMgr;
 using BDFramework.ScreenView;
 using BDFramework.UI;
-using ThirdParty.Lunar;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -80,7 +80,10 @@ namespace Player
             for (int i = 0; i < n; i++) EngineLoop.Frame();
         }
 
-        /// <summary>Runs frames until the requests sent are answered, or the seconds are up.</summary>
+        /// <summary>
+        /// Runs frames until the requests sent are answered and the chat socket is quiet, or the
+        /// seconds are up.
+        /// </summary>
         public void Wait(float seconds = 10f)
         {
             var clock = System.Diagnostics.Stopwatch.StartNew();
@@ -88,8 +91,8 @@ namespace Player
             while (quiet < 10 && clock.Elapsed.TotalSeconds < seconds)
             {
                 EngineLoop.Frame();
-                if (WebHosts.Pending > 0) { quiet = 0; Thread.Sleep(5); }
-                else quiet++;
+                if (WebHosts.Pending > 0 || Server.Chat.Busy) { quiet = 0; Thread.Sleep(5); }
+                else { quiet++; if (Server.Chat.HasClients) Thread.Sleep(2); }
             }
         }
 

@@ -18,3 +18,4 @@ namespace Vuplex.WebView { internal class NamespaceMarker { } }
 namespace DG.Tweening.Plugins.Options { internal class NamespaceMarker { } }
 namespace Excel { internal class NamespaceMarker { } }
 namespace dormevo { internal class NamespaceMarker { } }
+namespace ILRuntime.Runtime.Generated { internal class NamespaceMarker { } }

@@ -26,11 +26,12 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f)
         {
             if (obj == null) return;
-            if (obj is GameObject go) go.DestroyTree();
+            // As in Unity, a GameObject goes at the end of the frame: until then it is still a child (childCount counts it).
+            if (obj is GameObject go) EngineLoop.DestroyAtEndOfFrame(go);
             else if (obj is Component c) c.gameObject.RemoveComponent(c);
             else obj.destroyed = true;
         }
-        public static void DestroyImmediate(Object obj) { Destroy(obj); }
+        public static void DestroyImmediate(Object obj) { if (obj is GameObject go) go.DestroyTree(); else Destroy(obj); }
         public static void DontDestroyOnLoad(Object obj) { }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }

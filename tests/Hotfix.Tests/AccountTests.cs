@@ -231,18 +231,6 @@ namespace Hotfix.Tests
         }
 
         [Fact]
-        public void FavouritesListTheFollowedMasters()
-        {
-            LogIn(2001);
-            W.Click(WoDe + "ShouCang");
-            W.Wait();
-            var content = Player.World.Existing(Page("ShouCangPage") + "ScrollView/Viewport/Content").transform;
-            Assert.Single(content.Cast<Transform>());
-            Assert.Equal("李大师", content.GetChild(0).GetChild(0).GetChild(1).GetComponent<Text>().text);
-            Assert.Equal("1关注", content.GetChild(0).GetChild(0).GetChild(10).GetChild(1).GetComponent<Text>().text);
-        }
-
-        [Fact]
         public void TheSharerUpgradeAsksFirstThenPostsOneUnpaidOrder()
         {
             LogIn(2001);

@@ -33,7 +33,6 @@ namespace Server.Api
             server.Register("ReviseHeadIcon", r => ReviseHeadIcon(r, server.BaseUrl));
             server.Register("RelieveBindQQWx", RelieveBindQQWx);
             server.Register("GetMyMambers", GetMyMambers);
-            server.Register("ds/GetMasterFollow", GetMasterFollow);
             server.Register("GetUserFanKuiList", GetUserFanKuiList);
             server.Register("AddUserFanKui", AddUserFanKui);
             server.Register("ds/MasterComment", MasterComment);
@@ -272,34 +271,6 @@ namespace Server.Api
                 ["Telephone"] = m["Telephone"], ["RegisterDate"] = m["RegisterDate"],
             });
             return new ApiReply((members.Count + PageSize - 1) / PageSize, "成功", new JArray(rows));
-        }
-
-        /// <summary>The seed's masters the user follows, with their orders, followers and last rating.</summary>
-        static ApiReply GetMasterFollow(ApiRequest request)
-        {
-            JObject a = UserApi.Account(request);
-            if (a == null)
-            {
-                return UserApi.NoUser();
-            }
-            var follows = request.Store.Table("follows");
-            var rows = ((JArray)request.Store.Seed["masters"]).OfType<JObject>()
-                .Where(m => follows.Any(f => (int)f["UserId"] == (int)a["UserId"] && (int)f["MasterId"] == (int)m["MasterId"]))
-                .Select(m =>
-                {
-                    var orders = request.Store.Table("orders").Where(o => (int?)o["MasterUserId"] == (int)m["MasterUserId"]).ToList();
-                    JObject last = request.Store.Table("comments").LastOrDefault(c => (int)c["MasterUserId"] == (int)m["MasterUserId"]);
-                    return new JObject
-                    {
-                        ["MasterId"] = m["MasterId"], ["MasterUserId"] = m["MasterUserId"], ["MasterName"] = m["MasterName"],
-                        ["MasterIcon"] = m["MasterIcon"], ["MasterIdentity"] = m["MasterIdentity"], ["Score"] = m["Score"],
-                        ["Skill"] = m["Skill"], ["Comment"] = last == null ? "" : last["Comment"],
-                        ["OrderNumber"] = orders.Count, ["ReplySpeed"] = orders.Sum(o => (int?)o["ReplyMinutes"] ?? 0),
-                        ["FollowNumber"] = follows.Count(f => (int)f["MasterId"] == (int)m["MasterId"]),
-                        ["IsOrderTakingJs"] = UserApi.Flag(m["IsOrderTakingJs"]),
-                    };
-                });
-            return ApiReply.Ok(new JArray(rows));
         }
 
         /// <summary>

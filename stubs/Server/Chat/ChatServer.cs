@@ -21,6 +21,20 @@ namespace Server.Chat
         /// <summary>A line from a client, with the writer that answers it.</summary>
         public Action<StreamWriter, string> Received;
 
+        private long lastLine;
+
+        /// <summary>Whether a line came or went in the last 100 ms.</summary>
+        public bool Busy
+        {
+            get { return Environment.TickCount64 - Interlocked.Read(ref lastLine) < 100; }
+        }
+
+        /// <summary>Whether a client is connected.</summary>
+        public bool HasClients
+        {
+            get { lock (clients) return clients.Count > 0; }
+        }
+
         /// <summary>Listens on the port of an address "127.0.0.1:port" (0: a free one); returns the address.</summary>
         public string Start(string address)
         {
@@ -57,12 +71,13 @@ namespace Server.Chat
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
+                    Interlocked.Exchange(ref lastLine, Environment.TickCount64);
                     Received?.Invoke(writer, line);
                 }
             }
-            catch (IOException)
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException)
             {
-                // the client went away
+                // the client went away, or the server closed it
             }
             lock (clients) clients.Remove(writer);
             client.Close();
@@ -74,6 +89,7 @@ namespace Server.Chat
             try
             {
                 lock (client) client.WriteLine(line);
+                Interlocked.Exchange(ref lastLine, Environment.TickCount64);
                 return true;
             }
             catch (Exception)
@@ -82,12 +98,17 @@ namespace Server.Chat
             }
         }
 
+        /// <summary>Stops listening and closes the clients' connections.</summary>
         public void Dispose()
         {
             if (listener != null)
             {
                 listener.Stop();
                 listener = null;
+            }
+            lock (clients)
+            {
+                clients.ForEach(c => c.BaseStream.Close());
             }
         }
     }
