@@ -54,6 +54,11 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public float magneticHeading { get; set; }
     }
+    /// <summary>No renderer here: a screenshot captures nothing.</summary>
+    public static class ScreenCapture
+    {
+        public static void CaptureScreenshot(string filename) { }
+    }
     public static class Input
     {
         /// <summary>Keys pressed this frame; the host presses Escape for the Android back key.</summary>

@@ -34,4 +34,9 @@ public class Social
             callback(platforms[0], Failed, "未安装分享应用");
         }
     }
+
+    public static void DirectShare(Platform platform, string text, string imagePath, string title, string targetUrl, ShareDelegate callback)
+    {
+        OpenShareWithImagePath(new[] { platform }, text, imagePath, title, targetUrl, callback);
+    }
 }
