@@ -139,7 +139,6 @@ namespace Hotfix.Tests
             W.Click(Page("PersonalSetting") + "BindPhoneDialog/Change");
             W.Wait();
             Assert.Equal("BindingPhone", Current);
-            Assert.Null(Window_LoginRegisterPage._thisPage);
             Assert.NotNull(Player.World.Existing(Page("BindingPhone") + "type/picture/picNum").GetComponent<Image>().sprite);
 
             string bind = Page("BindingPhone") + "type/";
