@@ -141,5 +141,16 @@ namespace Hotfix.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("ISAgreeService"));
             Assert.Null(Player.World.Existing(Page + "YongHuXieYi(Clone)"));
         }
+
+        [Fact]
+        public void ALoggedOutUserIsSentToLogInFromEveryTabButTheCalendar()
+        {
+            fixture.World.Click(Page + "NavigationBar/wode");
+            fixture.World.Wait(3);
+            Assert.Equal("LoginRegisterPage", ScreenViewManager.instance.MainLayer.Current);
+            fixture.World.Back();
+            Assert.Equal("MainPage", ScreenViewManager.instance.MainLayer.Current);
+            Assert.True(GameObject.Find(Page + "WanNianLiBan").activeSelf);
+        }
     }
 }
