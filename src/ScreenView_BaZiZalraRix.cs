@@ -44,12 +44,11 @@ public class ScreenView_BaZiZalraRix : IScreenView
     /// </summary>
     public void ScreenViewCodeBinding()
     {
-        // Handlers reach the window through its static _thisPage, so a response that arrives
-        // before Init has set it, or after teardown, lands on a null or stale page.
+        // MeiHuaYiShu binds this one beside this page too; each handles it while it is shown.
         NetMessage.BlindCode("bz/GetShengRiByBaZi", (obj) =>
         {
-            Window_BaZiZalraRix._thisPage.HandleZalraRixList((ApiResult)obj);
-        });
+            if (IsLoad) Window_BaZiZalraRix._thisPage.HandleZalraRixList((ApiResult)obj);
+        }, true);
 
         // BaZiPaiPan binds these two beside this page; each handles them while it is shown.
         NetMessage.BlindCode("bz/GetIsBuyPuTongPan", (obj) =>
