@@ -44,7 +44,7 @@ namespace Server.Api
             });
         }
 
-        static string Param(ApiRequest request, string key)
+        internal static string Param(ApiRequest request, string key)
         {
             string value;
             return request.Params.TryGetValue(key, out value) ? value.Trim() : "";

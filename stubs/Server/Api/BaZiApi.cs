@@ -54,25 +54,20 @@ namespace Server.Api
             return int.TryParse(P(r, "Uid"), out id) && r.Store.Account(id) != null ? id : (int?)null;
         }
 
-        static ApiReply NoUser()
-        {
-            return ApiReply.Fail(998, "用户不存在，请重新登录");
-        }
-
         /// <summary>0 for a paid user; 1 (the VIP dialog shows the message) for everyone else.</summary>
         static ApiReply IsBuy(ApiRequest r, string message)
         {
             int? uid = Uid(r);
             if (uid == null)
             {
-                return NoUser();
+                return UserApi.NoUser();
             }
             return r.Store.IsPaid(uid.Value) ? ApiReply.Ok("") : ApiReply.Fail(1, message);
         }
 
         static ApiReply Refuse(ApiRequest r)
         {
-            return Uid(r) == null ? NoUser() : ApiReply.Fail(2, "元宝支付暂未开通，请开通会员");
+            return Uid(r) == null ? UserApi.NoUser() : ApiReply.Fail(2, "元宝支付暂未开通，请开通会员");
         }
 
         /// <summary>
@@ -144,7 +139,7 @@ namespace Server.Api
             int? uid = Uid(r);
             if (uid == null)
             {
-                return NoUser();
+                return UserApi.NoUser();
             }
             int page;
             int.TryParse(P(r, "Page"), out page);
@@ -165,7 +160,7 @@ namespace Server.Api
             int? uid = Uid(r);
             if (uid == null)
             {
-                return NoUser();
+                return UserApi.NoUser();
             }
             int id;
             int.TryParse(P(r, "JLID"), out id);

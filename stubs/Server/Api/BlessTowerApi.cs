@@ -45,12 +45,6 @@ namespace Server.Api
         static string Yesterday { get { return DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture); } }
         static string Now { get { return DateTime.Now.ToString(UserApi.TimeFormat, CultureInfo.InvariantCulture); } }
 
-        static int Int(ApiRequest request, string key)
-        {
-            int value;
-            return request.Params.TryGetValue(key, out var text) && int.TryParse(text, out value) ? value : 0;
-        }
-
         static string Text(ApiRequest request, string key)
         {
             return request.Params.TryGetValue(key, out var text) ? text : "";
@@ -64,7 +58,7 @@ namespace Server.Api
         /// <summary>The user's altar named by PleaseGodId, or null.</summary>
         static JObject God(ApiRequest request, int userId)
         {
-            int id = Int(request, "PleaseGodId");
+            int id = MasterApi.Int(request, "PleaseGodId");
             return request.Store.Table("qftGods").FirstOrDefault(g => (int)g["Id"] == id && (int)g["UId"] == userId);
         }
 
@@ -212,7 +206,7 @@ namespace Server.Api
             {
                 return NoUser();
             }
-            int id = (int)a["UserId"], code = Int(request, "TributeCode");
+            int id = (int)a["UserId"], code = MasterApi.Int(request, "TributeCode");
             var gods = request.Store.Table("qftGods");
             if (code < 4001 || code > 4044)
             {
@@ -239,7 +233,7 @@ namespace Server.Api
         /// </summary>
         static ApiReply GetShoppingMall(ApiRequest request)
         {
-            int id = Int(request, "UId");
+            int id = MasterApi.Int(request, "UId");
             if (id != 0 && request.Store.Account(id) == null)
             {
                 return NoUser();
@@ -249,7 +243,7 @@ namespace Server.Api
                 ["Code"] = i["Code"], ["GoodType"] = i["GoodType"], ["Name"] = i["Name"], ["Price"] = i["Price"],
                 ["Stock"] = Stock(request.Store, id, i), ["Number"] = i["Number"], ["Label"] = i["Label"],
             }));
-            return new ApiReply(Int(request, "ShopType"), "成功", items);
+            return new ApiReply(MasterApi.Int(request, "ShopType"), "成功", items);
         }
 
         /// <summary>
@@ -264,7 +258,7 @@ namespace Server.Api
             {
                 return NoUser();
             }
-            int id = (int)a["UserId"], type = Int(request, "TributeType"), code = Int(request, "TributeCode");
+            int id = (int)a["UserId"], type = MasterApi.Int(request, "TributeType"), code = MasterApi.Int(request, "TributeCode");
             JObject god = God(request, id), item = Item(request.Store, code);
             if (god == null || item == null || (int)item["GoodType"] != type)
             {
@@ -324,7 +318,7 @@ namespace Server.Api
             {
                 return NoUser();
             }
-            int id = (int)a["UserId"], code = Int(request, "TributeCode");
+            int id = (int)a["UserId"], code = MasterApi.Int(request, "TributeCode");
             JObject item = Item(request.Store, code);
             if (item == null || (int)item["Price"] == 0)
             {
@@ -422,7 +416,7 @@ namespace Server.Api
         /// <summary>QFTPrayRecord: an altar's wishes, open (NowPray) and fulfilled (AchievePray).</summary>
         static ApiReply GetPrayRecords(ApiRequest request)
         {
-            int id = Int(request, "PleaseGodId");
+            int id = MasterApi.Int(request, "PleaseGodId");
             var wishes = request.Store.Table("qftWishes").Where(w => (int)w["PleaseGodId"] == id).ToList();
             return ApiReply.Ok(new JObject
             {
@@ -435,7 +429,7 @@ namespace Server.Api
         /// <summary>Marks a wish fulfilled (还愿).</summary>
         static ApiReply Votive(ApiRequest request)
         {
-            int id = Int(request, "PrayId");
+            int id = MasterApi.Int(request, "PrayId");
             var wish = request.Store.Table("qftWishes").FirstOrDefault(w => (int)w["Id"] == id && !(bool)w["Achieved"]);
             if (wish == null)
             {
@@ -453,7 +447,7 @@ namespace Server.Api
             {
                 return NoUser();
             }
-            int id = (int)a["UserId"], godId = Int(request, "PleaseGodId");
+            int id = (int)a["UserId"], godId = MasterApi.Int(request, "PleaseGodId");
             return ApiReply.Ok(new JArray(request.Store.Table("qftLog")
                 .Where(r => (int)r["UId"] == id && (int)r["PleaseGodId"] == godId)
                 .OrderByDescending(r => (int)r["Id"])
@@ -463,7 +457,7 @@ namespace Server.Api
         /// <summary>List&lt;BlessTowerLampPrice&gt;: a lamp's durations and prices, as the seed lists them.</summary>
         static ApiReply GetLampPrice(ApiRequest request)
         {
-            int code = Int(request, "TributeCode");
+            int code = MasterApi.Int(request, "TributeCode");
             return ApiReply.Ok(new JArray(((JArray)request.Store.Seed["lampPrices"]).Where(p => (int)p["Code"] == code)));
         }
 
@@ -478,7 +472,7 @@ namespace Server.Api
             {
                 return NoUser();
             }
-            int id = (int)a["UserId"], priceId = Int(request, "LampId");
+            int id = (int)a["UserId"], priceId = MasterApi.Int(request, "LampId");
             var price = ((JArray)request.Store.Seed["lampPrices"]).OfType<JObject>().FirstOrDefault(p => (int)p["Id"] == priceId);
             if (price == null)
             {
@@ -486,7 +480,7 @@ namespace Server.Api
             }
             if (!request.Store.IsPaid(id))
             {
-                return Int(request, "Equipment") == 0 ? ApiReply.Fail(3, "余额不足") : ApiReply.Fail(2, "支付未完成");
+                return MasterApi.Int(request, "Equipment") == 0 ? ApiReply.Fail(3, "余额不足") : ApiReply.Fail(2, "支付未完成");
             }
             var lamp = Lamps(request.Store, id).FirstOrDefault(l => (int)l["LampCode"] == (int)price["Code"]);
             if (lamp == null)
@@ -520,7 +514,7 @@ namespace Server.Api
             {
                 return NoUser();
             }
-            int id = (int)a["UserId"], side = Int(request, "LeftOrRight"), code = Int(request, "TributeCode");
+            int id = (int)a["UserId"], side = MasterApi.Int(request, "LeftOrRight"), code = MasterApi.Int(request, "TributeCode");
             JObject god = God(request, id);
             var lamps = Lamps(request.Store, id);
             var lamp = lamps.FirstOrDefault(l => (int)l["LampCode"] == code);

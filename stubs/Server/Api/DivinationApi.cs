@@ -43,18 +43,13 @@ namespace Server.Api
             server.Register("qg/SaveMeiHuaYiShuData", r => Save(r, 2));
         }
 
-        static ApiReply NoUser()
-        {
-            return ApiReply.Fail(998, "用户不存在，请重新登录");
-        }
-
         /// <summary>0 for a paid user; otherwise 1, asking for payment (ZBLX 1 六爻, 2 梅花).</summary>
         static ApiReply GetIsBuyDivination(ApiRequest request)
         {
             JObject a = UserApi.Account(request);
             if (a == null)
             {
-                return NoUser();
+                return UserApi.NoUser();
             }
             if (request.Store.IsPaid((int)a["UserId"]))
             {
@@ -66,7 +61,7 @@ namespace Server.Api
         /// <summary>Buying with 元宝 is refused.</summary>
         static ApiReply UserGouMaiDivination(ApiRequest request)
         {
-            return UserApi.Account(request) == null ? NoUser() : ApiReply.Fail(1, "元宝不足，请先充值");
+            return UserApi.Account(request) == null ? UserApi.NoUser() : ApiReply.Fail(1, "元宝不足，请先充值");
         }
 
         /// <summary>
@@ -78,7 +73,7 @@ namespace Server.Api
         {
             if (UserApi.Account(request) == null)
             {
-                return NoUser();
+                return UserApi.NoUser();
             }
             DateTime time;
             int[] parts = new int[6];
@@ -204,7 +199,7 @@ namespace Server.Api
             JObject a = UserApi.Account(request);
             if (a == null)
             {
-                return NoUser();
+                return UserApi.NoUser();
             }
             var p = request.Params;
             string Get(string key) { return p.TryGetValue(key, out var v) ? v : ""; }

@@ -50,27 +50,16 @@ namespace Server.Api
             return r.Params.TryGetValue(key, out var v) ? v : "";
         }
 
-        static int Int(ApiRequest r, string key)
-        {
-            int v;
-            return int.TryParse(Param(r, key), out v) ? v : 0;
-        }
-
         /// <summary>The account of the user named by the key, or null.</summary>
         static JObject User(ApiRequest r, string key)
         {
-            return r.Store.Account(Int(r, key));
-        }
-
-        static ApiReply NoUser()
-        {
-            return ApiReply.Fail(998, "用户不存在，请重新登录");
+            return r.Store.Account(MasterApi.Int(r, key));
         }
 
         /// <summary>A yuanbao purchase: always refused.</summary>
         static ApiReply Refuse(ApiRequest r, string userKey)
         {
-            return User(r, userKey) == null ? NoUser() : ApiReply.Fail(2, "暂不支持元宝购买，请开通会员");
+            return User(r, userKey) == null ? UserApi.NoUser() : ApiReply.Fail(2, "暂不支持元宝购买，请开通会员");
         }
 
         /// <summary>
@@ -82,13 +71,13 @@ namespace Server.Api
             JObject user = User(r, "Uid");
             if (user == null)
             {
-                return NoUser();
+                return UserApi.NoUser();
             }
             ChineseDateTime gz;
             GongNongLiZhuanHuan nl;
             try
             {
-                var birth = new DateTime(Int(r, "year"), Int(r, "month"), Int(r, "day"), Int(r, "hour"), Int(r, "minute"), 0);
+                var birth = new DateTime(MasterApi.Int(r, "year"), MasterApi.Int(r, "month"), MasterApi.Int(r, "day"), MasterApi.Int(r, "hour"), MasterApi.Int(r, "minute"), 0);
                 nl = new GongNongLiZhuanHuan(birth);
                 gz = new ChineseDateTime(birth);
             }
@@ -124,7 +113,7 @@ namespace Server.Api
             JObject user = User(r, "Uid");
             if (user == null)
             {
-                return NoUser();
+                return UserApi.NoUser();
             }
             string digits = new string(Param(r, "Number").Where(char.IsAsciiDigit).ToArray());
             if (digits.Length == 0)
@@ -162,14 +151,14 @@ namespace Server.Api
         {
             var found = r.Store.Table("dreams").Where(match).ToList();
             int pages = (found.Count + DreamPageSize - 1) / DreamPageSize;
-            var page = found.Skip((Math.Max(1, Int(r, "Page")) - 1) * DreamPageSize).Take(DreamPageSize);
+            var page = found.Skip((Math.Max(1, MasterApi.Int(r, "Page")) - 1) * DreamPageSize).Take(DreamPageSize);
             return new ApiReply(pages, "成功", new JArray(page.Select(Entry)));
         }
 
         /// <summary>Counts a reading of a dream; the count orders the hot list.</summary>
         static ApiReply Browse(ApiRequest r)
         {
-            var dream = r.Store.Table("dreams").FirstOrDefault(d => (int)d["ID"] == Int(r, "ID"));
+            var dream = r.Store.Table("dreams").FirstOrDefault(d => (int)d["ID"] == MasterApi.Int(r, "ID"));
             if (dream == null)
             {
                 return ApiReply.Fail(2, "词条不存在");
@@ -184,7 +173,7 @@ namespace Server.Api
             JObject user = User(r, "UId");
             if (user == null)
             {
-                return NoUser();
+                return UserApi.NoUser();
             }
             if (!r.Store.IsPaid((int)user["UserId"]))
             {
@@ -198,13 +187,13 @@ namespace Server.Api
         {
             if (User(r, "UId") == null)
             {
-                return NoUser();
+                return UserApi.NoUser();
             }
             if (Param(r, "zfType") != "2")
             {
                 return ApiReply.Fail(2, "暂不支持余额购买，请选择现金支付");
             }
-            string url = r.Store.Seed["payPageUrl"] + "qiming?Id=" + Int(r, "Id") + "&UId=" + Int(r, "UId") + "&Equipment=" + Int(r, "Equipment");
+            string url = r.Store.Seed["payPageUrl"] + "qiming?Id=" + MasterApi.Int(r, "Id") + "&UId=" + MasterApi.Int(r, "UId") + "&Equipment=" + MasterApi.Int(r, "Equipment");
             return new ApiReply(-1, "请完成支付", new JObject { ["url"] = url });
         }
     }

@@ -46,12 +46,6 @@ namespace Server.Api
             });
         }
 
-        static string Param(ApiRequest request, string key)
-        {
-            string value;
-            return request.Params.TryGetValue(key, out value) ? value.Trim() : "";
-        }
-
         /// <summary>The seed's shop items that carry the field (Yuanbao or Vip).</summary>
         static JObject[] Items(ApiRequest request, string field)
         {
@@ -86,7 +80,7 @@ namespace Server.Api
             }
             var rows = request.Store.Table("balance").Where(r => (int)r["UserId"] == (int)a["UserId"]).OrderByDescending(r => (string)r["CreateTime"]).ToList();
             int page;
-            int.TryParse(Param(request, "Page"), out page);
+            int.TryParse(AccountApi.Param(request, "Page"), out page);
             var shown = rows.Skip((Math.Max(page, 1) - 1) * PageSize).Take(PageSize).Select(r => new JObject
             {
                 ["Remarks"] = r["Remarks"], ["CreateTime"] = r["CreateTime"], ["IsAdd"] = UserApi.Flag(r["IsAdd"]), ["Commission"] = UserApi.Num(r, "Commission"),
@@ -117,12 +111,12 @@ namespace Server.Api
             {
                 return UserApi.NoUser();
             }
-            JObject item = Items(request, field).FirstOrDefault(i => i["Id"].ToString() == Param(request, "Id"));
+            JObject item = Items(request, field).FirstOrDefault(i => i["Id"].ToString() == AccountApi.Param(request, "Id"));
             if (item == null)
             {
                 return ApiReply.Fail(1, "套餐不存在");
             }
-            if (Param(request, "Equipment") == "0")
+            if (AccountApi.Param(request, "Equipment") == "0")
             {
                 return ApiReply.Fail(1, "余额支付未开通，请选择现金支付");
             }
@@ -138,7 +132,7 @@ namespace Server.Api
             {
                 return UserApi.NoUser();
             }
-            if (!decimal.TryParse(Param(request, "Money"), NumberStyles.Number, CultureInfo.InvariantCulture, out money) || !new[] { 10m, 50m, 100m, 300m, 500m, 1000m }.Contains(money))
+            if (!decimal.TryParse(AccountApi.Param(request, "Money"), NumberStyles.Number, CultureInfo.InvariantCulture, out money) || !new[] { 10m, 50m, 100m, 300m, 500m, 1000m }.Contains(money))
             {
                 return ApiReply.Fail(1, "充值金额不正确");
             }
@@ -158,7 +152,7 @@ namespace Server.Api
                 return UserApi.NoUser();
             }
             var grades = ((JArray)request.Store.Seed["spreadGrades"]).OfType<JObject>().ToList();
-            JObject wanted = grades.FirstOrDefault(g => g["Id"].ToString() == Param(request, "Id"));
+            JObject wanted = grades.FirstOrDefault(g => g["Id"].ToString() == AccountApi.Param(request, "Id"));
             if (wanted == null)
             {
                 return ApiReply.Fail(1, "等级不存在");
@@ -197,11 +191,11 @@ namespace Server.Api
             {
                 return UserApi.NoUser();
             }
-            if (!decimal.TryParse(Param(request, "Money"), NumberStyles.Number, CultureInfo.InvariantCulture, out money))
+            if (!decimal.TryParse(AccountApi.Param(request, "Money"), NumberStyles.Number, CultureInfo.InvariantCulture, out money))
             {
                 return ApiReply.Fail(1, "请输入金额");
             }
-            bool team = Param(request, "T") == "2";
+            bool team = AccountApi.Param(request, "T") == "2";
             if (team)
             {
                 decimal blocks = Math.Floor(UserApi.Num(a, "TeamSpend") / 500000);
