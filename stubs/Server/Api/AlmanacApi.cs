@@ -14,8 +14,8 @@ namespace Server.Api
     /// </summary>
     public static class AlmanacApi
     {
-        const string GAN = "甲乙丙丁戊己庚辛壬癸", ZHI = "子丑寅卯辰巳午未申酉戌亥", SHENG_XIAO = "鼠牛虎兔龙蛇马羊猴鸡狗猪";
-        const string YUE = "正二三四五六七八九十冬腊", SHU = "一二三四五六七八九", YUAN = "上中下";
+        const string ZHI = "子丑寅卯辰巳午未申酉戌亥", SHENG_XIAO = "鼠牛虎兔龙蛇马羊猴鸡狗猪";
+        const string YUE = "正二三四五六七八九十冬腊";
 
         /// <summary>七十二候, three a term, in the order of ChineseDateTime.JieQiNames (小寒 first).</summary>
         static readonly string[] HOU = ("雁北乡,鹊始巢,雉始雊,鸡始乳,征鸟厉疾,水泽腹坚,东风解冻,蛰虫始振,鱼陟负冰,"
@@ -25,13 +25,6 @@ namespace Server.Api
             + "鹰乃祭鸟,天地始肃,禾乃登,鸿雁来,玄鸟归,群鸟养羞,雷始收声,蛰虫坯户,水始涸,鸿雁来宾,雀入大水为蛤,菊有黄华,"
             + "豺乃祭兽,草木黄落,蛰虫咸俯,水始冰,地始冻,雉入大水为蜃,虹藏不见,天气上升地气下降,闭塞而成冬,"
             + "鹖鴠不鸣,虎始交,荔挺出,蚯蚓结,麋角解,水泉动").Split(',');
-
-        /// <summary>奇门遁甲: the 局 of each term's 上、中、下元, same order; 阳遁 from 冬至 to 芒种, 阴遁 from 夏至 to 大雪.</summary>
-        static readonly string[] JU =
-        {
-            "258", "396", "852", "963", "174", "396", "417", "528", "417", "528", "639", "936",
-            "825", "714", "258", "147", "936", "714", "693", "582", "693", "582", "471", "174"
-        };
 
         public static void Register(StandInServer server)
         {
@@ -85,12 +78,12 @@ namespace Server.Api
                 ["NLSJ"] = Lunar(lunar, now),
                 ["XQ"] = (int)day.DayOfWeek,
                 ["JQJR"] = Festival(lunar, day) ?? (n == 0 ? ChineseDateTime.JieQiNames[term] : ""),
-                ["SJSF"] = SanJiuSanFu(day, terms),
+                ["SJSF"] = CalendarApi.SanJiuSanFu(day),
                 ["QSEWH"] = HOU[term * 3 + Math.Min(n / 5, 2)],
                 ["JQTS"] = ChineseDateTime.JieQiNames[term] + "第" + (n + 1) + "天",
                 ["ZRF"] = ZhiRun(day, terms),
-                ["CBF"] = Ju(term, DayIndex(day) / 5 % 3),
-                ["MSF"] = Ju(term, Math.Min(n / 5, 2)),
+                ["CBF"] = CalendarApi.Ju(term, CalendarApi.Sexagenary(day) / 5 % 3),
+                ["MSF"] = CalendarApi.Ju(term, Math.Min(n / 5, 2)),
                 ["QTJS"] = hours,
             };
         }
@@ -207,43 +200,6 @@ namespace Server.Api
         }
 
         /// <summary>
-        /// 数九 from the day of 冬至, nine days a 九; 初伏 from the third 庚 day counted from 夏至, 中伏 ten
-        /// days later, 末伏 from the first 庚 day counted from 立秋, ten days. Empty on other days.
-        /// </summary>
-        static string SanJiuSanFu(DateTime day, List<DateTime> terms)
-        {
-            DateTime dongZhi = day >= terms[47] ? terms[47] : terms[23];
-            int jiu = (day - dongZhi).Days;
-            if (jiu < 81)
-            {
-                return SHU[jiu / 9] + "九第" + (jiu % 9 + 1) + "天";
-            }
-            DateTime chuFu = Geng(terms[35]).AddDays(20), zhongFu = chuFu.AddDays(10), moFu = Geng(terms[38]);
-            if (day < chuFu || day >= moFu.AddDays(10))
-            {
-                return "";
-            }
-            DateTime start = day < zhongFu ? chuFu : day < moFu ? zhongFu : moFu;
-            return (day < zhongFu ? "初伏" : day < moFu ? "中伏" : "末伏") + "第" + ((day - start).Days + 1) + "天";
-        }
-
-        /// <summary>The first 庚 day from date on.</summary>
-        static DateTime Geng(DateTime date)
-        {
-            while (DayIndex(date) % 10 != GAN.IndexOf('庚'))
-            {
-                date = date.AddDays(1);
-            }
-            return date;
-        }
-
-        /// <summary>The day's place in the sixty 甲子 (0 甲子 ... 59 癸亥); 2000-01-01 was 戊午, 54.</summary>
-        static int DayIndex(DateTime date)
-        {
-            return ((date.Date - new DateTime(2000, 1, 1)).Days % 60 + 60 + 54) % 60;
-        }
-
-        /// <summary>
         /// 置闰法: the 上元符头 (甲子, 己卯, 甲午, 己酉 day) of 冬至 and 夏至 lies at most 9 days before the
         /// term (超神) or less than 6 after it (接气); from it each 15 days are the next term's three 元,
         /// and the 15 days left before the next 冬至 or 夏至 repeat 大雪 or 芒种 (闰).
@@ -255,7 +211,7 @@ namespace Server.Api
             foreach (int p in new[] { 11, 23, 35, 47, 59 })
             {
                 DateTime f = terms[p].AddDays(-9);
-                while (DayIndex(f) % 15 != 0)
+                while (CalendarApi.Sexagenary(f) % 15 != 0)
                 {
                     f = f.AddDays(1);
                 }
@@ -266,14 +222,7 @@ namespace Server.Api
                 }
             }
             int days = (day - anchor).Days, block = days / 15;
-            return (block > 11 ? "闰" : "") + Ju((term + Math.Min(block, 11)) % 24, days % 15 / 5);
-        }
-
-        /// <summary>"冬至上元 阳遁一局".</summary>
-        static string Ju(int term, int yuan)
-        {
-            bool yang = term <= 10 || term == 23;
-            return ChineseDateTime.JieQiNames[term] + YUAN[yuan] + "元 " + (yang ? "阳遁" : "阴遁") + SHU[JU[term][yuan] - '1'] + "局";
+            return (block > 11 ? "闰" : "") + CalendarApi.Ju((term + Math.Min(block, 11)) % 24, days % 15 / 5);
         }
     }
 }

@@ -456,7 +456,7 @@ namespace Server.Api
         }
 
         /// <summary>The place of a day in the sixty-day cycle (甲子 is 0).</summary>
-        static int Sexagenary(DateTime d)
+        internal static int Sexagenary(DateTime d)
         {
             string day = new ChineseDateTime(d).GetEraDay();
             return ((6 * GAN.IndexOf(day[0]) - 5 * ZHI.IndexOf(day[1])) % 60 + 60) % 60;
@@ -516,7 +516,7 @@ namespace Server.Api
         }
 
         /// <summary>三九 (nine nines from 冬至) or 三伏 (初伏 from the third 庚 day from 夏至, 末伏 from the first after 立秋), else "".</summary>
-        static string SanJiuSanFu(DateTime d)
+        internal static string SanJiuSanFu(DateTime d)
         {
             for (int y = d.Year - 1; y <= d.Year; y++)
             {
@@ -583,7 +583,7 @@ namespace Server.Api
         }
 
         /// <summary>"{term}{上|中|下}元 {阳|阴}遁{n}局".</summary>
-        static string Ju(int term, int yuan)
+        internal static string Ju(int term, int yuan)
         {
             return ChineseDateTime.JieQiNames[term] + "上中下"[yuan] + "元 " + (term <= 10 || term == 23 ? "阳" : "阴") + "遁" + SHU[JU[term][yuan] - '1'] + "局";
         }
