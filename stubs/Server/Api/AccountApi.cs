@@ -50,11 +50,6 @@ namespace Server.Api
             return request.Params.TryGetValue(key, out value) ? value.Trim() : "";
         }
 
-        static string Now()
-        {
-            return DateTime.Now.ToString(UserApi.TimeFormat, CultureInfo.InvariantCulture);
-        }
-
         /// <summary>A new four-digit image code for the device, as a PNG in base64.</summary>
         static ApiReply GetVerifyCode(ApiRequest request)
         {
@@ -86,7 +81,7 @@ namespace Server.Api
             request.Store.Table("captchas").Remove(captcha);
             string code = random.Next(0, 1000000).ToString("D6");
             request.Store.Table("smscodes").RemoveAll(c => (string)c["Telephone"] == phone);
-            request.Store.Table("smscodes").Add(new JObject { ["Telephone"] = phone, ["Code"] = code, ["Time"] = Now() });
+            request.Store.Table("smscodes").Add(new JObject { ["Telephone"] = phone, ["Code"] = code, ["Time"] = MasterApi.Now() });
             Console.WriteLine("短信验证码 " + (Param(request, "QuHao").Length > 0 ? Param(request, "QuHao") + " " : "") + phone + ": " + code);
             return new ApiReply(0, "验证码已发送", null);
         }
@@ -154,7 +149,7 @@ namespace Server.Api
                     ["HeadIcon"] = headUrl.Length == 0 ? "" : StandInServer.Decode(headUrl),
                     ["Yuanbao"] = 0, ["Commission"] = 0m, ["IsVip"] = 0, ["Grade"] = 0, ["IsMaster"] = 0, ["MasterId"] = 0,
                     ["IsBindQQ"] = 0, ["IsBindWx"] = 0, ["InviteCode"] = "A" + id,
-                    ["FatherId"] = father == null ? 0 : (int)father["UserId"], ["RegisterDate"] = Now(),
+                    ["FatherId"] = father == null ? 0 : (int)father["UserId"], ["RegisterDate"] = MasterApi.Now(),
                 };
                 request.Store.Table("accounts").Add(account);
             }
@@ -313,7 +308,7 @@ namespace Server.Api
             {
                 return ApiReply.Fail(1, "反馈内容需为1到140个字");
             }
-            request.Store.Table("feedback").Add(new JObject { ["PhoneNum"] = phone, ["Content"] = content, ["CreateTime"] = Now() });
+            request.Store.Table("feedback").Add(new JObject { ["PhoneNum"] = phone, ["Content"] = content, ["CreateTime"] = MasterApi.Now() });
             return new ApiReply(0, "感谢您的反馈", null);
         }
 
@@ -337,7 +332,7 @@ namespace Server.Api
             {
                 return ApiReply.Fail(1, "该订单已评价");
             }
-            var comment = new JObject { ["UserId"] = a["UserId"], ["MasterUserId"] = order["MasterUserId"], ["OrderNumber"] = order["OrderNumber"], ["Comment"] = Param(request, "Comment"), ["CreateTime"] = Now() };
+            var comment = new JObject { ["UserId"] = a["UserId"], ["MasterUserId"] = order["MasterUserId"], ["OrderNumber"] = order["OrderNumber"], ["Comment"] = Param(request, "Comment"), ["CreateTime"] = MasterApi.Now() };
             foreach (string score in new[] { "ScoreAttitude", "ScoreReply", "ScoreQuality" })
             {
                 int value;

@@ -135,7 +135,7 @@ namespace Server.Api
             string taiYuan = TaiYuan, mingGong = MingGong;
             return new JObject
             {
-                ["XM"] = name, ["XB"] = Male ? "男" : "女", ["XZ"] = XingZuo(Clock), ["SX"] = Lunar.AnimalString,
+                ["XM"] = name, ["XB"] = Male ? "男" : "女", ["XZ"] = CalendarApi.XingZuo(Clock), ["SX"] = Lunar.AnimalString,
                 ["GLSJ"] = Clock, ["ZTYS"] = Solar,
                 ["NLSJ"] = new JObject
                 {
@@ -163,14 +163,6 @@ namespace Server.Api
                 ["MGSJ"] = new JObject { ["MGGZ"] = mingGong, ["MGNY"] = NativeData.GetJxwx(mingGong) },
                 ["LNDY"] = Years(((DateTime)now["KSQY"]).Year, ((DateTime)now["JSQY"]).Year, d, Clock.Year),
             };
-        }
-
-        static string XingZuo(DateTime t)
-        {
-            const string names = "水瓶双鱼白羊金牛双子巨蟹狮子处女天秤天蝎射手摩羯";
-            int[] starts = { 20, 19, 21, 20, 21, 22, 23, 23, 23, 24, 23, 22 };
-            int i = t.Day >= starts[t.Month - 1] ? t.Month - 1 : (t.Month + 10) % 12;
-            return names.Substring(i * 2, 2) + "座";
         }
     }
 }

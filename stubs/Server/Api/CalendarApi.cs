@@ -15,7 +15,7 @@ namespace Server.Api
     {
         /// <summary>The years anyone may look at; the others are for members (ReturnCode 3).</summary>
         const int FreeFrom = 1901, FreeTo = 2100;
-        const string YUE = "正二三四五六七八九十冬腊", SHU = "一二三四五六七八九", GAN = "甲乙丙丁戊己庚辛壬癸",
+        const string YUE = "正二三四五六七八九十冬腊", SHU = "一二三四五六七八九",
             ZHI = "子丑寅卯辰巳午未申酉戌亥", SHENG_XIAO = "鼠牛虎兔龙蛇马羊猴鸡狗猪";
 
         /// <summary>七十二候, three for each term in the order of ChineseDateTime.JieQiNames (小寒 first).</summary>
@@ -458,8 +458,7 @@ namespace Server.Api
         /// <summary>The place of a day in the sixty-day cycle (甲子 is 0).</summary>
         internal static int Sexagenary(DateTime d)
         {
-            string day = new ChineseDateTime(d).GetEraDay();
-            return ((6 * GAN.IndexOf(day[0]) - 5 * ZHI.IndexOf(day[1])) % 60 + 60) % 60;
+            return BaZiRules.JiaZi(new ChineseDateTime(d).GetEraDay());
         }
 
         /// <summary>JieQiShuJu: a term's name and moment, its day and how many days the day is past it (1 on the day).</summary>
@@ -475,7 +474,7 @@ namespace Server.Api
             };
         }
 
-        static string XingZuo(DateTime d)
+        internal static string XingZuo(DateTime d)
         {
             int[] starts = { 120, 219, 321, 420, 521, 622, 723, 823, 923, 1024, 1123, 1222 };
             string[] names = { "水瓶座", "双鱼座", "白羊座", "金牛座", "双子座", "巨蟹座", "狮子座", "处女座", "天秤座", "天蝎座", "射手座", "摩羯座" };

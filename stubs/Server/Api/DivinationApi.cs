@@ -13,8 +13,6 @@ namespace Server.Api
     /// </summary>
     public static class DivinationApi
     {
-        const string TIAN_GAN = "甲乙丙丁戊己庚辛壬癸";
-        const string DI_ZHI = "子丑寅卯辰巳午未申酉戌亥";
         static readonly string[] YUE_MING = { "", "正", "二", "三", "四", "五", "六", "七", "八", "九", "十", "冬", "腊" };
         static readonly string[] RI_MING =
         {
@@ -136,7 +134,7 @@ namespace Server.Api
                     ["R"] = NativeData.kongwangcha(zhu[2]), ["S"] = NativeData.kongwangcha(zhu[3]),
                 };
                 // 元 by the day's 符头 (the last 甲 or 己 day): its branch 子午卯酉 上元, 寅申巳亥 中元, 辰戌丑未 下元.
-                int day = JiaZi(zhu[2]);
+                int day = BaZiRules.JiaZi(zhu[2]);
                 int fuTou = day - day % 10 % 5;
                 int yuan = new[] { 0, 2, 1 }[fuTou % 12 % 3];
                 result["QJSJ"] = new JObject
@@ -184,13 +182,6 @@ namespace Server.Api
                 ["JQMC"] = ChineseDateTime.JieQiNames[index],
                 ["JJSJ"] = new JObject { ["Year"] = t.Year, ["Month"] = t.Month, ["Day"] = t.Day, ["Hour"] = t.Hour, ["Minute"] = t.Minute, ["Second"] = t.Second },
             };
-        }
-
-        /// <summary>The place (0-59) of a 干支 in the sixty.</summary>
-        static int JiaZi(string ganZhi)
-        {
-            int gan = TIAN_GAN.IndexOf(ganZhi[0]), zhi = DI_ZHI.IndexOf(ganZhi[1]);
-            return (gan * 6 - zhi * 5 + 60) % 60;
         }
 
         /// <summary>Keeps the reading {year..second, QGBM, QGMC, SQSX} of the user.</summary>
