@@ -16,7 +16,6 @@ public class SocketHelp
     private StreamWriter writer;
     /// <summary>The manager this connection reports to, taken on the main thread when it connects.</summary>
     private ConnecteManager manager;
-    private int connectFrame;
 
     /// <summary>
     /// 连接地址 "ip:port"
@@ -36,7 +35,6 @@ public class SocketHelp
         string[] address = ip.Split(':');
         manager = ConnecteManager.instance;
         client = new TcpClient();
-        connectFrame = UnityEngine.Time.frameCount;
         TcpClient connecting = client;
         connecting.ConnectAsync(address[0], int.Parse(address[1])).ContinueWith(t =>
         {
@@ -69,10 +67,6 @@ public class SocketHelp
         {
             // closed, or closed before it was read
         }
-        catch (ArgumentException)
-        {
-            // closed (e.g. by a tab switch's Dispose) before the reader was made
-        }
         if (connection == client || client == null)
         {
             manager.SetConnectStateLock(false);
@@ -93,13 +87,12 @@ public class SocketHelp
     }
 
     /// <summary>
-    /// Closes the connection. One asked for in this frame is left to finish: the main page drops
-    /// the socket in the same tap that asks OnlineSocket for it.
+    /// Closes the connection.
     /// </summary>
     public void Stop()
     {
         TcpClient old = client;
-        if (old != null && connectFrame != UnityEngine.Time.frameCount)
+        if (old != null)
         {
             client = null;
             old.Close();
