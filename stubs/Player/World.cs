@@ -100,10 +100,10 @@ namespace Player
         public static GameObject Existing(string path)
         {
             string[] parts = path.Trim('/').Split('/');
-            var t = GameObject.All().FirstOrDefault(g => g.transform.parent == null && g.name == parts[0] && g != null)?.transform;
+            var t = GameObject.All().FirstOrDefault(g => g.transform.parent == null && g.name == parts[0])?.transform;
             for (int i = 1; t != null && i < parts.Length; i++)
             {
-                var named = t.Cast<Transform>().Where(c => c.gameObject.name == parts[i] && c.gameObject != null).ToList();
+                var named = t.Cast<Transform>().Where(c => c.gameObject.name == parts[i]).ToList();
                 t = named.FirstOrDefault(c => c.gameObject.activeSelf) ?? named.FirstOrDefault(); // a shown one first
             }
             return t == null ? null : t.gameObject;

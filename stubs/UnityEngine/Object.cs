@@ -162,7 +162,7 @@ namespace UnityEngine
         {
             if (!path.Contains("/"))
                 foreach (var go in All())
-                    if (go.name == path && !go.destroyed && go.activeInHierarchy) return go;
+                    if (go.name == path && go.activeInHierarchy) return go;
             string[] parts = path.Trim('/').Split('/');
             var root = roots.FirstOrDefault(g => !g.destroyed && g.name == parts[0] && g.transform.parent == null) ?? new GameObject(parts[0]);
             return parts.Length == 1 ? root : root.transform.Find(string.Join("/", parts, 1, parts.Length - 1)).gameObject;
@@ -182,24 +182,15 @@ namespace UnityEngine
                 foreach (var go in child.gameObject.Tree()) yield return go;
         }
 
-        /// <summary>Destroyed at once; as in Unity it leaves its parent's children only at the end of the frame.</summary>
         internal void DestroyTree()
         {
-            MarkDestroyed();
-            EngineLoop.DetachAtEndOfFrame(this);
-        }
-        void MarkDestroyed()
-        {
-            foreach (var child in transform.children.ToArray()) child.gameObject.MarkDestroyed();
+            foreach (var child in transform.children.ToArray()) child.gameObject.DestroyTree();
             foreach (var c in components.ToArray())
             {
                 c.destroyed = true;
                 if (c is Behaviour b) EngineLoop.Removed(b);
             }
             destroyed = true;
-        }
-        internal void Detach()
-        {
             transform.SetParent(null);
             roots.Remove(this);
         }

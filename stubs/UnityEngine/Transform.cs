@@ -53,7 +53,7 @@ namespace UnityEngine
             foreach (var part in path.Split('/'))
             {
                 if (part.Length == 0) continue;
-                var next = t.children.FirstOrDefault(c => c.gameObject.name == part && !c.gameObject.destroyed);
+                var next = t.children.FirstOrDefault(c => c.gameObject.name == part);
                 if (next == null)
                 {
                     next = new GameObject(part).transform;
