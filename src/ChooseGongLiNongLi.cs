@@ -19,7 +19,6 @@ public class ChooseGongLiNongLi : ChooseGongNongLi
     public int nSelectedYear2;
     /// <summary>The branch of each hour of the day: index 0 is 子, 1 and 2 are 丑, ... 23 is 子.</summary>
     public string[] SHI_JIAN_SHI_CHEN = { "子", "丑", "丑", "寅", "寅", "卯", "卯", "辰", "辰", "巳", "巳", "午", "午", "未", "未", "申", "申", "酉", "酉", "戌", "戌", "亥", "亥", "子" };
-    private const string NONG_LI_YUE = "正二三四五六七八九十冬腊";
 
     public new void Init(Transform transform)
     {
@@ -73,7 +72,7 @@ public class ChooseGongLiNongLi : ChooseGongNongLi
         nSelectedYear = nongLi.ChineseYear.ToString();
         nSelectedMonth2 = nongLi.ChineseMonth;
         isRunYue = nongLi.IsChineseLeapMonth;
-        nSelectedMonth = (isRunYue ? "闰" : "") + NONG_LI_YUE[nongLi.ChineseMonth - 1];
+        nSelectedMonth = (isRunYue ? "闰" : "") + YUE_NAME[nongLi.ChineseMonth - 1];
         nSelectedDay2 = nongLi.ChineseDay;
     }
 

@@ -61,7 +61,7 @@ public class ChooseGongNongLi
     /// Index 0 is the first month. Month n is at n - 1, so a label's IndexOf plus one gives the
     /// month number.
     /// </summary>
-    private string YUE_NAME = "正二三四五六七八九十冬腊";
+    protected string YUE_NAME = "正二三四五六七八九十冬腊";
     /// <summary>
     /// Holds 31 names, so the day wheel count must never exceed 31 or the lookup runs past the end.
     /// </summary>
