@@ -9,8 +9,8 @@ using System;
 /// </summary>
 public class ChineseDateTime
 {
-    private const string TIAN_GAN = "甲乙丙丁戊己庚辛壬癸";
-    private const string DI_ZHI = "子丑寅卯辰巳午未申酉戌亥";
+    public const string TIAN_GAN = "甲乙丙丁戊己庚辛壬癸";
+    public const string DI_ZHI = "子丑寅卯辰巳午未申酉戌亥";
     private const string XING_QI = "日一二三四五六";
     private static readonly string[] YUE_MING = { "", "正", "二", "三", "四", "五", "六", "七", "八", "九", "十", "冬", "腊" };
     private static readonly string[] RI_MING =

@@ -10,9 +10,6 @@ using UnityEngine.UI;
 /// </summary>
 public class ChooseGanZhi
 {
-    const string TIAN_GAN = "甲乙丙丁戊己庚辛壬癸";
-    const string DI_ZHI = "子丑寅卯辰巳午未申酉戌亥";
-
     public LoopListView2 mLoopListViewYear;
     public LoopListView2 mLoopListViewMonth;
     public LoopListView2 mLoopListViewDay;
@@ -54,8 +51,8 @@ public class ChooseGanZhi
         mLoopListViewYear.mOnSnapItemFinished = (list, item) =>
         {
             // 五虎遁: the first month (寅) of a 甲 or 己 year is 丙寅, and so on by the year's stem.
-            int firstStem = (TIAN_GAN.IndexOf(selectedYear[0]) % 5 * 2 + 2) % 10;
-            mLoopListViewMonth.InitListView(-1, (l, i) => NewItem(l, TIAN_GAN[Wrap(firstStem + i, 10)].ToString() + DI_ZHI[Wrap(2 + i, 12)]));
+            int firstStem = (ChineseDateTime.TIAN_GAN.IndexOf(selectedYear[0]) % 5 * 2 + 2) % 10;
+            mLoopListViewMonth.InitListView(-1, (l, i) => NewItem(l, ChineseDateTime.TIAN_GAN[Wrap(firstStem + i, 10)].ToString() + ChineseDateTime.DI_ZHI[Wrap(2 + i, 12)]));
             mLoopListViewMonth.MovePanelToItemIndex(-1, 0);
         };
         mLoopListViewMonth = InitWheel("TimeData/ScrollViewMonth", (list, index) => NewItem(list, ""));
@@ -66,8 +63,8 @@ public class ChooseGanZhi
         mLoopListViewDay.mOnSnapItemFinished = (list, item) =>
         {
             // 五鼠遁: the 子 hour of a 甲 or 己 day is 甲子, and so on by the day's stem.
-            int firstStem = TIAN_GAN.IndexOf(selectedDay[0]) % 5 * 2;
-            mLoopListViewHour.InitListView(-1, (l, i) => NewItem(l, TIAN_GAN[Wrap(firstStem + i, 10)].ToString() + DI_ZHI[Wrap(i, 12)]));
+            int firstStem = ChineseDateTime.TIAN_GAN.IndexOf(selectedDay[0]) % 5 * 2;
+            mLoopListViewHour.InitListView(-1, (l, i) => NewItem(l, ChineseDateTime.TIAN_GAN[Wrap(firstStem + i, 10)].ToString() + ChineseDateTime.DI_ZHI[Wrap(i, 12)]));
             mLoopListViewHour.MovePanelToItemIndex(-1, 0);
         };
         mLoopListViewHour = InitWheel("TimeData/ScrollViewHour", (list, index) => NewItem(list, ""));
@@ -98,7 +95,7 @@ public class ChooseGanZhi
     string JiaZi(int index)
     {
         int i = Wrap(index, 60);
-        return TIAN_GAN[i % 10].ToString() + DI_ZHI[i % 12];
+        return ChineseDateTime.TIAN_GAN[i % 10].ToString() + ChineseDateTime.DI_ZHI[i % 12];
     }
 
     int Wrap(int index, int count)
