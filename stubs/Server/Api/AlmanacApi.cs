@@ -14,7 +14,7 @@ namespace Server.Api
     /// </summary>
     public static class AlmanacApi
     {
-        const string ZHI = "子丑寅卯辰巳午未申酉戌亥", SHENG_XIAO = "鼠牛虎兔龙蛇马羊猴鸡狗猪";
+        const string ZHI = ChineseDateTime.DI_ZHI, SHENG_XIAO = "鼠牛虎兔龙蛇马羊猴鸡狗猪";
         const string YUE = "正二三四五六七八九十冬腊";
 
         /// <summary>七十二候, three a term, in the order of ChineseDateTime.JieQiNames (小寒 first).</summary>

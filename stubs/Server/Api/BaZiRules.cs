@@ -14,7 +14,7 @@ namespace Server.Api
     /// </summary>
     public class BaZiRules
     {
-        public const string Gan = "甲乙丙丁戊己庚辛壬癸", Zhi = "子丑寅卯辰巳午未申酉戌亥";
+        public const string Gan = ChineseDateTime.TIAN_GAN, Zhi = ChineseDateTime.DI_ZHI;
         const string YueMing = "正二三四五六七八九十冬腊";
         static readonly string[] CangGan = { "癸", "己癸辛", "甲丙戊", "乙", "戊乙癸", "丙戊庚", "丁己", "己丁乙", "庚壬戊", "辛", "戊辛丁", "壬甲" };
         static readonly string[,] ShiShen = { { "比肩", "劫财" }, { "食神", "伤官" }, { "偏财", "正财" }, { "七杀", "正官" }, { "偏印", "正印" } };

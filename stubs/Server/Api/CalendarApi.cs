@@ -16,7 +16,7 @@ namespace Server.Api
         /// <summary>The years anyone may look at; the others are for members (ReturnCode 3).</summary>
         const int FreeFrom = 1901, FreeTo = 2100;
         const string YUE = "正二三四五六七八九十冬腊", SHU = "一二三四五六七八九",
-            ZHI = "子丑寅卯辰巳午未申酉戌亥", SHENG_XIAO = "鼠牛虎兔龙蛇马羊猴鸡狗猪";
+            ZHI = ChineseDateTime.DI_ZHI, SHENG_XIAO = "鼠牛虎兔龙蛇马羊猴鸡狗猪";
 
         /// <summary>七十二候, three for each term in the order of ChineseDateTime.JieQiNames (小寒 first).</summary>
         static readonly string[] WU_HOU =
