@@ -23,12 +23,12 @@ namespace Hotfix.Tests
             s.W.Click(Steps.Main + "ZiXunMianBan/ScrollView/Viewport/Content/JiShiZiXun");
             s.W.Wait();
             var groups = Steps.Find("UIRoot/Bottom/FindDaShi/ScrollView/Viewport/Content").transform;
-            Assert.Equal(new[] { "事业", "婚恋", "财运", "起名" }, groups.GetComponentsInChildren<Text>().Select(t => t.text).Where(t => t != "").ToArray());
+            Assert.Equal(new[] { "婚恋", "事业", "生活", "起名" }, groups.GetComponentsInChildren<Text>().Select(t => t.text).Where(t => t != "").ToArray());
 
             // Two types tapped, then Find: only the last one's masters (one handler on Find).
             var types = groups.GetChild(0).GetChild(1);
-            s.Tap(types.GetChild(0));
             s.Tap(types.GetChild(1));
+            s.Tap(types.GetChild(0));
             Assert.Equal("婚恋", Steps.Text("UIRoot/Bottom/FindDaShi/TypeDialog/bg/title/Text"));
             s.W.Click("UIRoot/Bottom/FindDaShi/TypeDialog/bg/Find");
             s.W.Wait();
@@ -205,7 +205,7 @@ namespace Hotfix.Tests
             s.W.Click(content + "AskType");
             s.W.Wait();
             s.Tap(Steps.Find(page + "AskTypeDialog/ScrollView/Viewport/Content").transform.GetChild(1));
-            Assert.Equal("1.已选择：<color=black>婚恋</color>", Steps.Text(content + "AskType/Text"));
+            Assert.Equal("1.已选择：<color=black>事业</color>", Steps.Text(content + "AskType/Text"));
             s.W.Click(content + "SetMoney");
             s.W.Wait();
             s.Tap(Steps.Find(page + "SetMoneyDialog/Bg/Center").transform.GetChild(2));
@@ -285,11 +285,11 @@ namespace Hotfix.Tests
             s.W.Wait();
             Assert.Equal("暂停接单", Steps.Text(page + "JieDan/Text"));
 
-            // Prices: 婚恋 (type 2) is added with a preset instant price and a typed Q&A price, then deleted.
+            // Prices: 婚恋 (type 1) is added with a preset instant price and a typed Q&A price, then deleted.
             s.W.Click(page + "TitleBar/DingJia");
             s.W.Wait();
             const string prices = "UIRoot/Bottom/FuWuDingJia/";
-            s.W.Click(prices + "FunctionContent/daixuan/Viewport/Content/2");
+            s.W.Click(prices + "FunctionContent/daixuan/Viewport/Content/1");
             s.W.Click(prices + "AddFuWu/Type/SetPrice1");
             s.W.Toggle(prices + "SetPriceDialog/Price/Item(Clone)", true);
             s.W.Click(prices + "SetPriceDialog/Operation/Sure");
@@ -299,16 +299,16 @@ namespace Hotfix.Tests
             s.W.Click(prices + "AddFuWu/Operation/Sure");
             s.W.Wait();
             Assert.Equal("添加成功", s.Toast);
-            Assert.Equal("￥45", Steps.Text(prices + "FunctionContent/yixuan/Viewport/Content/2/Child5"));
-            JObject price = s.W.Server.Store.Table("prices").Single(p => (int)p["MasterId"] == 1 && (int)p["QTypeId"] == 2);
+            Assert.Equal("￥45", Steps.Text(prices + "FunctionContent/yixuan/Viewport/Content/1/Child5"));
+            JObject price = s.W.Server.Store.Table("prices").Single(p => (int)p["MasterId"] == 1 && (int)p["QTypeId"] == 1);
             Assert.Equal(138, (int)price["ZxPrice"]);
 
-            s.W.Click(prices + "FunctionContent/yixuan/Viewport/Content/2");
+            s.W.Click(prices + "FunctionContent/yixuan/Viewport/Content/1");
             s.W.Toggle(prices + "ReviseFuwu/Popup/delete", true);
             s.W.Click(prices + "ReviseFuwu/Operation/Sure");
             s.W.Wait();
             Assert.Equal("删除成功", s.Toast);
-            Assert.DoesNotContain(s.W.Server.Store.Table("prices"), p => (int)p["MasterId"] == 1 && (int)p["QTypeId"] == 2);
+            Assert.DoesNotContain(s.W.Server.Store.Table("prices"), p => (int)p["MasterId"] == 1 && (int)p["QTypeId"] == 1);
         }
     }
 
