@@ -628,8 +628,7 @@ public partial class Window_MainPage : AWindow
 			}
 			WanNianLi_SetDialog.gameObject.SetActive(false);
 		});
-		// This handler is added without first removing old ones, so each time the dialog is opened
-		// one more feedback handler is added.
+		Wnl_Set_fankui.RemoveClickEvents();
 		Wnl_Set_fankui.AddClickEvent(()=> {
 			CommonUtil.NextPage("FeedBackPage");
 		});

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using BDFramework.ScreenView;
 using Player;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -232,6 +233,25 @@ namespace Hotfix.Tests
             W.Wait(2);
             Assert.Equal("购买未成功，元宝未扣除", Text("UIRoot/Top/toast/Text"));
             Assert.Equal(120, (int)W.Server.Store.Account(2001)["Yuanbao"]);
+        }
+
+        [Fact]
+        public void TheSettingsFeedbackOpensOneFeedbackPageHoweverOftenTheDialogWasOpened()
+        {
+            Login(W);
+            Open(W, "公历日历");
+            for (int i = 0; i < 3; i++)
+            {
+                W.Click(Tab + "TitleBar/Setting");
+                W.Click(Tab + "SettingDialog");
+            }
+            W.Click(Tab + "TitleBar/Setting");
+            W.Click(Tab + "SettingDialog/function/fankui");
+            W.Wait(2);
+            Assert.Equal("FeedBackPage", ScreenViewManager.instance.MainLayer.Current);
+            W.Back();
+            W.Wait(2);
+            Assert.Equal("MainPage", ScreenViewManager.instance.MainLayer.Current);
         }
 
         internal static void Open(World w, string title)
