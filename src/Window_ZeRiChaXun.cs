@@ -435,6 +435,7 @@ public class Window_ZeRiChaXun : AWindow
     public void HandleGetIsBuyZeRuChaXun(ApiResult data)
     {
         GameObject vipDialog;
+        ConnecteManager.HideNotice();
         switch (data.ReturnCode)
         {
             case 0:
@@ -495,6 +496,7 @@ public class Window_ZeRiChaXun : AWindow
                 }
                 // The coroutine is registered under a name so the callback can look up its id and
                 // stop it once the page switch has happened.
+                ConnecteManager.ShowNotice("正在计算相关数据");
                 IEnumeratorTool.StartCoroutine(JianTingXianCheng(nums, times1, () =>
                 {
                     IEnumeratorTool.StopCoroutine(IEnumeratorTool.GetIenumeratorID("ZeRiChaXunJiSuanShuJu"));
