@@ -58,7 +58,7 @@ public class ChooseGongLiNongLi : ChooseGongNongLi
     }
 
     /// <summary>
-    /// The lunar fields of the Western date chosen; a day past the month's end counts as its last day.
+    /// The lunar fields of the Western date chosen.
     /// </summary>
     void ToNongLi()
     {
@@ -67,7 +67,7 @@ public class ChooseGongLiNongLi : ChooseGongNongLi
         {
             throw new ChineseCalendarException("公元前的日期没有农历");
         }
-        GongNongLiZhuanHuan nongLi = new GongNongLiZhuanHuan(new DateTime(year, month, Math.Min(int.Parse(gSelectedDay), DateTime.DaysInMonth(year, month))));
+        GongNongLiZhuanHuan nongLi = new GongNongLiZhuanHuan(new DateTime(year, month, int.Parse(gSelectedDay)));
         nSelectedYear2 = nongLi.ChineseYear;
         nSelectedYear = nongLi.ChineseYear.ToString();
         nSelectedMonth2 = nongLi.ChineseMonth;

@@ -180,6 +180,12 @@ public class ChooseGongNongLi
         // the callback can read them.
         gongNongLi.transform.Find("Operation/GainData").GetComponent<UIMessageButton>().AddClickEvent(() =>
         {
+            // The day wheel offers 31 days in every month: a day the month lacks is its last day
+            // (DateTime knows the years from 1 on; the calendar tab's years before them keep theirs).
+            if (int.Parse(gSelectedYear) >= 1)
+            {
+                gSelectedDay = Math.Min(int.Parse(gSelectedDay), DateTime.DaysInMonth(int.Parse(gSelectedYear), int.Parse(gSelectedMonth))).ToString();
+            }
             nSelectedData = nSelectedYear + "年" + nSelectedMonth + "月" + nSelectedDay + " " + nSelectedHour + " " + nSelectedMinute + "分";
             gSelectedData = gSelectedYear + "年" + gSelectedMonth + "月" + gSelectedDay + "日 " + gSelectedHour + ":" + gSelectedMinute;
             GameObject.Destroy(gongNongLi);

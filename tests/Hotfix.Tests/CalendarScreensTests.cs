@@ -218,6 +218,7 @@ namespace Hotfix.Tests
             W.Click(Home + "/Function/CeSuan/jirichaxun");
             AskDays(1, 6, new DateTime(2025, 3, 1), new DateTime(2025, 3, 31));
             Assert.Equal("择日查询为付费功能，请购买后使用", Text(Zr + "/VipDialog(Clone)/BG/Content"));
+            Assert.False(ConnecteManager.OffLineNotice.activeSelf);
             W.Click(Zr + "/VipDialog(Clone)/BG/Function/YuanBao");
             W.Wait();
             Assert.Equal("元宝余额不足，请先充值", Toast);
@@ -268,6 +269,19 @@ namespace Hotfix.Tests
             Assert.NotEqual(Days(start, end, "动土", false), days);
             Assert.Equal(days.Select(d => d.ToString()), Cards("Ri"));
             Assert.All(Cards("YiJi"), t => Assert.Equal("忌：动土", t));
+        }
+
+        [Fact]
+        public void ASolarDayTheMonthLacksIsItsLastDay()
+        {
+            OpenHome(2002);
+            W.Click(Home + "/Function/CeSuan/jirichaxun");
+            W.Click(Zr + "/ScrollView/Viewport/Content/Item(Clone)/Types/type(Clone)");
+            W.Click(Zr + "/DateDialog/BG/Start/date");
+            SetSolar(Zr + Picker, new DateTime(2025, 2, 1));
+            Turn(Zr + Picker + "/GongLiData/ScrollViewDay", 29);
+            W.Click(Zr + Picker + "/Operation/GainData");
+            Assert.StartsWith("2025年2月28日", Text(Zr + "/DateDialog/BG/Start/date"));
         }
 
         [Fact]
