@@ -85,7 +85,8 @@ public class Window_QiMenDunJia : AWindow
 	}
 	#region 开始测算
 	/// <summary>
-	/// Fixed sample values overwrite the form fields on every click, so any user input is ignored.
+	/// Fixed sample values overwrite the form fields on every click; the automatic chart is of the
+	/// moment of the tap.
 	/// </summary>
 	public void KaiShiCeSuanClick(object _Message)
 	{
@@ -94,14 +95,15 @@ public class Window_QiMenDunJia : AWindow
 			ZHAN_BU_SHI_XIANG = "气运";
 			XING_MING = "奇门遁甲测试";
 			XING_BIE = (int)XingBieEnum.男;
+			System.DateTime now = System.DateTime.Now;
 			PAI_PAN_RI_QI = new DateTimeEntity()
 							{
-								Year = 2021,
-								Month = 1,
-								Day = 21,
-								Hour = 10,
-								Minute = 10,
-								Second = 00
+								Year = now.Year,
+								Month = now.Month,
+								Day = now.Day,
+								Hour = now.Hour,
+								Minute = now.Minute,
+								Second = now.Second
 							};
 			QI_MEN_LEI_XING = (int)QimenDunjiaFormEnum.自动排盘;
 			SHI_JIA_QI_JU = (int)QimenDunjiaShijiaQijuEnum.时家拆补法;

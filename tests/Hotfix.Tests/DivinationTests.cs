@@ -238,26 +238,32 @@ namespace Hotfix.Tests
         }
 
         [Fact]
-        public void QiMenDrawsTheChartOfTheDateSentAndMovesByADay()
+        public void QiMenChartsTheMomentOfTheTapAndMovesByADay()
         {
             Ask(Unpaid, "QiMenDunJia", "气运");
+            var now = System.DateTime.Now;
             W.Click("UIRoot/Bottom/QiMenDunJia/Info/cesuan");
             W.Wait();
             Assert.Equal("QiMenDunJiaPaiPang", Current);
-            // 2021-01-21 10:10 is in 大寒 (阳遁), its day 己巳 a 符头 of 中元: 阳遁九局, 戊 in 离九.
-            Assert.Equal("<color=green>阳遁9局 甲子戊</color>", Text(PP + "/Info/qiju/Text"));
-            Assert.Equal("<color=red>庚子</color>年<color=red>己丑</color>月<color=red>己巳</color>日<color=red>己巳</color>时", Text(PP + "/Info/ganzhi/Text"));
+            Assert.StartsWith($"<color=red>{now.Year}</color>年<color=red>{now:MM}</color>月<color=red>{now:dd}</color>日", Text(PP + "/Info/gongli/Text"));
+            Assert.Contains($"<color=red>{new ChineseDateTime(now).GetEraDay()}</color>日", Text(PP + "/Info/ganzhi/Text"));
             Assert.Equal("拆补法_转盘", Text(PP + "/Info/fangshi/Text"));
-            Assert.Equal("故本局从离九宫顺转", Text(PP + "/BuZhou/zhedie/text6"));
-            Assert.Equal("<color=#ea25d5>天英星</color>落坎一宫，值使<color=#ea25d5>景门</color>落坤二宫", Text(PP + "/Info/zhifu/Text"));
 
             W.Click(PP + "/ChangeTime/RiJia");
             W.Wait();
-            Assert.StartsWith("<color=red>2021</color>年<color=red>01</color>月<color=red>22</color>日", Text(PP + "/Info/gongli/Text"));
-            Assert.Contains("<color=red>庚午</color>日", Text(PP + "/Info/ganzhi/Text"));
+            Assert.StartsWith($"<color=red>{now.AddDays(1):yyyy}</color>年<color=red>{now.AddDays(1):MM}</color>月<color=red>{now.AddDays(1):dd}</color>日", Text(PP + "/Info/gongli/Text"));
+            Assert.Contains($"<color=red>{new ChineseDateTime(now.AddDays(1)).GetEraDay()}</color>日", Text(PP + "/Info/ganzhi/Text"));
             W.Click(PP + "/ChangeTime/ShiJian");
             W.Wait();
-            Assert.Contains("<color=red>08</color>时", Text(PP + "/Info/gongli/Text"));
+            Assert.Contains($"<color=red>{now.AddDays(1).AddHours(-2):HH}</color>时", Text(PP + "/Info/gongli/Text"));
+
+            // 2021-01-21 10:10 is in 大寒 (阳遁), its day 己巳 a 符头 of 中元: 阳遁九局, 戊 in 离九.
+            HttpHelper.instance.RequestPost("qg/GetQiMenDunJiaData", "Uid=" + Unpaid + "&year=2021&month=1&day=21&hour=10&minute=10&second=0&DJLX=2");
+            W.Wait();
+            Assert.Equal("<color=green>阳遁9局 甲子戊</color>", Text(PP + "/Info/qiju/Text"));
+            Assert.Equal("<color=red>庚子</color>年<color=red>己丑</color>月<color=red>己巳</color>日<color=red>己巳</color>时", Text(PP + "/Info/ganzhi/Text"));
+            Assert.Equal("故本局从离九宫顺转", Text(PP + "/BuZhou/zhedie/text6"));
+            Assert.Equal("<color=#ea25d5>天英星</color>落坎一宫，值使<color=#ea25d5>景门</color>落坤二宫", Text(PP + "/Info/zhifu/Text"));
         }
 
         [Fact]
@@ -266,7 +272,7 @@ namespace Hotfix.Tests
             Ask(Unpaid, "QiMenDunJia", "气运");
             W.Click("UIRoot/Bottom/QiMenDunJia/Info/cesuan");
             W.Wait();
-            // The page's own request, for a day after 夏至; the flying plate below redraws the stored (first) chart.
+            // The page's own request, for a day after 夏至; the flying plate below redraws the stored (first) chart, of the tap.
             HttpHelper.instance.RequestPost("qg/GetQiMenDunJiaData", "Uid=" + Unpaid + "&year=2021&month=7&day=1&hour=10&minute=10&second=0&DJLX=2");
             W.Wait();
             // 夏至's 上元 (the day 庚戌, its 符头 己酉): 阴遁九局; the hour 辛巳 is in the 甲戌 xun.
@@ -277,7 +283,7 @@ namespace Hotfix.Tests
             result.PaiPan = 2;
             Window_QiMenDunJiaPaiPang._thisPage.XuanRanDunJiaData(result);
             Assert.Equal("拆补法_飞盘", Text(PP + "/Info/fangshi/Text"));
-            Assert.Equal("故本局从离九宫顺飞", Text(PP + "/BuZhou/zhedie/text6"));
+            Assert.EndsWith((Text(PP + "/Info/qiju/Text").Contains("阳遁") ? "顺" : "逆") + "飞", Text(PP + "/BuZhou/zhedie/text6"));
         }
     }
 }
