@@ -313,7 +313,7 @@ namespace Hotfix.Tests
         public void RatingAMasterNeedsTheScoresAndIsKeptOnce()
         {
             LogIn(2002);
-            Store.Table("orders").Add(new JObject { ["OrderNumber"] = "Z100", ["UserId"] = 2002, ["MasterUserId"] = 1001, ["IsEnd"] = true });
+            Store.Table("orders").Add(new JObject { ["OrderNumber"] = "Z100", ["UserId"] = 2002, ["MasterId"] = 1, ["MasterUserId"] = 1001, ["QTypeId"] = 2, ["IsEnd"] = true });
             MasterHelper.NowChatRoom = new LC_T_Master_Order { OrderNumber = "Z100", UserId = 2002, MasterUserId = 1001 };
             Go("PingJiaFanKui");
             W.Click(Page("PingJiaFanKui") + "Commit");

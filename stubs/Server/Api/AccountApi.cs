@@ -332,7 +332,7 @@ namespace Server.Api
             {
                 return ApiReply.Fail(1, "该订单已评价");
             }
-            var comment = new JObject { ["UserId"] = a["UserId"], ["MasterUserId"] = order["MasterUserId"], ["OrderNumber"] = order["OrderNumber"], ["Comment"] = Param(request, "Comment"), ["CreateTime"] = MasterApi.Now() };
+            var comment = new JObject { ["UserId"] = a["UserId"], ["NickName"] = a["NickName"], ["HeadIcon"] = a["HeadIcon"], ["MasterId"] = order["MasterId"], ["MasterUserId"] = order["MasterUserId"], ["QuestionType"] = MasterApi.TypeName(request, (int)order["QTypeId"]), ["OrderNumber"] = order["OrderNumber"], ["Comment"] = Param(request, "Comment"), ["CreateTime"] = MasterApi.Now() };
             foreach (string score in new[] { "ScoreAttitude", "ScoreReply", "ScoreQuality" })
             {
                 int value;

@@ -11,7 +11,7 @@ namespace Server.Api
     /// Masters and question types come from the seed; prices start from the seed's "priceLists" in
     /// the table "prices" {Id, MasterId, QTypeId, ZxPrice, HdPrice}. Kept: "follows" {Id, UserId,
     /// MasterId}, "orders" (the order's fields and IsPay), "applications"; a profile's comments are
-    /// read from "comments" (LC_V_Master_Comment with MasterId), which the rating would keep. Every
+    /// read from "comments" (LC_V_Master_Comment with MasterId), which the rating keeps. Every
     /// payment answers unpaid (-1 with a pay page that never reports success; balances are
     /// refused) unless a test marked the user paid.
     /// </summary>
@@ -501,7 +501,7 @@ namespace Server.Api
             return Seed(r, "masters").FirstOrDefault(m => (int)m["MasterId"] == masterId);
         }
 
-        static string TypeName(ApiRequest r, int type)
+        internal static string TypeName(ApiRequest r, int type)
         {
             return (string)Seed(r, "questionTypes").FirstOrDefault(t => (int)t["Id"] == type)?["Name"] ?? "";
         }
