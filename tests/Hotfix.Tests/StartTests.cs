@@ -41,6 +41,37 @@ namespace Hotfix.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("XingZuo", 1));
         }
 
+        [Fact]
+        public void ARegisteredUserAndTheDaysSignInAreKeptAcrossARestart()
+        {
+            const string main = AccountTests.Main, login = "UIRoot/Bottom/LoginRegisterPage/type/";
+            var w = fixture.World;
+            w.Click(main + "NavigationBar/wode");
+            w.Wait();
+            w.Type(login + "phone/Input/InputField", "13912345678");
+            w.Type(login + "picture/InputField", (string)w.Server.Store.Table("captchas").Last()["Code"]);
+            w.Click(login + "yanzhengma/getYanZheng");
+            w.Wait();
+            w.Type(login + "yanzhengma/InputField", (string)w.Server.Store.Table("smscodes").Last()["Code"]);
+            w.Click(login + "register");
+            w.Wait();
+            w.Click(main + "NavigationBar/wode");
+            w.Wait();
+            w.Click(main + "WoDeMianBan/TitleBar/sign");
+            w.Wait();
+            int id = PlayerPrefs.GetInt("UserId"), coins = UserData.instance.Yuanbao;
+
+            fixture.Restart();
+            w = fixture.World;
+            w.Click(main + "NavigationBar/wode");
+            w.Wait();
+            Assert.Equal(id, UserData.instance.UserId);
+            Assert.Equal("用户5678", AccountTests.TextAt(AccountTests.WoDe + "LoginRegist/name"));
+            Assert.Equal(coins.ToString(), AccountTests.TextAt(AccountTests.WoDe + "LoginRegist/yuanbao/Text"));
+            w.Click(main + "WoDeMianBan/TitleBar/sign");
+            Assert.Equal("今日已签到", AccountTests.Toast);
+        }
+
         static RawImage RawImage(string path)
         {
             return Player.World.Existing(path).GetComponent<RawImage>();

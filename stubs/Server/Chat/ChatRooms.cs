@@ -18,6 +18,7 @@ namespace Server.Chat
     /// ChildCode 1 a new message (sent to every member and back to its sender), 2 a page,
     /// 3 the members, and MainCode the room kind: 0 customer service, 1 notices, 2 consultation.
     /// A consultation room is the room of a paid order, its members the client and the master.
+    /// The rooms are kept in a file, written after each request.
     /// </summary>
     public class ChatRooms
     {
@@ -44,13 +45,19 @@ namespace Server.Chat
 
         private readonly ChatServer server;
         private readonly Store store;
+        private readonly string path;
         private readonly Dictionary<string, Room> rooms = new Dictionary<string, Room>();
         private readonly Dictionary<StreamWriter, int> users = new Dictionary<StreamWriter, int>();
 
-        public ChatRooms(ChatServer server, Store store)
+        public ChatRooms(ChatServer server, Store store, string path)
         {
             this.server = server;
             this.store = store;
+            this.path = path;
+            if (File.Exists(path))
+            {
+                JsonConvert.PopulateObject(File.ReadAllText(path), rooms);
+            }
             server.Received = Receive;
         }
 
@@ -61,6 +68,7 @@ namespace Server.Chat
                 lock (store.Gate)
                 {
                     Handle(client, JObject.Parse(line));
+                    File.WriteAllText(path, JsonConvert.SerializeObject(rooms));
                 }
             }
             catch (Exception e)
