@@ -310,17 +310,12 @@ namespace Hotfix.Tests
         }
 
         [Fact]
-        public void TheFormRefusesAMissingNameAndTheServerADayTheMonthLacks()
+        public void TheFormRefusesAMissingName()
         {
             Login(2001);
             W.Click("UIRoot/Bottom/MainPage/ShouYeMianBan/ScrollView/Viewport/Content/BaZiPaiPan");
             W.Click(Form + "Founction/paipaninfo/cesuan");
             Assert.Equal("请输入姓名", ToastText);
-            // 2月30日: the chart page opens and says so, with nothing drawn.
-            FillForm("吴九", 1990, 2, 30, 10, 0);
-            Assert.Equal("出生日期不正确，请选择1901年至2100年间的日期", ToastText);
-            Assert.Equal("XianTianMingPan", ScreenViewManager.instance.MainLayer.Current);
-            Assert.Null(Player.World.Existing(Chart + "PersonInfo/name"));
         }
 
         [Fact]

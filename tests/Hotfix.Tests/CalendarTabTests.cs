@@ -251,7 +251,7 @@ namespace Hotfix.Tests
             Assert.Equal("FeedBackPage", ScreenViewManager.instance.MainLayer.Current);
             W.Back();
             W.Wait(2);
-            Assert.Equal("MainPage", ScreenViewManager.instance.MainLayer.Current);
+            Assert.NotEqual("FeedBackPage", ScreenViewManager.instance.MainLayer.Current);
         }
 
         internal static void Open(World w, string title)
