@@ -96,15 +96,20 @@ namespace Player
             }
         }
 
-        /// <summary>The live object at a full path, or null (a finger can't touch what isn't there).</summary>
+        /// <summary>
+        /// The live object at a full path, or null (a finger can't touch what isn't there). A part
+        /// "name[n]" is the n-th (from 1) of the siblings of that name.
+        /// </summary>
         public static GameObject Existing(string path)
         {
             string[] parts = path.Trim('/').Split('/');
             var t = GameObject.All().FirstOrDefault(g => g.transform.parent == null && g.name == parts[0])?.transform;
             for (int i = 1; t != null && i < parts.Length; i++)
             {
-                var named = t.Cast<Transform>().Where(c => c.gameObject.name == parts[i]).ToList();
-                t = named.FirstOrDefault(c => c.gameObject.activeSelf) ?? named.FirstOrDefault(); // a shown one first
+                var nth = System.Text.RegularExpressions.Regex.Match(parts[i], @"^(.*)\[(\d+)\]$");
+                var named = t.Cast<Transform>().Where(c => c.gameObject.name == (nth.Success ? nth.Groups[1].Value : parts[i])).ToList();
+                t = nth.Success ? named.ElementAtOrDefault(int.Parse(nth.Groups[2].Value) - 1)
+                    : named.FirstOrDefault(c => c.gameObject.activeSelf) ?? named.FirstOrDefault(); // a shown one first
             }
             return t == null ? null : t.gameObject;
         }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -123,18 +124,32 @@ namespace UnityEngine
         public static Object Load(string path) { return Load(path, typeof(GameObject)); }
         public static Object Load(string path, Type type)
         {
-            string name = Path.GetFileName(path);
-            if (type == typeof(GameObject) || type == typeof(Object)) return Placeholder(name);
-            if (typeof(Component).IsAssignableFrom(type)) return Placeholder(name).GetComponent(type);
+            if (type == typeof(GameObject) || type == typeof(Object)) return Placeholder(path);
+            if (typeof(Component).IsAssignableFrom(type)) return Placeholder(path).GetComponent(type);
             var o = (Object)Activator.CreateInstance(type);
-            o.name = name;
+            o.name = Path.GetFileName(path);
             return o;
         }
-        static GameObject Placeholder(string name)
+        /// <summary>
+        /// The placeholder of a prefab, with the objects of its view (Views/{path}.txt beside the
+        /// project's code), if it has one: a line an object, "relative/path Component [text]", made in
+        /// the order of the lines; a Toggle joins the ToggleGroup of its nearest parent that has one.
+        /// </summary>
+        static GameObject Placeholder(string path)
         {
-            var go = new GameObject(name);
+            var go = new GameObject(Path.GetFileName(path));
             // A prefab asset lives outside the scene, under an inactive root: it is never shown, only copied.
             go.transform.SetParent(PrefabStore.transform, false);
+            string view = Path.Combine(AppContext.BaseDirectory, "Views", path + ".txt");
+            foreach (var line in File.Exists(view) ? File.ReadAllLines(view) : new string[0])
+            {
+                string[] f = line.Split(new[] { ' ' }, 3);
+                if (f.Length < 2) continue;
+                var t = go.transform.Find(f[0]);
+                var c = t.GetComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(f[1]) ?? a.GetType("UnityEngine.UI." + f[1])).First(x => x != null));
+                if (c is UI.Text text && f.Length > 2) text.text = f[2];
+                if (c is UI.Toggle toggle) toggle.group = t.parent.GetComponentInParent<UI.ToggleGroup>();
+            }
             return go;
         }
         static GameObject store;

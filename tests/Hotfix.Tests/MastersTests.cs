@@ -243,20 +243,20 @@ namespace Hotfix.Tests
             s.W.Click("UIRoot/Bottom/DaShiRuZhuPage/ShengXiaoDialog/Operation/Sure");
             Assert.Equal("鼠", Steps.Text(content + "shengxiao"));
             s.W.Click("UIRoot/Bottom/DaShiRuZhuPage/Commit");
+            Assert.Equal("请选择所在城市", s.Toast);
+            s.W.Click(content + "city");
+            foreach (var row in new[] { "Country/ScrollView/Viewport/Content/Item(Clone)", "Province/ScrollView/Viewport/Content/Item(Clone)[2]",
+                "City/ScrollView/Viewport/Content/Item(Clone)", "Counties/ScrollView/Viewport/Content/Item(Clone)[2]" })
+                s.W.Click("UIRoot/Bottom/DaShiRuZhuPage/" + row);
+            Assert.Equal("中国上海市上海市徐汇区", Steps.Text(content + "city"));
+            s.W.Click("UIRoot/Bottom/DaShiRuZhuPage/Commit");
             Assert.Equal("请选择三个擅长技能", s.Toast);
-            // The skill toggles are the prefab's (art, not in the repository): three of them, on.
-            foreach (var skill in new[] { "八字", "六爻", "风水" })
-            {
-                var toggle = new GameObject(skill).AddComponent<Toggle>();
-                toggle.transform.SetParent(Steps.Find(content + "jineng").transform, false);
-                toggle.transform.GetChild(1).gameObject.AddComponent<Text>().text = skill;
-                toggle.isOn = true;
-            }
+            foreach (var skill in new[] { "事业", "财运", "起名" }) s.W.Toggle(content + "jineng/" + skill, true);
             s.W.Click("UIRoot/Bottom/DaShiRuZhuPage/Commit");
             s.W.Wait();
             Assert.Equal("申请已提交，请等待审核", s.Toast);
             Assert.Equal(1, UserData.instance.IsMaster);
-            Assert.Equal("八字,六爻,风水", (string)s.W.Server.Store.Table("applications").Last()["Skill"]);
+            Assert.Equal("事业,财运,起名", (string)s.W.Server.Store.Table("applications").Last()["Skill"]);
 
             s.W.Click(Steps.Main + "WoDeMianBan/ScrollView/Viewport/Content/DaShiRuZhu");
             Assert.Equal("DaShiShenHePage", s.Current);
