@@ -267,6 +267,8 @@ namespace Hotfix.Tests
             W.Click("UIRoot/Bottom/MainPage/ShouYeMianBan/ScrollView/Viewport/Content/MinSuCeSuan/Content/bazihehun");
             W.Click(Page + "NanFang/place");
             PickPlace(Page);
+            W.Click(Page + "CeSuan");
+            Assert.Equal("请选择男方日期", ToastText);
             W.Click(Page + "NanFang/brithday");
             PickDate(Page + "ChooseGongNongLi(Clone)", 1990, 5, 15, 10, 30);
             W.Click(Page + "NvFang/place");
@@ -310,12 +312,15 @@ namespace Hotfix.Tests
         }
 
         [Fact]
-        public void TheFormRefusesAMissingNameAndTheServerADayTheMonthLacks()
+        public void TheFormRefusesAMissingNameOrDateAndTheServerADayTheMonthLacks()
         {
             Login(2001);
             W.Click("UIRoot/Bottom/MainPage/ShouYeMianBan/ScrollView/Viewport/Content/BaZiPaiPan");
             W.Click(Form + "Founction/paipaninfo/cesuan");
             Assert.Equal("请输入姓名", ToastText);
+            W.Type(Form + "Founction/paipaninfo/name", "吴九");
+            W.Click(Form + "Founction/paipaninfo/cesuan");
+            Assert.Equal("请选择日期", ToastText);
             // 2月30日: the chart page opens and says so, with nothing drawn.
             FillForm("吴九", 1990, 2, 30, 10, 0);
             Assert.Equal("出生日期不正确，请选择1901年至2100年间的日期", ToastText);

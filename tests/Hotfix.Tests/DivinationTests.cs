@@ -147,6 +147,8 @@ namespace Hotfix.Tests
         {
             Ask(Unpaid, "MeiHuaYiShu", "出行");
             Assert.Equal("您现在占卜的是：出行", Text(M + "/TitleBar/title"));
+            W.Click(MC + "/1/Sure");
+            Assert.Equal("请完善信息", ToastText);
             PickTime("1");
             W.Click(MC + "/1/Sure");
             W.Wait();

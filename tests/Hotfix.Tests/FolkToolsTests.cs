@@ -190,11 +190,13 @@ namespace Hotfix.Tests
         }
 
         [Fact]
-        public void BabyGenderChecksTheAgeAndTakesALunarThirtiethThatNoSolarMonthHas()
+        public void BabyGenderChecksTheDateAndAgeAndTakesALunarThirtiethThatNoSolarMonthHas()
         {
             LogIn();
             World.Click(Tiles + "shengnannv");
             const string page = "UIRoot/Center/ShengNanNv";
+            World.Click(page + "/CeSuan");
+            Assert.Equal("请选择出生日期", Toast());
             World.Click(page + "/Info/birthday");
             PickDate(page, new DateTime(2010, 1, 1));
             World.Click(page + "/Info/mociyuejing");
