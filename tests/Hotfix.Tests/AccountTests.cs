@@ -319,13 +319,17 @@ namespace Hotfix.Tests
             W.Click(Page("PingJiaFanKui") + "Commit");
             Assert.Equal("请选择态度评分！", Toast);
 
-            // What the page posts once three scores and a comment are given.
-            string rating = "UId=2002&OrderNumber=Z100&Comment=很准&ScoreAttitude=5&ScoreReply=4&ScoreQuality=5";
-            HttpHelper.instance.RequestPost("ds/MasterComment", rating);
+            // Three scores by their stars, and a comment.
+            W.Click(Page("PingJiaFanKui") + "TaiDu/pingfen/5");
+            W.Click(Page("PingJiaFanKui") + "SuDu/pingfen/4");
+            W.Click(Page("PingJiaFanKui") + "ZhiLiang/pingfen/5");
+            W.Type(Page("PingJiaFanKui") + "Detail", "很准");
+            W.Click(Page("PingJiaFanKui") + "Commit");
             W.Wait();
             Assert.True(MasterHelper.NowChatRoom.IsComment);
-            Assert.Equal("很准", (string)Store.Table("comments").Single(c => (string)c["OrderNumber"] == "Z100")["Comment"]);
-            HttpHelper.instance.RequestPost("ds/MasterComment", rating);
+            var kept = Store.Table("comments").Single(c => (string)c["OrderNumber"] == "Z100");
+            Assert.Equal(new[] { "很准", "5", "4", "5" }, new[] { "Comment", "ScoreAttitude", "ScoreReply", "ScoreQuality" }.Select(k => (string)kept[k]));
+            HttpHelper.instance.RequestPost("ds/MasterComment", "UId=2002&OrderNumber=Z100&Comment=很准&ScoreAttitude=5&ScoreReply=4&ScoreQuality=5");
             W.Wait();
             Assert.Equal("该订单已评价", Toast);
         }

@@ -194,6 +194,7 @@ namespace Hotfix.Tests
             W.Toggle(light + "/ChooseDengYou/type2", true);
             W.Click(light + "/Function/DianDengTianYou");
             Assert.Equal("平安灯 90天 30元", Text(light + "/PayDialog(Clone)/Child0/Child1"));
+            Assert.Equal("30元", Text(light + "/ChooseDengYou/type2/Child3"));
             W.Click(light + "/PayDialog(Clone)/Child0/Child3/Child0");
             W.Wait();
             Assert.Equal("支付未完成", Text("UIRoot/Top/toast/Text"));

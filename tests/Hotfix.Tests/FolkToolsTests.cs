@@ -76,6 +76,9 @@ namespace Hotfix.Tests
             Vector3 p = gods[0].localPosition;
             double at = (Math.Atan2(p.x, p.y) * 180 / Math.PI + 360) % 360;
             Assert.True(Math.Abs(at - angle) < 5 || Math.Abs(at - angle) > 355, at + " vs " + angle);
+            World.Click(page + "JiShen/喜神");
+            Assert.StartsWith("喜神所在方位", Text(page + "explan"));
+            Assert.Equal(new[] { false, false, true, false, false }, gods.Select(g => g.gameObject.activeSelf));
 
             Input.compass.magneticHeading = 200;
             World.Frames(20);
@@ -101,9 +104,7 @@ namespace Hotfix.Tests
             World.Click(layout + "SettingDialog/function/wenchang");
             Assert.Equal("生气", Text(layout + "TitleBar/title"));
             Assert.Equal("文昌", UserData.instance.FengShuiType);
-            // The room buttons are children of the blank prefab's BuJu: set the room as the study's button does.
-            UserData.instance.BuJuType = "书房";
-            CommonUtil.NextPage("BuJuDetail");
+            World.Click(layout + "BuJu/书房");
             Assert.Equal("书房在生气位上", Text("UIRoot/Bottom/BuJuDetail/ScrollView/Viewport/Content/icon1/Text1"));
             Assert.Equal("书房风水定位", Text("UIRoot/Bottom/BuJuDetail/ScrollView/Viewport/Content/icon2/Text2"));
         }
@@ -139,11 +140,13 @@ namespace Hotfix.Tests
             Assert.Equal("ChengGuFenXi", ScreenViewManager.instance.MainLayer.Current);
 
             World.Server.Store.MarkPaid(user);
+            World.Toggle(page + "Info/gender/woman", true);
             World.Click(page + "CeSuan");
             World.Wait();
-            // 庚午年 0.9, 巳月 0.9, 廿六日 1.8, 辰时 0.9: four liang five qian.
+            // 庚午年 0.9, 巳月 0.9, 廿六日 1.8, 辰时 0.9: four liang five qian, read for a woman.
             Assert.Equal("ChengGuDetail", ScreenViewManager.instance.MainLayer.Current);
             Assert.Equal("骨重四两五钱", Text("UIRoot/Bottom/ChengGuDetail/ScrollView/Viewport/Content/GuZhong"));
+            Assert.StartsWith("女命", Text("UIRoot/Bottom/ChengGuDetail/ScrollView/Viewport/Content/ShiYi"));
         }
 
         [Fact]
@@ -246,6 +249,9 @@ namespace Hotfix.Tests
             World.Click(Main + "/ShouYeMianBan/ScrollView/Viewport/Content/Function/CeSuan/jiemeng");
             World.Wait();
             Assert.Equal("梦见飞翔", Player.World.Existing(page + "ReMen").transform.GetChild(1).GetChild(0).GetComponent<Text>().text);
+            World.Click(page + "Type/0");
+            World.Wait();
+            Assert.Equal("梦见老人", names()[0]);
         }
 
         [Fact]
