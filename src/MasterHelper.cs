@@ -18,6 +18,8 @@ public static class MasterHelper
     /// <summary>所选分类下的标准问题</summary>
     public static List<LC_T_Master_Question> Master_Questions;
     public static int QTypeId;
+    /// <summary>所选问题类型的名称, 大师列表的标题</summary>
+    public static string QTypeName;
     public static int QId;
     public static string Question;
     public static int PageIndex;
@@ -49,25 +51,31 @@ public static class MasterHelper
     }
 
     /// <summary>
-    /// The masters who answer a question type, first page.
+    /// The masters who answer a question type, first page, then the master list (MasterList),
+    /// whose rows open their profiles.
     /// </summary>
     public static void ToMasterlist(int id, string name)
     {
         QTypeId = id;
-        QId = -1;
-        Question = string.Empty;
-        ToChooseDaShi(1);
+        QTypeName = name;
+        ToSelectMaster("MasterList");
     }
 
     /// <summary>
-    /// The master list of QTypeId, first page, then ChooseDaShi; type is the number of pages to go
-    /// back once the order is paid.
+    /// The masters of QTypeId, first page, then ChooseDaShi to pick some for a question; type is
+    /// the number of pages to go back once the order is paid.
     /// </summary>
     public static void ToChooseDaShi(int type)
     {
-        PageIndex = 1;
         DsBuyInteractBackPage = type;
-        ScreenViewManager.instance.MainLayer.BeginNavToLoadApi("ChooseDaShi", () =>
+        ToSelectMaster("ChooseDaShi");
+    }
+
+    /// <summary>The first page of the masters of QTypeId, then the screen that lists them.</summary>
+    static void ToSelectMaster(string screen)
+    {
+        PageIndex = 1;
+        ScreenViewManager.instance.MainLayer.BeginNavToLoadApi(screen, () =>
         {
             MonoSingleton<HttpHelper>.instance.RequestPost("ds/SelectMaster", string.Format("QTypeId={0}&Page={1}", QTypeId, PageIndex), null);
         }, obj =>
@@ -102,12 +110,18 @@ public static class MasterHelper
         UserData.instance.NavigationFlag = "btn_zixun";
     }
 
-    /// <summary>The next page of ChooseDaShi's masters.</summary>
+    /// <summary>The next page of the open list's masters: the master list's or ChooseDaShi's.</summary>
     public static void ReceiveDsSelectMaster(object obj)
     {
         var result = (ApiResult)obj;
         AllPage = result.ReturnCode;
-        Window_ChooseDaShi._thisPage.ReceiveDsSelectMaster(JsonMapper.ToObject<List<LC_V_Master_QTypePrice>>(result.ReturnData));
+        var masters = JsonMapper.ToObject<List<LC_V_Master_QTypePrice>>(result.ReturnData);
+        if (ScreenViewManager.instance.MainLayer.Current == "MasterList")
+        {
+            Window_MasterList._thisPage.ReceiveDsSelectMaster(masters);
+            return;
+        }
+        Window_ChooseDaShi._thisPage.ReceiveDsSelectMaster(masters);
     }
 
     /// <summary>

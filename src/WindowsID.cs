@@ -56,4 +56,5 @@ public enum WindowsID
     Window_ZiXunOrderConfirm = 133,
     Window_ZiXunOrderList = 134,
     Window_ZiXunTianXiePage = 135,
+    Window_MasterList = 136,
 }

@@ -32,11 +32,16 @@ namespace Hotfix.Tests
             Assert.Equal("婚恋", Steps.Text("UIRoot/Bottom/FindDaShi/TypeDialog/bg/title/Text"));
             s.W.Click("UIRoot/Bottom/FindDaShi/TypeDialog/bg/Find");
             s.W.Wait();
-            Assert.Equal("ChooseDaShi", s.Current);
-            var rows = Steps.Find("UIRoot/Bottom/ChooseDaShi/ScrollView/Viewport/Content").transform;
+            Assert.Equal("MasterList", s.Current);
+            const string list = "UIRoot/Center/MasterList/";
+            Assert.Equal("婚恋", Steps.Text(list + "TitleBar/title"));
+            var rows = Steps.Find(list + "ScrollView/Viewport/Content").transform;
             Assert.Equal(1, rows.childCount);
-            Assert.Equal("王老师", rows.GetChild(0).GetChild(0).GetChild(2).GetComponent<Text>().text);
-            Assert.Equal("￥25", rows.GetChild(0).GetChild(0).GetChild(7).GetComponent<Text>().text);
+            Assert.Equal("王老师", rows.GetChild(0).GetChild(0).GetChild(1).GetComponent<Text>().text);
+            Assert.Equal("￥25", rows.GetChild(0).GetChild(0).GetChild(8).GetComponent<Text>().text);
+            s.Tap(rows.GetChild(0));
+            Assert.Equal("DaShiDetail", s.Current);
+            Assert.Equal("王老师", Steps.Text("UIRoot/Bottom/DaShiDetail/ScrollView/Viewport/Content/Top/Name"));
         }
 
         [Fact]
@@ -368,11 +373,19 @@ namespace Hotfix.Tests
             Assert.True(Find(Main + "ZiXunMianBan").activeSelf);
         }
 
-        /// <summary>A master's profile, as the favourites and the master list open it.</summary>
+        /// <summary>
+        /// A master's profile from the master list of the master's first question type, opened by
+        /// its row on the 咨询 tab.
+        /// </summary>
         public void Profile(int masterId)
         {
-            MasterHelper.ToDaShiDetail(masterId);
-            W.Wait();
+            int type = W.Server.Store.Table("prices").Where(p => (int)p["MasterId"] == masterId).Min(p => (int)p["QTypeId"]);
+            ZiXunTab();
+            Tap(Find(Main + "ZiXunMianBan/ScrollView/Viewport/Content/Type").transform.GetChild(MasterHelper.Master_HotQuestionType.FindIndex(t => t.Id == type)));
+            Assert.Equal("MasterList", Current);
+            string name = (string)W.Server.Store.Seed["masters"].First(m => (int)m["MasterId"] == masterId)["MasterName"];
+            Tap(Find("UIRoot/Center/MasterList/ScrollView/Viewport/Content").transform.Cast<Transform>()
+                .First(row => row.GetChild(0).GetChild(1).GetComponent<Text>().text == name));
             Assert.Equal("DaShiDetail", Current);
         }
 
