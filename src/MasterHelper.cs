@@ -118,6 +118,8 @@ public static class MasterHelper
         var masters = JsonMapper.ToObject<List<LC_V_Master_QTypePrice>>(result.ReturnData);
         if (ScreenViewManager.instance.MainLayer.Current == "MasterList")
         {
+            // Kept with the first page, so the list comes back whole from a profile.
+            Master_QTypePrices.AddRange(masters);
             Window_MasterList._thisPage.ReceiveDsSelectMaster(masters);
             return;
         }

@@ -41,7 +41,7 @@ public class Window_MasterList : AWindow
         TitleBar.color = CommonUtil.HexToColor(PlayerPrefs.GetString("SkinColor", "e81123"));
         btn_back.AddClickEvent(() => { CommonUtil.BackPage(); });
         txt_title.text = MasterHelper.QTypeName;
-        // The first page came with the request that opened the list.
+        // Every page loaded so far: the first came with the request that opened the list.
         ReceiveDsSelectMaster(MasterHelper.Master_QTypePrices);
     }
 

@@ -190,10 +190,17 @@ namespace Hotfix.Tests
             Assert.Equal("平安灯", Text(lamp + "/Child5"));
             W.Click(lamp);
             W.Wait();
-            // The second toggle buys the second shortest time, whatever order the prices came in.
-            W.Toggle(light + "/ChooseDengYou/type2", true);
-            W.Click(light + "/Function/DianDengTianYou");
-            Assert.Equal("平安灯 90天 30元", Text(light + "/PayDialog(Clone)/Child0/Child1"));
+            // The rows are one choice, in order of time whatever order the prices came in: a row
+            // chosen again is bought again, and only the chosen row shows on.
+            var lamps = new[] { "", "30天 12元", "90天 30元", "1年 99元", "3年 258元" };
+            foreach (int row in new[] { 3, 1, 3, 4, 2 })
+            {
+                W.Toggle(light + "/ChooseDengYou/type" + row, true);
+                Assert.Equal(new[] { row }, Enumerable.Range(1, 4).Where(i => At(light + "/ChooseDengYou/type" + i).GetComponent<Toggle>().isOn));
+                W.Click(light + "/Function/DianDengTianYou");
+                Assert.Equal("平安灯 " + lamps[row], Text(light + "/PayDialog(Clone)/Child0/Child1"));
+                if (row != 2) W.Click(light + "/PayDialog(Clone)/Child0/Child3/Child1");
+            }
             Assert.Equal("30元", Text(light + "/ChooseDengYou/type2/Child3"));
             W.Click(light + "/PayDialog(Clone)/Child0/Child3/Child0");
             W.Wait();

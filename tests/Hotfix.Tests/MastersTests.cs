@@ -30,18 +30,41 @@ namespace Hotfix.Tests
             s.Tap(types.GetChild(1));
             s.Tap(types.GetChild(0));
             Assert.Equal("婚恋", Steps.Text("UIRoot/Bottom/FindDaShi/TypeDialog/bg/title/Text"));
-            s.W.Click("UIRoot/Bottom/FindDaShi/TypeDialog/bg/Find");
-            s.W.Wait();
-            Assert.Equal("MasterList", s.Current);
-            const string list = "UIRoot/Center/MasterList/";
-            Assert.Equal("婚恋", Steps.Text(list + "TitleBar/title"));
-            var rows = Steps.Find(list + "ScrollView/Viewport/Content").transform;
-            Assert.Equal(1, rows.childCount);
-            Assert.Equal("王老师", rows.GetChild(0).GetChild(0).GetChild(1).GetComponent<Text>().text);
-            Assert.Equal("￥25", rows.GetChild(0).GetChild(0).GetChild(8).GetComponent<Text>().text);
-            s.Tap(rows.GetChild(0));
-            Assert.Equal("DaShiDetail", s.Current);
-            Assert.Equal("王老师", Steps.Text("UIRoot/Bottom/DaShiDetail/ScrollView/Viewport/Content/Top/Name"));
+            // Ten more 婚恋 prices of 李大师, who lists first: 王老师 is the eleventh row, on page 2.
+            var prices = s.W.Server.Store.Table("prices");
+            var extra = Enumerable.Range(100, 10).Select(id => new JObject { ["Id"] = id, ["MasterId"] = 1, ["QTypeId"] = 1, ["ZxPrice"] = 68, ["HdPrice"] = 30 }).ToList();
+            prices.AddRange(extra);
+            try
+            {
+                s.W.Click("UIRoot/Bottom/FindDaShi/TypeDialog/bg/Find");
+                s.W.Wait();
+                Assert.Equal("MasterList", s.Current);
+                const string list = "UIRoot/Center/MasterList/";
+                Assert.Equal("婚恋", Steps.Text(list + "TitleBar/title"));
+                var rows = Steps.Find(list + "ScrollView/Viewport/Content").transform;
+                Assert.Equal("LoadMore(Clone)", rows.GetChild(10).name);
+                s.Tap(rows.GetChild(10));
+                s.W.Wait();
+                Assert.Equal(11, rows.childCount);
+                Assert.Equal("￥30", rows.GetChild(0).GetChild(0).GetChild(8).GetComponent<Text>().text);
+                Assert.Equal("王老师", rows.GetChild(10).GetChild(0).GetChild(1).GetComponent<Text>().text);
+                Assert.Equal("￥25", rows.GetChild(10).GetChild(0).GetChild(8).GetComponent<Text>().text);
+                s.Tap(rows.GetChild(10));
+                Assert.Equal("DaShiDetail", s.Current);
+                Assert.Equal("王老师", Steps.Text("UIRoot/Bottom/DaShiDetail/ScrollView/Viewport/Content/Top/Name"));
+
+                // Back from the profile, the list is as loaded: both pages and no Load More.
+                s.W.Click("UIRoot/Bottom/DaShiDetail/TitleBar/back");
+                s.W.Wait();
+                rows = Steps.Find(list + "ScrollView/Viewport/Content").transform;
+                Assert.Equal(11, rows.childCount);
+                s.Tap(rows.GetChild(10));
+                Assert.Equal("王老师", Steps.Text("UIRoot/Bottom/DaShiDetail/ScrollView/Viewport/Content/Top/Name"));
+            }
+            finally
+            {
+                prices.RemoveAll(extra.Contains);
+            }
         }
 
         [Fact]
