@@ -82,7 +82,7 @@ public class AssestBundleLoader : ClassSingleTon<AssestBundleLoader>
         IEnumeratorTool.StartCoroutineAB(DownConfig(url + path + "Config.json", (p) =>
         {
             //获得一个新的config
-            Dictionary<string, ManifestItem> newassbundle = p.GetAllManifestItem();
+            Dictionary<string, ManifestItem> newassbundle = p?.GetAllManifestItem() ?? new Dictionary<string, ManifestItem>();
             //验证本地的config和之前下载的是否相同返回值是需要更新的assestbundlelist
             List<string> assestlist = CompareConfig(oldassbundle, newassbundle);
             DataListenerService bdf = DataListenerServer.Create("BDFrameLife");
@@ -194,7 +194,7 @@ public class AssestBundleLoader : ClassSingleTon<AssestBundleLoader>
                 //获取文件地址
                 string des = Application.persistentDataPath + @"/" + path + name;
 
-                HandleString(des);
+                Directory.CreateDirectory(HandleString(des));
                 // Example: with count 5 and 3 names left after dequeuing, this shows "2/5".
                 bdf.SetData("LoadAssetBundleProcess", string.Format("正在加载请稍后...{0}/{1}", count - Queuename.Count, count));
 
@@ -213,6 +213,14 @@ public class AssestBundleLoader : ClassSingleTon<AssestBundleLoader>
                     bdf.SetData("SingleLoadAssetBundleProcess", uwr.downloadProgress);
                     // Waits one frame between progress polls.
                     yield return 0;
+                }
+
+                if (IsSud && (uwr.isNetworkError || uwr.isHttpError))
+                {
+                    Debug.Log(uwr.error);
+                    Queuename.Enqueue(name);
+                    bdf.SetData("LoadAssetBundleDuanWang", new DownAssestClass() { jsonname = p, path = path, url = url, Queuename = Queuename });
+                    break;
                 }
 
                 if (uwr.isDone && IsSud)
