@@ -184,8 +184,8 @@ namespace BDFramework.UI
 
         public void AddYongHuFanKui(object _Message)
         {
-            // Field values go into the body exactly as typed.
-            string str = "PhoneNum=" + input_phone.text + "&Content=" + input_detail.text;
+            // Field values are escaped before going into the body.
+            string str = "PhoneNum=" + System.Uri.EscapeDataString(input_phone.text) + "&Content=" + System.Uri.EscapeDataString(input_detail.text);
             HttpHelper.instance.RequestPost("AddUserFanKui", str);
         }
 
