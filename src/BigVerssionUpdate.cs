@@ -116,6 +116,7 @@ public class BigVerssionUpdate
                 transform.gameObject.SetActive(false);
                 if (MonoSingleton<ThirdParty>.instance.SDKVersion <= 24)
                 {
+                    httpThreadFinish = false;
                     RequestQX();
                     return;
                 }
