@@ -586,28 +586,25 @@ public class BlessTowerHelper
             }
             var pleaseGodsRecord = pleaseGodsRecords.Find(n => n.Id == qFTLampModel.LampBuyRecord.PleaseGodId);
             // When the lamp came from another altar, it is first cleared from whichever side of
-            // that altar held it. Then the target side is emptied on the old altar and filled on
-            // the new one.
+            // that altar held it. Then the target side is filled on the new one.
             if (qFTLampModel.OldPleaseGodId > 0)
             {
                 var oldpleaseGodsRecord = pleaseGodsRecords.Find(n => n.Id == qFTLampModel.OldPleaseGodId);
-                if (oldpleaseGodsRecord.LeftLamp == qFTLampModel.OldLampCode)
+                if (oldpleaseGodsRecord.LeftLamp == qFTLampModel.LampBuyRecord.LampCode)
                 {
                     oldpleaseGodsRecord.LeftLamp = 0;
                 }
-                else if (oldpleaseGodsRecord.RigthLamp == qFTLampModel.OldLampCode)
+                else if (oldpleaseGodsRecord.RigthLamp == qFTLampModel.LampBuyRecord.LampCode)
                 {
                     oldpleaseGodsRecord.RigthLamp = 0;
 
                 }
                 if (qFTLampModel.LampBuyRecord.LampLeftOrRight == 1)
                 {
-                    oldpleaseGodsRecord.LeftLamp = 0;
                     pleaseGodsRecord.LeftLamp = qFTLampModel.LampBuyRecord.LampCode;
                 }
                 else if (qFTLampModel.LampBuyRecord.LampLeftOrRight == 2)
                 {
-                    oldpleaseGodsRecord.RigthLamp = 0;
                     pleaseGodsRecord.RigthLamp = qFTLampModel.LampBuyRecord.LampCode;
                 }
             }
@@ -685,11 +682,16 @@ public class BlessTowerHelper
     }
     /// <summary>
     /// Adds the returned Sincerity to the altar's running total; it does not replace the total. For
-    /// example, 10 + 5 becomes 15. The reply's ReturnCode is not checked here.
+    /// example, 10 + 5 becomes 15. A non-zero ReturnCode only shows the server message.
     /// </summary>
     internal static void KowtowRecord(object obj)
     {
         ApiResult a = (ApiResult)obj;
+        if (a.ReturnCode != 0)
+        {
+            CommonUtil.Toast(a.ReturnMessage);
+            return;
+        }
         JsonData dictionary = JsonMapper.ToObject(a.ReturnData);
         int PleaseGodId = int.Parse(dictionary["PleaseGodId"].ToString());
         int Sincerity = int.Parse(dictionary["Sincerity"].ToString());
