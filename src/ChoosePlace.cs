@@ -76,6 +76,9 @@ public class ChoosePlace
     {
         AddressInfoBean addressInfoBean = (AddressInfoBean)obj;
         chooseCountry = addressInfoBean.mc;
+        chooseProvince = null;
+        chooseCity = null;
+        chooseCounties = null;
         chooseLng = addressInfoBean.jd;
         chooseLat = addressInfoBean.wd;
         // The children are looked up by the picked place's bm code; an empty result means this is
@@ -114,7 +117,7 @@ public class ChoosePlace
         } else
         {
             // With no provinces, the choice ends here, so the province, city and county fields
-            // keep whatever an earlier run left in them.
+            // stay cleared.
             GameObject.Destroy(thisPage.Find("Country").gameObject);
             // GainDataAction is invoked without a null check, so the caller must set it before any
             // row can be clicked.
@@ -125,6 +128,8 @@ public class ChoosePlace
     {
         AddressInfoBean addressInfoBean = (AddressInfoBean)obj;
         chooseProvince = addressInfoBean.mc;
+        chooseCity = null;
+        chooseCounties = null;
         chooseLng = addressInfoBean.jd;
         chooseLat = addressInfoBean.wd;
         var list = DbData.GetPlace(addressInfoBean.bm);
@@ -172,6 +177,7 @@ public class ChoosePlace
     {
         AddressInfoBean addressInfoBean = (AddressInfoBean)obj;
         chooseCity = addressInfoBean.mc;
+        chooseCounties = null;
         chooseLng = addressInfoBean.jd;
         chooseLat = addressInfoBean.wd;
         var list = DbData.GetPlace(addressInfoBean.bm);
