@@ -67,8 +67,8 @@ public class CommonTips
         // opened page becomes the host.
         Parent = GameObject.Find("UIRoot/Bottom").transform.GetChild(GameObject.Find("UIRoot/Bottom").transform.childCount - 1);
 
-        // Only one Tip(Clone) is kept per parent. When one exists it is hidden and reused, but
-        // Tips is not reassigned, so it must still point at that instance.
+        // Only one Tip(Clone) is kept per parent. When one exists it is hidden, reused and
+        // assigned back to Tips.
         if (Parent.Find("Tip(Clone)") == null)
         {
             // The loader path is switched to "main" to load the shared prefab, then restored to
@@ -84,7 +84,8 @@ public class CommonTips
         }
         else
         {
-            Parent.Find("Tip(Clone)").gameObject.SetActive(false);
+            Tips = Parent.Find("Tip(Clone)");
+            Tips.gameObject.SetActive(false);
         }
 
         Tips.SetParent(Parent, false);
@@ -212,9 +213,10 @@ public class CommonTips
         {
             // On timeout the tip is only deactivated, not destroyed, so the close listener stays
             // attached.
-            Tips.DOMove(Tips.transform.position, tipdata.Timer).OnComplete(() =>
+            Transform popup = Tips;
+            popup.DOMove(popup.position, tipdata.Timer).OnComplete(() =>
             {
-                Tips.gameObject.SetActive(false);
+                popup.gameObject.SetActive(false);
             });
             return;
         }
