@@ -39,11 +39,14 @@ public class CommonUtil
         string strbaser64 = "";
         try
         {
-            FileStream filestream = new FileStream(path, FileMode.Open, FileAccess.Read);
-            byte[] arraybyte = new byte[filestream.Length];
-            // A single Read call may return fewer bytes than asked; the stream is never closed
-            // here.
-            filestream.Read(arraybyte, 0, (int)filestream.Length);
+            byte[] arraybyte;
+            using (FileStream filestream = new FileStream(path, FileMode.Open, FileAccess.Read))
+            {
+                arraybyte = new byte[filestream.Length];
+                // A single Read call may return fewer bytes than asked; the stream is closed when
+                // this block ends.
+                filestream.Read(arraybyte, 0, (int)filestream.Length);
+            }
             string imgBase64 = Convert.ToBase64String(arraybyte);
 
             Debug.Log("获取当前图片base64为---" + imgBase64);
