@@ -60,7 +60,11 @@ public class DBLoader : MonoSingleton<DBLoader>
             item.UIID = "";
             olditem = item;
         }
-        if (Application.internetReachability != NetworkReachability.NotReachable)
+        if (Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            dbaction?.Invoke();
+        }
+        else
         {
 
 
@@ -132,15 +136,14 @@ private IEnumerator DownDB(string path_db,string p,Action action)
             Directory.CreateDirectory(directory_local);
         }
 
-        if (File.Exists(path_db))
-        {
-            File.Delete(path_db);
-        }
-
         WWW www = new WWW(string.IsNullOrEmpty(BDFramework.BDLauncher.LoadDllExtraPath) ? url + "hotfix/WanNianLiData" + ".wnl" :  url + dbpath + BDFramework.BDLauncher.LoadDllExtraPath + "/" + "WanNianLiData" + ".wnl");
         yield return www;
-        if(www.isDone)
+        if(www.isDone && string.IsNullOrEmpty(www.error))
         {
+            if (File.Exists(path_db))
+            {
+                File.Delete(path_db);
+            }
             Byte[] bytes = www.bytes;
             FileStream file_stream = File.Create(path_db);
             file_stream.Write(bytes, 0, bytes.Length);
@@ -156,6 +159,7 @@ private IEnumerator DownDB(string path_db,string p,Action action)
         if(www.error!=null)
         {
             Debug.Log(www.error);
+            action?.Invoke();
         }
     }
 
@@ -164,6 +168,11 @@ private IEnumerator DownDB(string path_db,string p,Action action)
     {
         Action<ManifestConfig> action = delegate (ManifestConfig p)
         {
+            if (p == null)
+            {
+                dbaction?.Invoke();
+                return;
+            }
             ManifestItem item = p.GetManifestItem("WanNianLiData" + ".wnl");
             if (olditem.UIID == item.UIID)
             {
