@@ -1242,10 +1242,10 @@ public class DbData
         using (SQLiteHelper sqliteDBHelper = new SQLiteHelper())
         {
             // The weight is matched by exact equality, so the sum the caller passes must equal the
-            // stored ZL exactly. ZL is formatted with the current culture. GetValue with ToString
+            // stored ZL exactly. ZL is formatted with the invariant culture. GetValue with ToString
             // turns the text columns into strings whatever their storage type is, and a NULL
             // column becomes an empty string.
-            SqliteDataReader reader = sqliteDBHelper.ExecuteQuery(string.Format("SELECT * FROM LC_T_JC_ChengGuDuanYu  WHERE XB = {0} AND ZL = {1}", XB, ZL));
+            SqliteDataReader reader = sqliteDBHelper.ExecuteQuery(string.Format(CultureInfo.InvariantCulture, "SELECT * FROM LC_T_JC_ChengGuDuanYu  WHERE XB = {0} AND ZL = {1}", XB, ZL));
             while (reader.Read())
             {
                 retDouble = new ChengGuJiSuanReslut()
