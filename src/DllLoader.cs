@@ -60,6 +60,10 @@ public class DllLoader : MonoSingleton<DllLoader>
             StartDllLoader();
 
         }
+        else
+        {
+            dllaction?.Invoke();
+        }
     }
 
 
@@ -126,19 +130,18 @@ public class DllLoader : MonoSingleton<DllLoader>
             Directory.CreateDirectory(directory_local);
         }
 
-        if (File.Exists(path_dll))
-        {
-            File.Delete(path_dll);
-        }
-
         WWW www = new WWW(BDFramework.BDLauncher.LoadDllExtraPath =="" ? url + "hotfix/hotfix"+ ".dll" : url + dllpath + BDFramework.BDLauncher.LoadDllExtraPath + "/"+ "hotfix" + BDFramework.BDLauncher.LoadDllExtraPath + ".dll");
         if (!www.isDone)
         {
 
             yield return www;
         }
-        if (www.isDone)
+        if (www.isDone && string.IsNullOrEmpty(www.error) && www.bytes != null && www.bytes.Length > 0)
         {
+            if (File.Exists(path_dll))
+            {
+                File.Delete(path_dll);
+            }
             Byte[] bytes = www.bytes;
             FileStream file_stream = File.Create(path_dll);
             file_stream.Write(bytes, 0, bytes.Length);
@@ -148,6 +151,10 @@ public class DllLoader : MonoSingleton<DllLoader>
             Debug.Log("dll下载完成");
             File.WriteAllText(Application.persistentDataPath + "/" + dllpath + "/dllConfig" + BDFramework.BDLauncher.LoadDllExtraPath + ".json"
                 , p);
+            action?.Invoke();
+        }
+        else
+        {
             action?.Invoke();
         }
 
@@ -162,6 +169,11 @@ public class DllLoader : MonoSingleton<DllLoader>
     {
         Action<ManifestConfig> action = delegate (ManifestConfig p)
         {
+            if (p == null)
+            {
+                dllaction?.Invoke();
+                return;
+            }
             ManifestItem item = p.GetManifestItem( @"hotfix" + BDFramework.BDLauncher.LoadDllExtraPath + ".dll");
             if (olditem.UIID == item.UIID)
             {
