@@ -52,7 +52,11 @@ public class HttpHelper : MonoSingleton<HttpHelper>
         if (www.error != null)
         {
             Debug.Log("www.error:" + www.error);
-            GetSprite(sUrl, action);
+            www = new WWW(sUrl);
+            while (!www.isDone)
+                yield return new WaitForEndOfFrame();
+            if (www.error != null)
+                Debug.Log("www.error:" + www.error);
         }
         if (www.error == null && www.texture != null)
         {
