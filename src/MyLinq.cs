@@ -100,7 +100,11 @@ public static class MyLinq
         object X_value = func(X);
         object Y_value = func(Y);
         //是甚麼類型就用甚麼方法比較
-        if (typeof(string) == X_value.GetType())
+        if (X_value == null || Y_value == null)
+        {
+            result = X_value == null ? (Y_value == null ? 0 : -1) : 1;
+        }
+        else if (typeof(string) == X_value.GetType())
         {
             result = String.Compare(X_value.ToString(), Y_value.ToString());
         }
@@ -136,7 +140,11 @@ public static class MyLinq
                 object Y_cell = TypeInfo.GetValue(Y_value, null);
 
                 //依類型比較比對
-                if (typeof(string) == X_cell.GetType())
+                if (X_cell == null || Y_cell == null)
+                {
+                    result = X_cell == null ? (Y_cell == null ? 0 : -1) : 1;
+                }
+                else if (typeof(string) == X_cell.GetType())
                 {
 
 
@@ -172,7 +180,7 @@ public static class MyLinq
                     //c#的OrderBy和OrderByDescending比對的結果並不會反向 所以要在這裡反向比較Desc項目
                     if (OrderByDescList != null && OrderByDescList.Contains(TypeInfo.Name))
                     {
-                        result = result == 1 ? -1 : result == -1 ? 1 : 0;
+                        result = result > 0 ? -1 : result < 0 ? 1 : 0;
                     }
 
                     // A field that differs ends the loop, so later fields cannot override it.
@@ -185,8 +193,8 @@ public static class MyLinq
         //大到小排序 反轉比較結果
         if (!ACE)
         {
-            // Descending order reuses the ascending comparison and swaps 1 and -1.
-            result = result == 1 ? -1 : result == -1 ? 1 : 0;
+            // Descending order reuses the ascending comparison and reverses its sign.
+            result = result > 0 ? -1 : result < 0 ? 1 : 0;
         }
         return result;
     }
