@@ -145,8 +145,8 @@ public class MyScrollViewControllerB : MonoBehaviour
                 //边界判断
                 if (i <= 0 || i > _itemAllRowCount)
                 {
-                    // Leaves the whole method, so lastIndex keeps its old value for this call.
-                    return;
+                    // Skips rows outside the content; the rest of the window is still handled.
+                    continue;
                 }
 
                 //将要显示但不在字典里的重新赋值
@@ -213,7 +213,7 @@ public class MyScrollViewControllerB : MonoBehaviour
                 //边界判断
                 if (i <= 0 || i > _itemAllRowCount)
                 {
-                    return;
+                    continue;
                 }
 
                 //将要显示但不在字典里的重新赋值
@@ -241,7 +241,7 @@ public class MyScrollViewControllerB : MonoBehaviour
                 }
             }
         }
-        // Only reached when no boundary return happened.
+        // Reached after every handled scroll step.
         lastIndex = index;
     }
 }
