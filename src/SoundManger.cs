@@ -50,6 +50,7 @@ public class SoundManger : MonoSingleton<SoundManger>
         else  //没有就给设置一个默认的本地声音配置
         {
             // Writes "on" for every channel as the stored default.
+            bg_on = shengying_on = yinxiao_on = yinxiao1_on = yinxiao2_on = true;
             PlayerPrefs.SetInt("localSoundSwitch_audioSource_bg", 1);
             PlayerPrefs.SetInt("localSoundSwitch_audioSource_shengyin", 1);
             PlayerPrefs.SetInt("localSoundSwitch_audioSource_yinxiao", 1);
