@@ -118,7 +118,6 @@ public class ThirdParty : MonoSingleton<ThirdParty>
     {
 
         // 设想中会调用系统的截屏方法
-        ScreenCapture.CaptureScreenshot("screencapture.png");
 
         // On mobile, Unity stores a relative screenshot name under persistentDataPath, so the path
         // built here must point at that same folder.
@@ -146,7 +145,7 @@ public class ThirdParty : MonoSingleton<ThirdParty>
 
 
         // Shares to the two WeChat targets. The overload below takes its targets from the caller.
-        Social.OpenShareWithImagePath(new Platform[2] { Platform.WEIXIN, Platform.WEIXIN_CIRCLE }, "", saveCapturePath, "", "", null);
+        StartCoroutine(CaptureThenShare(new Platform[2] { Platform.WEIXIN, Platform.WEIXIN_CIRCLE }, saveCapturePath));
 
     }
     /// <summary>
@@ -156,7 +155,6 @@ public class ThirdParty : MonoSingleton<ThirdParty>
     public void UmengShareImage(Platform[] platforms)
     {   
         // 设想中会调用系统的截屏方法
-        ScreenCapture.CaptureScreenshot("screencapture.png");
 
         string saveCapturePath = "";
 
@@ -178,8 +176,18 @@ public class ThirdParty : MonoSingleton<ThirdParty>
         saveCapturePath += "/screencapture.png";
 
 
-        Social.OpenShareWithImagePath(platforms, "", saveCapturePath, "", "", null);
+        StartCoroutine(CaptureThenShare(platforms, saveCapturePath));
 
+    }
+
+    // Takes the screenshot and shares it once the new file has been written.
+    private System.Collections.IEnumerator CaptureThenShare(Platform[] platforms, string saveCapturePath)
+    {
+        if (System.IO.File.Exists(saveCapturePath)) System.IO.File.Delete(saveCapturePath);
+        ScreenCapture.CaptureScreenshot("screencapture.png");
+        yield return new WaitForEndOfFrame();
+        while (!System.IO.File.Exists(saveCapturePath)) yield return null;
+        Social.OpenShareWithImagePath(platforms, "", saveCapturePath, "", "", null);
     }
 
     public void UmengShareText(UmengData data)
