@@ -360,7 +360,7 @@ public class Window_BindingPhone : AWindow
         string HeadIcon = DESHelper.EncryptString(UserData.instance.ThirdHeadUrl);
 
         MonoSingleton<HttpHelper>.instance.RequestPost("Login",
-            "Telephone=" + Telephone + "&Pin=" + Pin + "&Openid=" + Openid + "&LoginType=" + LoginType + "&Gender=" + Gender + "&PhoneType=" + PhoneType + "&Channel=" + Channel + "&LoginPlatform=" + LoginPlatform + "&NickName=" + NickName + "&FatherId=" + FatherId + "&HeadIcon=" + HeadIcon + "&PlateType=0", null);
+            "Telephone=" + Uri.EscapeDataString(Telephone) + "&Pin=" + Uri.EscapeDataString(Pin) + "&Openid=" + Uri.EscapeDataString(Openid ?? "") + "&LoginType=" + Uri.EscapeDataString(LoginType ?? "") + "&Gender=" + Gender + "&PhoneType=" + Uri.EscapeDataString(PhoneType) + "&Channel=" + Uri.EscapeDataString(Channel) + "&LoginPlatform=" + LoginPlatform + "&NickName=" + Uri.EscapeDataString(NickName ?? "") + "&FatherId=" + Uri.EscapeDataString(FatherId) + "&HeadIcon=" + Uri.EscapeDataString(HeadIcon ?? "") + "&PlateType=0", null);
     }
 
     public void HandleZhuChe(ApiResult data)
