@@ -169,12 +169,12 @@ public class Window_DaShiRuZhuPage : AWindow
         {
             CommonUtil.Toast("最多输入200个字"); return;
         }
-        // Values are joined into the form body as they are, so an '&' or '=' in any field changes
-        // how the fields split. The reply is handled by the "ds/MasterApply" binding in
+        // Each value is percent-encoded before it is joined into the form body, so an '&' or '='
+        // stays inside its own field. The reply is handled by the "ds/MasterApply" binding in
         // ScreenView_DaShiRuZhuPage.
         MonoSingleton<HttpHelper>.instance.RequestPost("ds/MasterApply", string.Format("UId={0}&Mz={1}&Sx={2}&Wx={3}&City={4}&ZfbMz={5}&Zfb={6}&Skill={7}&Tc={8}&Xxjs={9}",
-            UserData.instance.UserId, input_name.text, text_shengxiao.text, input_wx.text, text_city.text, input_aliname.text, input_alinum.text,
-            string.Join(",",jinenglist), input_techang.text, input_xiangxi.text), null);
+            UserData.instance.UserId, Uri.EscapeDataString(input_name.text), Uri.EscapeDataString(text_shengxiao.text), Uri.EscapeDataString(input_wx.text), Uri.EscapeDataString(text_city.text), Uri.EscapeDataString(input_aliname.text), Uri.EscapeDataString(input_alinum.text),
+            Uri.EscapeDataString(string.Join(",",jinenglist)), Uri.EscapeDataString(input_techang.text), Uri.EscapeDataString(input_xiangxi.text)), null);
     }
 
     public override void Destroy()
