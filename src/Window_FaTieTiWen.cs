@@ -283,9 +283,9 @@ public class Window_FaTieTiWen : AWindow
         string CSDD2MC = "辽阳市";
         string CSDD3MC = "辽阳县";
 
-        // The values are joined into the form body without any escaping, so a name containing & or
-        // = would split into extra fields.
-        MonoSingleton<HttpHelper>.instance.RequestPost(NetMessage.AddCeShiDuiXiang, "UID=" + UID + "&XM=" + XM + "&XB=" + XB + "&CSRQ=" + CSRQ + "&SFNL=" + SFNL + "&CSDD1BM=" + CSDD1BM + "&CSDD2BM=" + CSDD2BM + "&CSDD3BM=" + CSDD3BM + "&CSDD1MC=" + CSDD1MC + "&CSDD2MC=" + CSDD2MC + "&CSDD3MC=" + CSDD3MC, null);
+        // The name is escaped before it goes into the form body, so & or = in it stay inside the XM
+        // field.
+        MonoSingleton<HttpHelper>.instance.RequestPost(NetMessage.AddCeShiDuiXiang, "UID=" + UID + "&XM=" + System.Uri.EscapeDataString(XM) + "&XB=" + XB + "&CSRQ=" + CSRQ + "&SFNL=" + SFNL + "&CSDD1BM=" + CSDD1BM + "&CSDD2BM=" + CSDD2BM + "&CSDD3BM=" + CSDD3BM + "&CSDD1MC=" + CSDD1MC + "&CSDD2MC=" + CSDD2MC + "&CSDD3MC=" + CSDD3MC, null);
     }
     public void HandleAddCeShiDuiXiang(ApiResult data)
     {
@@ -435,6 +435,8 @@ public class Window_FaTieTiWen : AWindow
                     else
                     {
                         btn_SetMoney.transform.Find("yinsi").gameObject.SetActive(false);
+                        SetPrivacy.isOn = false;
+                        isYinSi = 0;
                         isZhiChiYinSi = 0;
                     }
                     SetMoneyDialog.gameObject.SetActive(false);
@@ -469,9 +471,9 @@ public class Window_FaTieTiWen : AWindow
         int JBLBID = priceId;//悬赏金币类别id
         // Equipment is sent as 1 on Android and 2 on every other platform, including the editor.
         int Equipment = Application.platform == RuntimePlatform.Android? 1 : 2;
-        // NR is put into the body as typed, so & or = in the question would corrupt the form
-        // fields.
-        MonoSingleton<HttpHelper>.instance.RequestPost("xs/AddTieZiWenTi", $"UId={UId}&CSDXID={CSDXID}&ZXLB={ZXLB}&NR={NR}&TP={TP}&SFYS={SFYS}&JBLBID={JBLBID}&Equipment={Equipment}", null);
+        // NR is escaped before it goes into the body, so & or = in the question stay inside the
+        // NR field.
+        MonoSingleton<HttpHelper>.instance.RequestPost("xs/AddTieZiWenTi", $"UId={UId}&CSDXID={CSDXID}&ZXLB={ZXLB}&NR={System.Uri.EscapeDataString(NR)}&TP={TP}&SFYS={SFYS}&JBLBID={JBLBID}&Equipment={Equipment}", null);
     }
     public void HandleAddTieZiWenTi(ApiResult data)
     {
