@@ -222,10 +222,15 @@ public class Window_FuWuDingJia : AWindow
 			btn_Sure.AddClickEvent(() =>
 			{
 				// The price is read back from the button caption by deleting every non-digit.
-				// "￥168" parses to 168, but the "去设置" placeholder leaves an empty string, and
-				// int.Parse throws on it. Both prices must be set before confirming.
-				int zxprice = int.Parse(Regex.Replace(btn_zxprice.transform.GetChild(0).GetComponent<Text>().text, "[^0-9]+", ""));
-				int hdprice = int.Parse(Regex.Replace(btn_hdprice.transform.GetChild(0).GetComponent<Text>().text, "[^0-9]+", ""));
+				// "￥168" parses to 168, but the "去设置" placeholder leaves an empty string, which
+				// does not parse, so the user is asked to set both prices first.
+				int zxprice, hdprice;
+				if (!int.TryParse(Regex.Replace(btn_zxprice.transform.GetChild(0).GetComponent<Text>().text, "[^0-9]+", ""), out zxprice)
+					|| !int.TryParse(Regex.Replace(btn_hdprice.transform.GetChild(0).GetComponent<Text>().text, "[^0-9]+", ""), out hdprice))
+				{
+					CommonUtil.Toast("请选择价格");
+					return;
+				}
 
 				var entity = lC_V_Master_Prices.Find(n => n.Id == XzId);
 				// MasterId 0 means the service is not yet chosen, so an add request is sent.
