@@ -323,7 +323,7 @@ public class Window_KeFuChatPage : AWindow
                 txt.GetComponent<ContentSizeFitter>().horizontalFit = ContentSizeFitter.FitMode.Unconstrained;
             }
             txt.text = chatRoomMessage.Message;
-            CommonUtil.ShowHead(NetMessage.chatRoomMessageKey.Mambers.Find(n => n.UserId == chatRoomMessage.Sender).HeadIcon, chatRoomMessage.Sender.ToString(), tf_item.GetChild(0).GetComponent<RoundedRawImage>());
+            CommonUtil.ShowHead(NetMessage.chatRoomMessageKey?.Mambers?.Find(n => n.UserId == chatRoomMessage.Sender)?.HeadIcon, chatRoomMessage.Sender.ToString(), tf_item.GetChild(0).GetComponent<RoundedRawImage>());
             LayoutRebuilder.ForceRebuildLayoutImmediate(tf_item.GetComponent<RectTransform>());
             tf_item.transform.DORotate(new Vector3(0, 0, 0), 0.1f).OnComplete(() =>
             {
