@@ -328,7 +328,11 @@ public class Window_LoginRegisterPage : AWindow
         // fields are sent as they are.
         string headIcon = DESHelper.EncryptString(UserData.instance.ThirdHeadUrl);//第三方头像
 
-        HttpHelper.instance.RequestPost("Login", "Telephone=" + Telephone + "&Pin=" + yanzheng + "&Openid=" + openID + "&LoginType=" + loginType + "&Gender=" + gender + "&PhoneType=" + myPhoneType + "&Channel=" + channel + "&LoginPlatform=" + loginPlatform + "&NickName=" + nickName + "&FatherId=" + yaoqingma + "&HeadIcon=" + headIcon + "&PlateType=0");
+        HttpHelper.instance.RequestPost("Login", "Telephone=" + EscapeParam(Telephone) + "&Pin=" + EscapeParam(yanzheng) + "&Openid=" + EscapeParam(openID) + "&LoginType=" + EscapeParam(loginType) + "&Gender=" + gender + "&PhoneType=" + EscapeParam(myPhoneType) + "&Channel=" + EscapeParam(channel) + "&LoginPlatform=" + loginPlatform + "&NickName=" + EscapeParam(nickName) + "&FatherId=" + EscapeParam(yaoqingma) + "&HeadIcon=" + EscapeParam(headIcon) + "&PlateType=0");
+    }
+    private static string EscapeParam(string value)
+    {
+        return Uri.EscapeDataString(value ?? "");
     }
     public void HandleZhuChe(ApiResult data)
     {
@@ -375,7 +379,11 @@ public class Window_LoginRegisterPage : AWindow
             jo.Call("StartQQloginActivity", curActivity);
             // Starts polling PlayerPrefs for QQ_Info, which is filled outside this class once the
             // QQ activity returns.
-            GetQQInfo();
+            if (!isPollingQQ)
+            {
+                isPollingQQ = true;
+                GetQQInfo();
+            }
         }
         else if (Application.platform != RuntimePlatform.IPhonePlayer)
         {
@@ -421,6 +429,8 @@ public class Window_LoginRegisterPage : AWindow
     }
 
 
+    private bool isPollingQQ = false;
+
     //获取QQ信息
     private void GetQQInfo()
     {
@@ -435,6 +445,7 @@ public class Window_LoginRegisterPage : AWindow
         {
             // Expects at least four comma-separated fields. Fewer fields throw
             // IndexOutOfRangeException.
+            isPollingQQ = false;
             string[] infos = pp.Split(',');//openID,nickName,headIcon,gender
             PlayerPrefs.SetString("QQ_Info", "");
             UserData.instance.OpenId = infos[0];
