@@ -340,16 +340,14 @@ public partial class Window_MainPage : AWindow
         float speed = mScrollViewRiLi.ScrollRect.velocity.x;
         int nearestItemIndex = mScrollViewRiLi.CurSnapNearestItemIndex;
         LoopListViewItem2 nearestLoopItem = mScrollViewRiLi.GetShownItemByItemIndex(nearestItemIndex);
-        // The corner position is read before the null check below, so it is computed even when
-        // there is no item.
-        Vector3 v = mScrollViewRiLi.GetItemCornerPosInViewPort(nearestLoopItem, ItemCornerEnum.LeftTop);
-
         // Without a shown item, any snap still pending is cleared so the list does not jump.
         if (nearestLoopItem == null)
         {
             mScrollViewRiLi.ClearSnapData();
             return;
         }
+        // The corner position is read only once a shown item exists.
+        Vector3 v = mScrollViewRiLi.GetItemCornerPosInViewPort(nearestLoopItem, ItemCornerEnum.LeftTop);
         if (Mathf.Abs(speed) < 50)
         {
             mScrollViewRiLi.SetSnapTargetItemIndex(nearestItemIndex);
@@ -507,8 +505,8 @@ public partial class Window_MainPage : AWindow
         }
         // ZS is 1 for single, 2 for double and 0 if neither toggle is on.
         UserData.instance.QiMingData.ZS = btn_QM_QiMingDanZi.isOn ? 1 : btn_QM_QiMingShuangZi.isOn ? 2 : 0;
-        // A fixed character is optional. When it is given it must be in the name dictionary, but a
-        // DZ from an earlier request stays set when this field is left empty.
+        // A fixed character is optional. When it is given it must be in the name dictionary, and a
+        // DZ from an earlier request is cleared when this field is left empty.
         if (!string.IsNullOrWhiteSpace(btn_QM_QiMingDingZi.text))
         {
             var DZ = DbData.GetNameInfoByUserInput(btn_QM_QiMingDingZi.text);
@@ -518,6 +516,10 @@ public partial class Window_MainPage : AWindow
                 return;
             }
             UserData.instance.QiMingData.DZ = DZ;
+        }
+        else
+        {
+            UserData.instance.QiMingData.DZ = null;
         }
         if (UserData.instance.QiMingData.CSRQ == null)
         {
