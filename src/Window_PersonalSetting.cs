@@ -330,9 +330,9 @@ public class Window_PersonalSetting : AWindow
         }
         private void GetReviseNickname( string NickName)
         {
-            // The nickname is added to the form body without URL encoding, so characters such as &
-            // or = inside it would split the fields.
-            MonoSingleton<HttpHelper>.instance.RequestPost("ReviseNickname", "UId=" + UserData.instance.UserId + "&NickName=" + NickName);
+            // The nickname is URL encoded in the form body, so characters such as & or = inside it
+            // stay part of the value.
+            MonoSingleton<HttpHelper>.instance.RequestPost("ReviseNickname", "UId=" + UserData.instance.UserId + "&NickName=" + System.Uri.EscapeDataString(NickName));
         }
         public void HandleReviseNickname(ApiResult data)
         {
@@ -398,7 +398,7 @@ public class Window_PersonalSetting : AWindow
         }
         private void ReviseHeadIcon(string HeadIconBase64)
         {
-            MonoSingleton<HttpHelper>.instance.RequestPost("ReviseHeadIcon", "UId=" + UserData.instance.UserId + "&HeadIcon=" + HeadIconBase64);
+            MonoSingleton<HttpHelper>.instance.RequestPost("ReviseHeadIcon", "UId=" + UserData.instance.UserId + "&HeadIcon=" + HeadIconBase64.Replace("+", "%2B").Replace("/", "%2F").Replace("=", "%3D"));
         }
         public void HandleReviseHeadIcon(ApiResult data)
         {
