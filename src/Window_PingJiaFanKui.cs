@@ -146,9 +146,9 @@ public class Window_PingJiaFanKui : AWindow
                 CommonUtil.Toast("请输入评论信息！");
                 return;
             }
-            // The comment text goes into the form body without URL encoding, so & or = in it would
-            // break the fields.
-            MonoSingleton<HttpHelper>.instance.RequestPost("ds/MasterComment", "UId=" + UserData.instance.UserId + "&OrderNumber=" + MasterHelper.NowChatRoom.OrderNumber + "&Comment=" + input_detail.text + "&ScoreAttitude=" + TaiDuNum + "&ScoreReply=" + SuDuNum + "&ScoreQuality=" + ZhiLiangNum);
+            // The comment text is URL encoded before it goes into the form body, so & or = in it
+            // stay part of the comment.
+            MonoSingleton<HttpHelper>.instance.RequestPost("ds/MasterComment", "UId=" + UserData.instance.UserId + "&OrderNumber=" + MasterHelper.NowChatRoom.OrderNumber + "&Comment=" + System.Uri.EscapeDataString(input_detail.text) + "&ScoreAttitude=" + TaiDuNum + "&ScoreReply=" + SuDuNum + "&ScoreQuality=" + ZhiLiangNum);
         });
         #endregion
 
