@@ -382,8 +382,10 @@ public class Window_QiFuTaiMainPage : AWindow
             BResources.LoadSprite("PicPingFeng2", Gods.Screen.ToString());
         // Each clickable part sends a key/transform pair; the key is the offering type used by
         // UpTribute and ReceiveGetShoppingMall, e.g. 7 for the screen and 10 for the table.
+        item.transform.GetChild(1).GetComponent<UIMessageButton>().RemoveClickEvents();
         item.transform.GetChild(1).GetComponent<UIMessageButton>().AddClickEvent(UpTribute,
             UpTribute(item.transform, 7));
+        item.transform.GetChild(1).GetChild(1).GetComponent<UIMessageButton>().RemoveClickEvents();
         if (Gods.IsPray)
         {
             item.transform.GetChild(1).GetChild(1).GetComponent<UIMessageButton>().AddClickEvent(() =>
@@ -410,6 +412,7 @@ public class Window_QiFuTaiMainPage : AWindow
 
         item.transform.GetChild(3).GetComponent<Image>().sprite =
             BResources.LoadSprite("PicZhuo2", Gods.Desk.ToString());
+        item.transform.GetChild(3).GetComponent<UIMessageButton>().RemoveClickEvents();
         item.transform.GetChild(3).GetComponent<UIMessageButton>().AddClickEvent(UpTribute,
             UpTribute(item.transform, 10));
 
@@ -418,6 +421,11 @@ public class Window_QiFuTaiMainPage : AWindow
         // A page whose GodCode is 0 has no god enshrined; only the placeholder button is shown,
         // and the lamps, bowing and dismiss buttons get no handlers.
         item.transform.GetChild(16).gameObject.SetActive(Gods.GodCode == 0);
+        item.transform.GetChild(16).GetComponent<UIMessageButton>().onClick.RemoveAllListeners();
+        item.transform.GetChild(13).GetComponent<UIMessageButton>().RemoveClickEvents();
+        item.transform.GetChild(14).GetComponent<UIMessageButton>().RemoveClickEvents();
+        item.transform.GetChild(15).GetComponent<UIMessageButton>().RemoveClickEvents();
+        item.transform.GetChild(4).GetComponent<UIMessageButton>().RemoveClickEvents();
         if (Gods.GodCode == 0)
         {
             item.transform.GetChild(16).GetComponent<UIMessageButton>().onClick.AddListener(() =>
@@ -463,6 +471,7 @@ public class Window_QiFuTaiMainPage : AWindow
             }
         }
 
+        item.transform.GetChild(5).GetComponent<UIMessageButton>().RemoveClickEvents();
         item.transform.GetChild(5).GetComponent<UIMessageButton>().AddClickEvent(UpTribute,
             UpTribute(item.transform, 3));
 
@@ -476,8 +485,10 @@ public class Window_QiFuTaiMainPage : AWindow
             BResources.LoadSprite("PicHua", showPageIndex.ToString());
         item.transform.GetChild(7).GetComponent<Image>().sprite =
             BResources.LoadSprite("PicHua", showPageIndex.ToString());
+        item.transform.GetChild(6).GetComponent<UIMessageButton>().RemoveClickEvents();
         item.transform.GetChild(6).GetComponent<UIMessageButton>().AddClickEvent(UpTribute,
             UpTribute(item.transform, 1));
+        item.transform.GetChild(7).GetComponent<UIMessageButton>().RemoveClickEvents();
         item.transform.GetChild(7).GetComponent<UIMessageButton>().AddClickEvent(UpTribute,
             UpTribute(item.transform, 1));
 
@@ -500,6 +511,7 @@ public class Window_QiFuTaiMainPage : AWindow
 
         item.transform.GetChild(8).GetComponent<Image>().sprite =
             BResources.LoadSprite("PicYou", showPageIndex.ToString());
+        item.transform.GetChild(8).GetComponent<UIMessageButton>().RemoveClickEvents();
         item.transform.GetChild(8).GetComponent<UIMessageButton>().AddClickEvent(UpTribute,
             UpTribute(item.transform, 5));
 
@@ -511,6 +523,7 @@ public class Window_QiFuTaiMainPage : AWindow
 
         item.transform.GetChild(9).GetComponent<Image>().sprite =
             BResources.LoadSprite("PicGuo", showPageIndex.ToString());
+        item.transform.GetChild(9).GetComponent<UIMessageButton>().RemoveClickEvents();
         item.transform.GetChild(9).GetComponent<UIMessageButton>().AddClickEvent(UpTribute,
             UpTribute(item.transform, 2));
 
@@ -524,6 +537,7 @@ public class Window_QiFuTaiMainPage : AWindow
 
         item.transform.GetChild(10).GetComponent<Image>().sprite =
             BResources.LoadSprite("PicBei", showPageIndex.ToString());
+        item.transform.GetChild(10).GetComponent<UIMessageButton>().RemoveClickEvents();
         item.transform.GetChild(10).GetComponent<UIMessageButton>().AddClickEvent(UpTribute,
             UpTribute(item.transform, 6));
 
@@ -554,8 +568,10 @@ public class Window_QiFuTaiMainPage : AWindow
         item.transform.GetChild(12).GetComponent<Image>().sprite =
             BResources.LoadSprite("PicLaZhu", showPageIndex.ToString());
 
+        item.transform.GetChild(11).GetComponent<UIMessageButton>().RemoveClickEvents();
         item.transform.GetChild(11).GetComponent<UIMessageButton>().AddClickEvent(UpTribute,
             UpTribute(item.transform, 8));
+        item.transform.GetChild(12).GetComponent<UIMessageButton>().RemoveClickEvents();
         item.transform.GetChild(12).GetComponent<UIMessageButton>().AddClickEvent(UpTribute,
             UpTribute(item.transform, 8));
         // The loops start at 1 because child 0 of each lamp is the lamp's own glow, toggled below;
