@@ -162,8 +162,8 @@ public class Window_WoDeYongHu : AWindow
             _tranf.SetParent(IsFx? transform_fxkContent :transform_zcyhContent,false);
         }
 
-        // The empty markers are switched on but never off here; the "load more" row also counts as
-        // a child.
+        // The registered-users empty marker is switched on but never off here, while the sharing
+        // marker follows its list; the "load more" row also counts as a child.
         if (transform_zcyhContent.childCount==0)
         {
             transform_zcyhNoData.gameObject.SetActive(true);
@@ -172,6 +172,10 @@ public class Window_WoDeYongHu : AWindow
         if (transform_fxkContent.childCount==0)
         {
             transform_fxkNoData.gameObject.SetActive(true);
+        }
+        else
+        {
+            transform_fxkNoData.gameObject.SetActive(false);
         }
     }
     
