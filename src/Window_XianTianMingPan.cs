@@ -392,6 +392,8 @@ public class Window_XianTianMingPan : AWindow
         }
 
         //排流年
+        DANG_QIAN_KAI_SHI_NIAN = 0;
+        DANG_QIAN_JIE_SHU_NIAN = 0;
         for (int i = 0; i < PaiLiuNianBanKuai.transform.Find("Top/Viewport/Content").childCount; i++)
         {
             GameObject.Destroy(PaiLiuNianBanKuai.transform.Find("Top/Viewport/Content").GetChild(i).gameObject);
