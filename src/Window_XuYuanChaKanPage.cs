@@ -35,6 +35,7 @@ public class Window_XuYuanChaKanPage : AWindow
    #endregion
 
    Color skinColor;
+    bool isVotePending;
     public  Window_XuYuanChaKanPage(string path) : base(path)
     {
         //xml 路径
@@ -108,9 +109,11 @@ public class Window_XuYuanChaKanPage : AWindow
             // the wish missing from the list.
             transform.GetChild(2).GetChild(0).GetComponent<UIMessageButton>().AddClickEvent(() =>
             {
+                if (isVotePending) return;
+                isVotePending = true;
                 GameObject.Destroy(transform.gameObject);
-                // This shared callback slot holds only one handler, so a second tap before a reply
-                // replaces the first one.
+                // This shared callback slot holds only one handler, so taps on other rows are
+                // ignored until a reply arrives.
                 NetMessageProcessing.instance.ApiMsgCallBack = (d) =>
                 {
                     ApiResult data = (ApiResult) d;
@@ -134,6 +137,7 @@ public class Window_XuYuanChaKanPage : AWindow
                     });
                     // Cleared after each reply so later responses do not run this handler.
                     NetMessageProcessing.instance.ApiMsgCallBack = null;
+                    isVotePending = false;
                 };
                 HttpHelper.instance.RequestPost("qft/Votive", string.Format("PrayId={0}", item.Id));
             });
