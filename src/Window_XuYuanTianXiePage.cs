@@ -64,9 +64,8 @@ public class Window_XuYuanTianXiePage : AWindow
         });
         btn_Sure.AddClickEvent(() =>
         {
-           // The values are put into the form string without escaping, so an & or = in the text
-           // changes the fields that are sent.
-           HttpHelper.instance.RequestPost("qft/Pray", string.Format("UId={0}&PleaseGodId={1}&Desire={2}&EdgeMaster={3}&IsFirst={4}", UserData.instance.UserId, BlessTowerHelper.PleaseGodId, txt_Content.text, txt_Name.text, BlessTowerHelper.IsFirstPray));
+           // The user-typed values are escaped before they are put into the form string.
+           HttpHelper.instance.RequestPost("qft/Pray", string.Format("UId={0}&PleaseGodId={1}&Desire={2}&EdgeMaster={3}&IsFirst={4}", UserData.instance.UserId, BlessTowerHelper.PleaseGodId, System.Uri.EscapeDataString(txt_Content.text), System.Uri.EscapeDataString(txt_Name.text), BlessTowerHelper.IsFirstPray));
         });
         btn_Cancel.AddClickEvent(() =>
         {
