@@ -49,9 +49,9 @@ public class Window_YueBuKeTiMingXi : AWindow
         if (_lC_T_Moneys!=null) {
             lC_T_Moneys = _lC_T_Moneys;
         }
-        // On the very first open with no data, the cached list is still null and the foreach below
-        // throws.
-        LoadDetailed(lC_T_Moneys);
+        // On the very first open with no data, the cached list is still null, so an empty list is
+        // passed instead.
+        LoadDetailed(lC_T_Moneys ?? new List<LC_T_Money>());
         base.FirstLoadData();
     }
 
