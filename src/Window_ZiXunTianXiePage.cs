@@ -170,7 +170,7 @@ public class Window_ZiXunTianXiePage : AWindow
             MasterHelper.NowChatRoom.Question = txt_question.text;
             // The reply is handled by the ds/ImmediateWrite binding in
             // ScreenView_ZiXunTianXiePage.
-            HttpHelper.instance.RequestPost("ds/ImmediateWrite", $"UId={UserData.instance.UserId}&Onum={MasterHelper.NowChatRoom.OrderNumber}&Qname={txt_PersonInfo_name.text}&Qsex={sex}&Qbirthdate={birthdate}&Qaddress={birthplace}&Question={txt_question.text}");
+            HttpHelper.instance.RequestPost("ds/ImmediateWrite", $"UId={UserData.instance.UserId}&Onum={MasterHelper.NowChatRoom.OrderNumber}&Qname={Uri.EscapeDataString(txt_PersonInfo_name.text)}&Qsex={sex}&Qbirthdate={birthdate}&Qaddress={birthplace}&Question={Uri.EscapeDataString(txt_question.text)}");
         });
     }
 
