@@ -191,12 +191,12 @@ public class Window_ChooseDaShi : AWindow
                 return;
             }
 
-            // Values go into a form-encoded body without escaping, so an '&' or '=' in the
-            // question, place or date would split the fields.
+            // The typed question is escaped before it goes into the form-encoded body, so an '&'
+            // or '=' in it stays inside the Question field.
             MonoSingleton<HttpHelper>.instance.RequestPost("ds/BuyInteract", string.Format(
                 "UId={0}&QTypeId={1}&PriceIds={2}&Question={3}&Qaddress={4}&Qbirthdate={5}&Qrandom={6},{7},{8}&Qsex={9}&DeviceType={10}&QId={11}&PayWay={12}", 
                 UserData.instance.UserId, MasterHelper.QTypeId, string.Join(",", (from n in list orderby n select n)), 
-                MasterHelper.Question, birthplace, birthdate, 
+                Uri.EscapeDataString(MasterHelper.Question), birthplace, birthdate, 
                 txt_1.text, txt_2.text, txt_3.text,Sex, (Application.platform == RuntimePlatform.Android ? 1 : 2),
                 MasterHelper.QId,PayWay), null);
         });

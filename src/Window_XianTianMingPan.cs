@@ -607,7 +607,7 @@ public class Window_XianTianMingPan : AWindow
             UserData.instance.BaZiPaiPanData.JD,
             UserData.instance.BaZiPaiPanData.WD,
             UserData.instance.BaZiPaiPanData.XB,
-            UserData.instance.BaZiPaiPanData.XM,
+            Uri.EscapeDataString(UserData.instance.BaZiPaiPanData.XM),
             UserData.instance.BaZiPaiPanData.IsXBZ),
         null);
     }

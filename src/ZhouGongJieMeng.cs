@@ -129,7 +129,7 @@ public class Window_ZhouGongJieMeng : AWindow
             JieMengType = txt_jiemeng.text;
             ScreenViewManager.instance.MainLayer.BeginNavToLoadApi("ZhouGongList", () =>
             {
-                MonoSingleton<HttpHelper>.instance.RequestPost("jc/SearchJieMeng", "Keyword=" + txt_jiemeng.text+ "&Page=1", null);
+                MonoSingleton<HttpHelper>.instance.RequestPost("jc/SearchJieMeng", "Keyword=" + Uri.EscapeDataString(txt_jiemeng.text) + "&Page=1", null);
             }, (object api) =>
             {
                 // The search result is stored under the classify key, since the list page reads

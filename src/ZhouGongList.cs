@@ -164,7 +164,7 @@ public class Window_ZhouGongList : AWindow
                 // Mode 1 continues a keyword search; any other mode continues a category listing.
                 if (Window_ZhouGongJieMeng.JieMengTypeId == 1)
                 {
-                    MonoSingleton<HttpHelper>.instance.RequestPost("jc/SearchJieMeng", string.Format("Keyword={0}&Page={1}", Window_ZhouGongJieMeng.JieMengType,PageIndex), null);
+                    MonoSingleton<HttpHelper>.instance.RequestPost("jc/SearchJieMeng", string.Format("Keyword={0}&Page={1}", Uri.EscapeDataString(Window_ZhouGongJieMeng.JieMengType),PageIndex), null);
                 }
                 else
                 {
