@@ -187,9 +187,8 @@ public class Window_KeFuChatPage : AWindow
 
                 }
                 txt.text = item.Message;
-                // The Find call returns null if the sender is not in Mambers, and then reading
-                // HeadIcon throws.
-                CommonUtil.ShowHead(NetMessage.chatRoomMessageKey.Mambers.Find(n => n.UserId == item.Sender).HeadIcon, item.Sender.ToString(), tf_item.GetChild(0).GetComponent<RoundedRawImage>());
+                // A sender not in Mambers gets no head icon.
+                CommonUtil.ShowHead(NetMessage.chatRoomMessageKey.Mambers.Find(n => n.UserId == item.Sender)?.HeadIcon, item.Sender.ToString(), tf_item.GetChild(0).GetComponent<RoundedRawImage>());
                 LayoutRebuilder.ForceRebuildLayoutImmediate(tf_item.GetComponent<RectTransform>());
                 tf_item.gameObject.SetActive(true);
                 tf_item.SetParent(transform_Content, false);

@@ -447,7 +447,7 @@ public class Window_ZiXunChatPage : AWindow
                 }
                 // The sender is looked up among the room members only to get the avatar.
                 var userMessageKey = NetMessage.chatRoomMessageKey.Mambers.Find(n => n.UserId == item.Sender);
-                CommonUtil.ShowHead(userMessageKey.HeadIcon, item.Sender.ToString(), txt_chatLeft.GetChild(0).GetComponent<RoundedRawImage>());
+                CommonUtil.ShowHead(userMessageKey?.HeadIcon, item.Sender.ToString(), txt_chatLeft.GetChild(0).GetComponent<RoundedRawImage>());
                 LayoutRebuilder.ForceRebuildLayoutImmediate(txt_chatLeft.GetComponent<RectTransform>());
             }
 
@@ -574,7 +574,7 @@ public class Window_ZiXunChatPage : AWindow
                 txt_chatLeft.GetChild(2).gameObject.SetActive(false);
             }
             var userMessageKey = NetMessage.chatRoomMessageKey.Mambers.Find(n => n.UserId == chatRoomMessage.Sender);
-            CommonUtil.ShowHead(userMessageKey.HeadIcon, userMessageKey.UserId.ToString(),
+            CommonUtil.ShowHead(userMessageKey?.HeadIcon, chatRoomMessage.Sender.ToString(),
                 txt_chatLeft.GetChild(0).GetComponent<RoundedRawImage>());
             LayoutRebuilder.ForceRebuildLayoutImmediate(txt_chatLeft.GetComponent<RectTransform>());
             txt_chatLeft.DORotate(new Vector3(0f, 0f, 0f), 0.1f).OnComplete(() =>
