@@ -295,7 +295,7 @@ namespace Hotfix.Tests
             W.Wait();
             string page = Page("FeedBackPage") + "ScrollView/Viewport/Content/";
             W.Type(page + "phone", "1380000");
-            W.Type(page + "detail", "日历很好用");
+            W.Type(page + "detail", "日历&黄历很好用");
             W.Click(page + "commit");
             Assert.Equal("请输入正确手机号", Toast);
 
@@ -304,7 +304,7 @@ namespace Hotfix.Tests
             W.Wait();
             Assert.Equal("感谢您的反馈", Toast);
             var items = Player.World.Existing(page + "Items").transform.Cast<Transform>().Where(t => t.name == "Item(Clone)").ToList();
-            Assert.Equal("日历很好用", items[0].Find("detail").GetComponent<Text>().text);
+            Assert.Equal("日历&黄历很好用", items[0].Find("detail").GetComponent<Text>().text);
             Assert.Equal("中国移动用户", items[0].Find("info/name").GetComponent<Text>().text);
             Assert.Equal("已在计划中，感谢建议", items.Last().Find("xiaobian/detail").GetComponent<Text>().text);
         }

@@ -42,11 +42,11 @@ namespace Hotfix.Tests
             W.Wait();
         }
 
-        /// <summary>Enshrines the table's first god from the empty altar; the new altar's page.</summary>
-        string Enshrine()
+        /// <summary>Enshrines the table's n-th god from the empty altar; the new altar's page.</summary>
+        string Enshrine(int god = 1)
         {
             W.Click(Shown + "/Child16");
-            W.Click(C + "/ShenMingPage/FunctionContent/DaoJiao/Viewport/Content/Item(Clone)");
+            W.Click(C + "/ShenMingPage/FunctionContent/DaoJiao/Viewport/Content/Item(Clone)[" + god + "]");
             W.Click(C + "/ShenMingPage/JianJieDialog/BG/GongFeng");
             W.Wait();
             return Shown;
@@ -217,6 +217,20 @@ namespace Hotfix.Tests
             Assert.Equal("QiFuTaiMainPage", Current);
             Assert.Equal("9001", Sprite(Shown + "/Child13"));
             Assert.True(At(Shown + "/Child13/YingHuoChong(Clone)").activeSelf);
+
+            // Shown on the right of the next altar, the lamp leaves the first one.
+            W.Drag(Altar + "/QifutaiItem(Clone)", -60, 0);
+            string next = Enshrine(2);
+            W.Click(next + "/Child14");
+            W.Wait();
+            W.Click(lamp);
+            W.Wait();
+            W.Click(light + "/Function/XianShiYinCang");
+            W.Wait();
+            Assert.Equal("9001", Sprite(next + "/Child14"));
+            W.Drag(Altar + "/QifutaiItem(Clone)", 60, 0);
+            Assert.Equal(page, Shown);
+            Assert.NotEqual("9001", Sprite(page + "/Child13"));
         }
 
         [Fact]
@@ -234,6 +248,10 @@ namespace Hotfix.Tests
             Assert.True(At(Shown + "/Child16").activeSelf);
             W.Drag(Altar + "/QifutaiItem(Clone)", 60, 0);
             Assert.Equal(page, Shown);
+            // Its page came back from the pool: a slot still opens one picker.
+            W.Click(page + "/Child9");
+            W.Wait();
+            Assert.Single(At(Altar + "/GongPinDialog/Child1").transform.Cast<Transform>(), t => t.name == "Guo(Clone)");
 
             W.Click(page + "/Child1/Child1");
             Assert.Equal("跳转登录", Text("UIRoot/Top/toast/Text"));

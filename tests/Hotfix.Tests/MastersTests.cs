@@ -313,7 +313,8 @@ namespace Hotfix.Tests
             s.W.Wait();
             Assert.Equal("暂停接单", Steps.Text(page + "JieDan/Text"));
 
-            // Prices: 婚恋 (type 1) is added with a preset instant price and a typed Q&A price, then deleted.
+            // Prices: 婚恋 (type 1) is added with a preset instant price and a typed Q&A price (both
+            // asked for), then deleted.
             s.W.Click(page + "TitleBar/DingJia");
             s.W.Wait();
             const string prices = "UIRoot/Bottom/FuWuDingJia/";
@@ -321,6 +322,8 @@ namespace Hotfix.Tests
             s.W.Click(prices + "AddFuWu/Type/SetPrice1");
             s.W.Toggle(prices + "SetPriceDialog/Price/Item(Clone)", true);
             s.W.Click(prices + "SetPriceDialog/Operation/Sure");
+            s.W.Click(prices + "AddFuWu/Operation/Sure");
+            Assert.Equal("请选择价格", s.Toast);
             s.W.Click(prices + "AddFuWu/Type/SetPrice2");
             s.W.Type(prices + "SetPriceDialog/ZiDingYi/InputPrice", "45");
             s.W.Click(prices + "SetPriceDialog/Operation/Sure");
