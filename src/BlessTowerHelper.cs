@@ -73,7 +73,7 @@ public class BlessTowerHelper
     /// code, including 0, returns an empty string.
     /// </summary>
     public static string TributeMoral(int Code) {
-        switch ((int)Code) {
+        switch (Code) {
             case 101: return "牡丹花芳姿艳质，却不乏清洁、仙质、谦逊、不畏的品质。它姿丽质足压群芳葩，而颈骨刚心尤高出万卉。同时，它有着傲然怒放的自信和坦荡。这与道教中的“师法自然”的道理一致。";
             case 102: return "莲花象征着高洁的品质和美好的修养，高清而纯洁，不落世俗，刚正不屈，别具一格，具有典雅风范。莲花出淤泥而不染，象征道教的修行者，于五浊恶世而不染，历练成就。";
             case 103: return "百合，具有百年好合的美好家庭、伟大的爱之含意，有深深祝福的意义。体现出人具有一种单纯天真的性格。";
@@ -236,7 +236,7 @@ public class BlessTowerHelper
     {
         if (UserData.instance.UserId > 0)
         {
-            MonoSingleton<HttpHelper>.instance.RequestPost("qft/PleaseGod", string.Format("UId={0}&TributeCode={1}", UserData.instance.UserId, (int)TributeCode));
+            MonoSingleton<HttpHelper>.instance.RequestPost("qft/PleaseGod", string.Format("UId={0}&TributeCode={1}", UserData.instance.UserId, TributeCode));
         }
         else
         {
@@ -381,7 +381,7 @@ public class BlessTowerHelper
                 return -1;
             }
             // Each offering type can be placed only once per altar.
-            if (pleaseGodsRecord.TributeList.ContainsKey(((int)TributeType).ToString()))
+            if (pleaseGodsRecord.TributeList.ContainsKey(TributeType.ToString()))
             {
                 CommonUtil.Toast("已供奉，请勿重复更换!");
                 return -1;

@@ -486,7 +486,7 @@ public class CommonUtil
         if (drf == diffResultFormat.dd)
         {
             // Days uses the whole TimeSpan, so it counts days and ignores the month borrow above.
-            return new int[1] { ((TimeSpan)(tempDateStart - tempDateEnd)).Days };//返回 int
+            return new int[1] { (tempDateStart - tempDateEnd).Days };//返回 int
         }
         else if (drf == diffResultFormat.mm)
         {

@@ -64,7 +64,7 @@ public class MyScrollViewControllerB : MonoBehaviour
             List<GameObject> tempList = new List<GameObject>();
             for (int j = 0; j < _columnMax; j++)
             {
-                GameObject cell = GameObject.Instantiate(_item, _content) as GameObject;
+                GameObject cell = GameObject.Instantiate(_item, _content);
                 cell.transform.Find("Text").GetComponent<Text>().text = ((index - 1) * _columnMax + j).ToString();
                 // Columns are centred on x = 0; with 3 columns the offsets are -1, 0 and +1 cell
                 // widths. The label is the zero-based item number, e.g. row 2, column 1 with 3
@@ -162,7 +162,7 @@ public class MyScrollViewControllerB : MonoBehaviour
                             Debug.Log("实例化的Item不够用了！！");
                             // The pool grows on demand. Recycled cells are repositioned, never
                             // destroyed.
-                            tempItemList.Add(GameObject.Instantiate(_item, _content) as GameObject);
+                            tempItemList.Add(GameObject.Instantiate(_item, _content));
                         }
 
                         //查找可用的Item
@@ -227,7 +227,7 @@ public class MyScrollViewControllerB : MonoBehaviour
                         if (tempItemList.Count == 0)
                         {
                             Debug.Log("实例化的Item不够用了！！");
-                            tempItemList.Add(GameObject.Instantiate(_item, _content) as GameObject);
+                            tempItemList.Add(GameObject.Instantiate(_item, _content));
                         }
 
                         //查找可用的Item

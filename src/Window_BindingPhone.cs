@@ -137,7 +137,7 @@ public class Window_BindingPhone : AWindow
     {
         // The dialog is rebuilt on every click and destroyed either by tapping the background or
         // by picking a row.
-        GameObject QuHaoDialog = UnityEngine.Object.Instantiate(BResources.Load<GameObject>("PrefabCommon", "QuHaoDialog")) as GameObject;
+        GameObject QuHaoDialog = UnityEngine.Object.Instantiate(BResources.Load<GameObject>("PrefabCommon", "QuHaoDialog"));
         QuHaoDialog.transform.SetParent(Transform, false); ;
         QuHaoDialog.transform.Find("bg").GetComponent<UIMessageButton>().AddClickEvent((() =>
         {
@@ -150,7 +150,7 @@ public class Window_BindingPhone : AWindow
         // same length and order.
         for (int i = 0; i < NativeData.QuHaoCountry.Length; i++)
         {
-            Transform T = (UnityEngine.Object.Instantiate(child) as Transform).transform;
+            Transform T = UnityEngine.Object.Instantiate(child).transform;
             T.gameObject.SetActive(true);
             T.SetParent(content, false);
 

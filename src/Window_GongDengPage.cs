@@ -58,7 +58,7 @@ public class Window_GongDengPage : AWindow
 					// TimeSpan.Days drops the fraction, and one day is added. For example, 2.5
 					// days left shows "剩余约3天". Anything up to one day left, including an expired
 					// time, shows 1.
-					var SYTime = (int)((entity.ExpireTime - DateTime.Now).Days);
+					var SYTime = (entity.ExpireTime - DateTime.Now).Days;
 					trans.GetChild(6).GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "剩余约" + (SYTime > 0 ? (SYTime + 1).ToString() : "1") + "天";
 				}
 				else

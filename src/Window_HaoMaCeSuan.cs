@@ -57,9 +57,9 @@ public class Window_HaoMaCeSuan : AWindow
       Color skinColor = CommonUtil.HexToColor(PlayerPrefs.GetString("SkinColor", "e81123"));
       StatusBar.color = skinColor;
       TitleBar.color = skinColor;
-      ((RoundedRawImage)btn_KaiShiCeSuan.GetComponent<RoundedRawImage>()).color = skinColor;
+      btn_KaiShiCeSuan.GetComponent<RoundedRawImage>().color = skinColor;
       btn_back.AddClickEvent(() => { CommonUtil.BackPage(); });
-      ((Toggle)this.toggle_CSLX_QQ).onValueChanged.AddListener((bool ison) =>
+      this.toggle_CSLX_QQ.onValueChanged.AddListener((bool ison) =>
       {
          // onValueChanged also fires with false for the toggle being switched off; only the newly
          // selected type may rewrite the placeholder.
@@ -68,28 +68,28 @@ public class Window_HaoMaCeSuan : AWindow
             text_CeSuanHaoMa.transform.Find("Placeholder").GetComponent<Text>().text = "请输入QQ号码";
          }
       });
-      ((Toggle)this.toggle_CSLX_ChePai).onValueChanged.AddListener((bool ison) =>
+      this.toggle_CSLX_ChePai.onValueChanged.AddListener((bool ison) =>
       {
          if (ison)
          {
             text_CeSuanHaoMa.transform.Find("Placeholder").GetComponent<Text>().text = "例：京A 888888";
          }
       });
-      ((Toggle)this.toggle_CSLX_ShouJi).onValueChanged.AddListener((bool ison) =>
+      this.toggle_CSLX_ShouJi.onValueChanged.AddListener((bool ison) =>
       {
          if (ison)
          {
             text_CeSuanHaoMa.transform.Find("Placeholder").GetComponent<Text>().text = "请输入手机号码";
          }
       });
-      ((Toggle)this.toggle_CSLX_WeiXin).onValueChanged.AddListener((bool ison) =>
+      this.toggle_CSLX_WeiXin.onValueChanged.AddListener((bool ison) =>
       {
          if (ison)
          {
             text_CeSuanHaoMa.transform.Find("Placeholder").GetComponent<Text>().text = "请输入微信号码";
          }
       });
-      ((Toggle)this.toggle_CSLX_SFZH).onValueChanged.AddListener((bool ison) =>
+      this.toggle_CSLX_SFZH.onValueChanged.AddListener((bool ison) =>
       {
          if (ison)
          {

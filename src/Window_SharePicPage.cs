@@ -59,20 +59,20 @@ public class Window_SharePicPage : AWindow
             {
                 // The poster is built only inside the callback, so until the download finishes,
                 // btn_share would share whatever file is already at imagePath.
-                code.texture= (Texture)QRcodeDraw.CreateQRImage(shareUrl,256, 256, texture);
+                code.texture= QRcodeDraw.CreateQRImage(shareUrl,256, 256, texture);
                 Texture2D texture2D =  QRcodeDraw.MixImagAndQRCode(QRcodeDraw.TextureToTexture2D(ditu.texture),
                 QRcodeDraw.CreateQRImage(shareUrl,256, 256, texture), 225, 720);
-                poster.texture = (Texture) texture2D;
+                poster.texture = texture2D;
                 CommonUtil.SaveTexture(texture2D.EncodeToPNG(), imagePath);
             });
         }
         else
         {
             Texture2D RoleIcon = BResources.Load<Texture2D>("PicHead", UserData.instance.HeadIcon);
-            code.texture= (Texture)QRcodeDraw.CreateQRImage(shareUrl,256, 256, RoleIcon);
+            code.texture= QRcodeDraw.CreateQRImage(shareUrl,256, 256, RoleIcon);
             Texture2D texture2D =  QRcodeDraw.MixImagAndQRCode(QRcodeDraw.TextureToTexture2D(ditu.texture),
                 QRcodeDraw.CreateQRImage(shareUrl,256, 256, RoleIcon), 225, 720);
-            poster.texture = (Texture) texture2D;
+            poster.texture = texture2D;
             CommonUtil.SaveTexture(texture2D.EncodeToPNG(), imagePath);
         }
         btn_share.AddClickEvent(() =>

@@ -125,13 +125,13 @@ public class Window_ShengJiFenXiangKe : AWindow
                     decimal value1 = System.Math.Round((dvalue * Days));
                     if (UserData.instance.userMyMoney.IsFirstGrade)
                     {
-                        value = (decimal) lC_T_MoneyGradePrices.Find(n => n.Grade == Grade).FirstPrice -
+                        value = lC_T_MoneyGradePrices.Find(n => n.Grade == Grade).FirstPrice -
                                 value1;
                     }
                     else
                     {
-                        value = (decimal) (lC_T_MoneyGradePrices.Find(n => n.Grade == Grade).FirstPrice -
-                                           lC_T_MoneyGradePrice.SecondPrice);
+                        value = lC_T_MoneyGradePrices.Find(n => n.Grade == Grade).FirstPrice -
+                                lC_T_MoneyGradePrice.SecondPrice;
                     }
                         
                     txt_Content.text = string.Format("您{0}身份还剩余约{1}天，折合现金约{2}元，升级到{3}需支付差额{4}元",

@@ -626,7 +626,7 @@ public class Window_XianTianMingPan : AWindow
             case 0:
                 // ReturnData must be JSON that LitJson can map onto BaZiPaiPanData. The cast
                 // repeats the generic type and does nothing more.
-                BaZiPaiPanData entity = (BaZiPaiPanData)JsonMapper.ToObject<BaZiPaiPanData>(data.ReturnData);
+                BaZiPaiPanData entity = JsonMapper.ToObject<BaZiPaiPanData>(data.ReturnData);
 
                 //渲染基础排盘
                 XuanRanBaZiPaiPan(entity);
@@ -667,7 +667,7 @@ public class Window_XianTianMingPan : AWindow
         switch (ReturnCode)
         {
             case 0:
-                LiuNianShuJu entity = (LiuNianShuJu)JsonMapper.ToObject<LiuNianShuJu>(data.ReturnData);
+                LiuNianShuJu entity = JsonMapper.ToObject<LiuNianShuJu>(data.ReturnData);
 
                 // The years are saved before the list is rebuilt, so the next pick of the same
                 // cycle is skipped.

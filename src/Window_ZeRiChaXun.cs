@@ -567,7 +567,7 @@ public class Window_ZeRiChaXun : AWindow
             date = date.AddDays(1);
         }
         // Sorted by date so the list page shows days in order.
-        UserData.instance.ZeRiDateList = MyLinq.MyOrderBy(dateList, O => (object)O.ZRSJ.GetDateTime(), null);
+        UserData.instance.ZeRiDateList = MyLinq.MyOrderBy(dateList, O => O.ZRSJ.GetDateTime(), null);
         UserData.instance.ZeRiYiJiFlag = YiJiFlag;
         UserData.instance.ZeRiTypeFlag = index_i;
         UserData.instance.ZeRiTypeContent = Dialog_Name.text;
