@@ -30,7 +30,7 @@ public class ScreenView_MainPage : IScreenView
         UIManager.instance.LoadWindows(1, true);
         if (IsLoadPage)
         {
-            UIManager.instance.ShowWindow(1, true, UILayer.Bottom);
+            UIManager.instance.ShowWindow((int)WindowsID.MainPage, true, UILayer.Bottom);
         }
         Debug.Log("进入  MainPage");
     }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using LC.ProtoBuf.ds;
 using LitJson;
 
-[UI(11, "Windows/DaShiDetail")]
+[UI((int)WindowsID.Window_DaShiDetail, "Windows/DaShiDetail")]
 public class Window_DaShiDetail:AWindow
 {
     #region Boost

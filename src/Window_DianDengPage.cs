@@ -5,7 +5,7 @@ using BDFramework.UI;
 using DG.Tweening;
 using ResourceMgr = BDFramework.ResourceMgr;
 
-[UI(25, "Windows/DianDengPage")]
+[UI((int)WindowsID.Window_DianDengPage, "Windows/DianDengPage")]
 public class Window_DianDengPage : AWindow
 {
     [TransformPath("TitleBar/back")] public UIMessageButton btn_back;

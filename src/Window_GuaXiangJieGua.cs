@@ -11,7 +11,7 @@ using BDFramework.ResourceMgr;
 /// Page showing the base hexagram and its changed hexagram. All of its data comes from UserData,
 /// filled in by the casting page before this window opens.
 /// </summary>
-[UI(53, "Windows/GuaXiangJieGua")]
+[UI((int)WindowsID.Window_GuaXiangJieGua, "Windows/GuaXiangJieGua")]
 public class Window_GuaXiangJieGua :AWindow
 {
     //顶部状态栏颜色

@@ -115,7 +115,7 @@ public class Window_LoginRegisterPage : AWindow
     public override void FirstLoadData()
     {
         base.FirstLoadData();
-        UIManager.instance.UnLoadWindows(1);
+        UIManager.instance.UnLoadWindows((int)WindowsID.MainPage);
     }
 
     /// <summary>

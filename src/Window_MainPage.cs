@@ -17,7 +17,7 @@ using ZXing;
 using ZXing.QrCode;
 using ResourceMgr = BDFramework.ResourceMgr;
 
-[UI(1, "Windows/MainPage")]
+[UI((int)WindowsID.MainPage, "Windows/MainPage")]
 public partial class Window_MainPage : AWindow
 {
     public override void Init()
@@ -323,7 +323,7 @@ public partial class Window_MainPage : AWindow
         {
             // Window 1 is this window's own UI id. Unloading it means that coming back rebuilds
             // the page, and Init then re-reads the tile settings changed on the management page.
-            UIManager.instance.UnLoadWindows(1);
+            UIManager.instance.UnLoadWindows((int)WindowsID.MainPage);
             CommonUtil.NextPage("ShouYeGuanLi");
         });
 

@@ -13,7 +13,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
 
-[UI(24, "Windows/QiFuTaiMainPage")]
+[UI((int)WindowsID.Window_QiFuTaiMainPage, "Windows/QiFuTaiMainPage")]
 public class Window_QiFuTaiMainPage : AWindow
 {
     DataListenerService dd = DataListenerServer.Create("NetData");

@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-[UI(23, "Windows/QiMingList")]
+[UI((int)WindowsID.Window_QiMingClassify, "Windows/QiMingList")]
 public class Window_QiMingList : AWindow
 {
     [TransformPath("StatusBar")]

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using ResourceMgr = BDFramework.ResourceMgr;
 
-[UI(5, (@"Windows/ShouYeGuanLi"))]
+[UI((int)WindowsID.Window_ShouYeGuanLi, (@"Windows/ShouYeGuanLi"))]
 public class Window_ShouYeGuanLi : AWindow
 {
     [TransformPath("StatusBar")]

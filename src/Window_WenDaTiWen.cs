@@ -4,7 +4,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-[UI(7, "Windows/WenDaTiWen")]
+[UI((int)WindowsID.WIN_PageWenDaTiWen, "Windows/WenDaTiWen")]
 public class Window_WenDaTiWen : AWindow
 {
     [TransformPath("StatusBar")]

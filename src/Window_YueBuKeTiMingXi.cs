@@ -8,7 +8,7 @@ using BDFramework.UI;
 /// <summary>
 /// Window id 75; must match the id used when loading, showing and unloading this window.
 /// </summary>
-[UI(75,Path = "Windows/YueBuKeTiMingXi")]
+[UI((int)WindowsID.YueBuKeTiMingXi,Path = "Windows/YueBuKeTiMingXi")]
 public class Window_YueBuKeTiMingXi : AWindow
 {
     /// <summary>

@@ -49,7 +49,7 @@ namespace Hotfix.Tests
         {
             PlayerPrefs.SetInt("IsLogin", 1);
             PlayerPrefs.SetInt("UserId", userId);
-            BDFramework.UI.UIManager.instance.UnLoadWindows(1);
+            BDFramework.UI.UIManager.instance.UnLoadWindows((int)WindowsID.MainPage);
             CommonUtil.NextPage("MainPage");
             W.Wait();
             W.Click("UIRoot/Bottom/MainPage/NavigationBar/shouye");

@@ -32,7 +32,7 @@ namespace Hotfix.Tests
             PlayerPrefs.SetInt("UserId", userId == 0 ? 2002 : userId);
             PlayerPrefs.DeleteKey("qftGetPleaseGods");
             UserData.instance.UserId = 0;
-            UIManager.instance.UnLoadWindows(1);
+            UIManager.instance.UnLoadWindows((int)WindowsID.MainPage);
             CommonUtil.NextPage("MainPage");
             W.Wait();
             W.Click(Main + "/NavigationBar/shouye");

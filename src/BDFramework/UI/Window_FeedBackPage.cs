@@ -10,7 +10,7 @@ namespace BDFramework.UI
     /// <summary>
     /// Registers this window under id 79, loaded from the "Windows/FeedBackPage" prefab path.
     /// </summary>
-    [UI(79, "Windows/FeedBackPage")]
+    [UI((int)WindowsID.Window_FeedBackPage, "Windows/FeedBackPage")]
     public class Window_FeedBackPage : AWindow
     {
         [TransformPath("StatusBar")] public RawImage StatusBar;
