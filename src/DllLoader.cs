@@ -151,12 +151,8 @@ public class DllLoader : MonoSingleton<DllLoader>
             Debug.Log("dll下载完成");
             File.WriteAllText(Application.persistentDataPath + "/" + dllpath + "/dllConfig" + BDFramework.BDLauncher.LoadDllExtraPath + ".json"
                 , p);
-            action?.Invoke();
         }
-        else
-        {
-            action?.Invoke();
-        }
+        action?.Invoke();
 
         if (www.error != null)
         {

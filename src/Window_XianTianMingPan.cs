@@ -624,8 +624,7 @@ public class Window_XianTianMingPan : AWindow
         switch (ReturnCode)
         {
             case 0:
-                // ReturnData must be JSON that LitJson can map onto BaZiPaiPanData. The cast
-                // repeats the generic type and does nothing more.
+                // ReturnData must be JSON that LitJson can map onto BaZiPaiPanData.
                 BaZiPaiPanData entity = JsonMapper.ToObject<BaZiPaiPanData>(data.ReturnData);
 
                 //渲染基础排盘
