@@ -332,8 +332,8 @@ public class AssestBundleLoader : ClassSingleTon<AssestBundleLoader>
         WWW www = new WWW(url);
         yield return www;
         Debug.Log(www.url);
-        // On a failed request the callback is never invoked, so no download starts and no finish
-        // event fires.
+        // A failed request hands on null like an empty config: nothing is downloaded and the
+        // finish event still fires.
         if (www.isDone && www.error == null)
         {
             Debug.Log("Config" + www.text);
@@ -350,7 +350,7 @@ public class AssestBundleLoader : ClassSingleTon<AssestBundleLoader>
         if (www.error != null)
         {
             Debug.Log("www.error:" + www.error);
-
+            action.Invoke(null);
         }
     }
 }

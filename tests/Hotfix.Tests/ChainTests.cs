@@ -37,6 +37,15 @@ namespace Hotfix.Tests
                 }
                 Assert.Equal(dll, File.GetLastWriteTimeUtc(Path.Combine(hotfix, "hotfix.dll")));
                 Assert.Equal(db, File.GetLastWriteTimeUtc(Path.Combine(hotfix, "WanNianLiData.wnl")));
+
+                // Offline, no config can be had: the start goes on with what it has.
+                Application.targetFrameRate = -1;
+                settings.Hosts = new string[0];
+                using (var world = World.Start(settings, dataDir))
+                {
+                    world.Wait();
+                    Assert.Equal(24, Application.targetFrameRate);
+                }
             }
             finally
             {
