@@ -259,11 +259,12 @@ public class Window_QiMingList : AWindow
             if (pagingData == null || pagingData.Count <= 0)
             {
                 // The no-data image shows only when page 1 is empty. An empty later page just
-                // shows the toast.
+                // shows the toast and is asked for again on the next tap.
                 if (PageIndex == 1)
                     NoData.gameObject.SetActive(true);
                 else
                     NoData.gameObject.SetActive(false);
+                if (PageIndex > 1) PageIndex--;
                 CommonUtil.Toast("没有更多名字了");
                 yield break;
             }
@@ -379,6 +380,7 @@ public class Window_QiMingList : AWindow
                     NoData.gameObject.SetActive(true);
                 else
                     NoData.gameObject.SetActive(false);
+                if (PageIndex > 1) PageIndex--;
                 CommonUtil.Toast("没有更多名字了");
                 yield break;
             }

@@ -331,6 +331,21 @@ namespace Hotfix.Tests
             World.Frames(30);
             Assert.StartsWith("第2页/共", Text(page + "PageCount"));
             Assert.True(Shown(page + "FuncButton/ShaiXuan"));
+
+            // Paging faster than the filter finds names: the page that came up empty comes next.
+            string shown;
+            do
+            {
+                shown = Text(page + "PageCount");
+                World.Click(page + "FuncButton/JiXuChaKan");
+                while (UnityEngine.WebHosts.Pending > 0) System.Threading.Thread.Sleep(1);
+                World.Frames(1);
+            } while (Toast() != "没有更多名字了");
+            World.Frames(300);
+            World.Click(page + "FuncButton/JiXuChaKan");
+            World.Wait();
+            int empty = int.Parse(shown.Substring(1, shown.IndexOf('页') - 1)) + 1;
+            Assert.StartsWith("第" + empty + "页/共", Text(page + "PageCount"));
         }
 
         [Fact]
