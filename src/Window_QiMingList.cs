@@ -263,8 +263,10 @@ public class Window_QiMingList : AWindow
                 if (PageIndex == 1)
                     NoData.gameObject.SetActive(true);
                 else
+                {
                     NoData.gameObject.SetActive(false);
-                if (PageIndex > 1) PageIndex--;
+                    PageIndex--;
+                }
                 CommonUtil.Toast("没有更多名字了");
                 yield break;
             }
@@ -379,8 +381,10 @@ public class Window_QiMingList : AWindow
                 if (PageIndex == 1)
                     NoData.gameObject.SetActive(true);
                 else
+                {
                     NoData.gameObject.SetActive(false);
-                if (PageIndex > 1) PageIndex--;
+                    PageIndex--;
+                }
                 CommonUtil.Toast("没有更多名字了");
                 yield break;
             }
